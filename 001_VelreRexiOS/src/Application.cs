@@ -1,0 +1,20 @@
+using System;
+using UIKit;
+
+namespace VelreRex.iOS
+{
+    /// <summary>
+    /// Process entry point. The third argument names the registered "AppDelegate" class that UIKit
+    /// creates.
+    /// </summary>
+    public class Application
+    {
+        // This is the main entry point of the application.
+        static void Main(string[] args)
+        {
+            // if you want to use a different Application Delegate class from "AppDelegate"
+            // you can specify it here.
+            UIApplication.Main(args, null, "AppDelegate");
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using Newtonsoft.Json;
+using Xamarin.Auth;
+using UIKit;
+
+namespace VelreRex.iOS
+{
+    public class CredentialService : ICredentialService
+    {
+        public string DeviceId
+        {
+            get
+            {
+                // The vendor identifier stays the same for apps from one vendor until all of them
+                // are removed from the device.
+                return UIDevice.CurrentDevice.IdentifierForVendor.AsString();
+            }
+        }
+
+        /// <summary>
+        /// Does nothing, so credentials passed here are not kept.
+        /// </summary>
+        public void SaveCredentials(string userName, string deviceId)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Xamarin.Forms;
+using System.Globalization;
+
+[assembly: Dependency(typeof(VelreRex.iOS.Localize))]
+
+namespace VelreRex.iOS
+{
+    public class Localize : global::ILocalize
+    {
+        /// <summary>
+        /// Does nothing, so the locale stays as the system sets it.
+        /// </summary>
+        public void SetLocale(CultureInfo ci)
+        {
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+using Foundation;
+using Models;
+using UIKit;
+using Xamarin.Forms;
+using ImageCircle.Forms.Plugin.iOS;
+using Xamarin.Contacts;
+using VelreRex.iOS;
+
+
+namespace VelreRex.iOS
+{
+    public class PhotoPicker : IPhotoPicker
+    {
+        private byte[] ImageContent
+        {
+            set { this._imageContent = value; }
+        }
+        private byte[] _imageContent;
+
+        private string libraryPath
+        {
+            set { this._libraryPath = value; }
+        }
+        private string _libraryPath;
+
+        private string documentsPath;
+
+
+
+        public PhotoPicker()
+        {
+            // Library is a sibling of Documents inside the app sandbox, so "../Library" is taken
+            // from the Documents path.
+            this.documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            this.libraryPath = System.IO.Path.Combine(documentsPath, "..", "Library");
+        }
+    }
+}

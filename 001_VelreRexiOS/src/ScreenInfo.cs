@@ -1,0 +1,26 @@
+using UIKit;
+using CoreGraphics;
+using Xamarin.Forms;
+
+namespace VelreRex.iOS
+{
+    public class ScreenInfo : IDevice
+    {
+        CGRect _screen
+        {
+            set { this.screenRect = value; }
+        }
+        CGRect screenRect;
+
+        public ScreenInfo()
+        {
+            UIScreen iOSScreen = UIScreen.MainScreen;
+            // ApplicationFrame leaves out the status bar, so the height is smaller than the full
+            // screen bounds.
+            double uiWidth = (double)iOSScreen.ApplicationFrame.Width;
+            double uiHeight = (double)iOSScreen.ApplicationFrame.Height;
+
+            _screen = new CGRect(0, 0, uiWidth, uiHeight);
+        }
+    }
+}

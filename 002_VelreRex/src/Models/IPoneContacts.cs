@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Models
+{
+    public interface IPoneContacts
+    {
+        /// <summary>
+        /// Asynchronously reads the phone's contacts.
+        /// </summary>
+        Task<List<UserContacts>> GetContacts();
+    }
+}

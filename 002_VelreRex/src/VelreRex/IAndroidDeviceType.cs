@@ -1,0 +1,10 @@
+namespace VelreRex
+{
+    public interface IAndroidDeviceType
+    {
+        /// <summary>
+        /// Returns a numeric device type; the meaning of each value is platform-defined.
+        /// </summary>
+        int GetDeviceTypeID();
+    }
+}

@@ -1,0 +1,52 @@
+using Models;
+using System;
+using VelreRex.View;
+using Utils;
+using Xamarin.Forms;
+
+namespace VelreRex
+{
+    public partial class PrivacyAndPolicy : ContentPage
+    {
+        public PrivacyAndPolicy()
+        {
+            InitializeComponent();
+
+            ToolbarItem backButton = new ToolbarItem { Icon = "chevron_left.png" };
+           
+            // Both platforms replace the main page with the dashboard slider rather than popping
+            // this page.
+            backButton.Clicked += async (sender, e) =>
+            {
+
+               if (Device.RuntimePlatform == "Android")
+               {
+                    await GeneralUtils.SetMainPage(new MarketingSlider(isDashBoard: true));
+               }
+               else if (Device.RuntimePlatform == "iOS")
+               {
+                    await GeneralUtils.SetMainPage(new MarketingSlider(isDashBoard: true));
+                }
+
+           };
+
+            ToolbarItems.Add(backButton);
+
+            var url = DependencyService.Get<IBaseUrl>().Get();
+            UserInfo userInfo = UserInfo.GetUserInfo();
+            // The page is fetched per language, so every CurrLang value needs a matching
+            // PrivacyPolicy file on the server.
+            local.Source = url + string.Format("Content/PrivacyPolicy_{0}.html",userInfo.CurrLang);
+
+          
+        }
+
+        /// <summary>
+        /// Only works when this page was pushed modally.
+        /// </summary>
+        async void RedirectTo(object sender, EventArgs e)
+        {
+            await this.Navigation.PopModalAsync(true);
+        }
+    }
+}

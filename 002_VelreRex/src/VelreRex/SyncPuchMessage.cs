@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace VelreRex
+{
+    /// <summary>
+    /// Has no members; only the type itself is defined.
+    /// </summary>
+    public class SyncPuchMessage
+    {
+        public SyncPuchMessage()
+        {
+        }
+    }
+}

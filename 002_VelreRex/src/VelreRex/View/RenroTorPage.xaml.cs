@@ -1,0 +1,17 @@
+using VelreRex.Utils;
+using Rox.VideoPlayer;
+using Xamarin.Forms;
+
+namespace VelreRex.View
+{
+	public partial class RenroTorPage : ContentPage
+	{ 
+		/// <summary>
+		/// All of this page's content is defined in its XAML.
+		/// </summary>
+		public RenroTorPage ()
+		{
+			InitializeComponent ();
+		}
+	}
+}

@@ -1,0 +1,27 @@
+using Android.Content;
+using Android.Views;
+using VelreRex.Droid.Renders;
+using VelreRex.Resources;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+using Color = Android.Graphics.Color;
+
+
+namespace VelreRex.Droid.Renders
+{
+	public class CustomFrameRenderer : VisualElementRenderer<Frame> {
+        protected override void OnElementChanged(ElementChangedEventArgs<Frame> e)
+        {
+            base.OnElementChanged(e);
+            
+			// Replaces the native frame background with the shadow drawable each time the element
+			// changes, including when it is detached.
+			SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.shadow));
+   
+
+		}
+
+
+	}
+}

@@ -1,0 +1,27 @@
+using Android.Content;
+using Android.Content.Res;
+using Android.Graphics.Drawables;
+using Android.Widget;
+using VelreRex.Android;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using Android.Graphics;
+
+[assembly: ExportRenderer (typeof (NoBorderEntry), typeof (NoBorderEntryRenderer))]
+namespace VelreRex.Android
+{
+	internal class NoBorderEntryRenderer : EntryRenderer
+	{		
+		protected override void OnElementChanged (ElementChangedEventArgs<Entry> e)
+		{
+			base.OnElementChanged (e);
+		
+			if(Control != null)
+			{
+				Control.SetBackgroundColor(global::Android.Graphics.Color.Transparent);
+				Control.SetPadding (20, 20, 20, 20);
+				Control.Typeface = Typeface.CreateFromAsset (Forms.Context.Assets, "OpenSans-Light.ttf");
+			}
+		}
+	}
+}
