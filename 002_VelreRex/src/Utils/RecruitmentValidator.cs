@@ -192,7 +192,7 @@ namespace Utils
                 return false;
         }
 
-        public static Dictionary<string, string> ValidateFeedback(Feedback feedback, byte[] ImageByte)
+        public static Dictionary<string, string> ValidateFeedback(global::Models.Feedback feedback, byte[] ImageByte)
         {
             Dictionary<string, string> dict_error = new Dictionary<string, string>();
 

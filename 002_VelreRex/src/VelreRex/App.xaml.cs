@@ -8,8 +8,7 @@ using Utils;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Connectivity;
-using VelreRex.Utils;
-using VelreRex.ViewModels;
+using Utils;
 using VelreRex.Messages;
 using System.Threading;
 using System.Net.Http;
@@ -81,7 +80,7 @@ namespace VelreRex
         public App()
         {
             InitializeComponent();
-            server_uri = "https://beta.app.example/api"; // live server
+            server_uri = Environment.GetEnvironmentVariable("VELREREX_SERVER") ?? "https://beta.app.example/api"; // live server
             timer_minutes = 30;
             BarBackgroundColor = "#365991";
             BarTextColor = Color.White;

@@ -73,7 +73,7 @@ namespace VelreRex
             }
 
             // "M" is the status requested from the server when upgrading the customer.
-            var status = await Data.WSGaming.ChangeCustomerStatus("M");
+            var status = await global::Data.WSGaming.ChangeCustomerStatus("M");
 
             // Code 1 means success; the layout is re-evaluated from JourneyCacheData, so that
             // cache must already reflect the new status for the member view to appear.

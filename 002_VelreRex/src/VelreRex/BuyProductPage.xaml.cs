@@ -12,14 +12,14 @@ namespace VelreRex
     public partial class BuyProductPage : ContentPage
     {
         int selectedPickerIndex { get; set; }
-        Models.ValuePackProductDetail selectedPickerObj { get; set; }
+        global::Models.ValuePackProductDetail selectedPickerObj { get; set; }
 
-        Models.BRAREVELProducts _products { get; set; }
+        global::Models.BRAREVELProducts _products { get; set; }
         String _pageIdx { get; set; }
 
-        Models.BRAREVELProductDetail BRAREVELProduct = new Models.BRAREVELProductDetail();
+        global::Models.BRAREVELProductDetail BRAREVELProduct = new global::Models.BRAREVELProductDetail();
 
-        Models.UserInfo userInfo = Models.UserInfo.GetUserInfo();
+        global::Models.UserInfo userInfo = global::Models.UserInfo.GetUserInfo();
 
         /// <summary>
         /// This constructor skips InitializeComponent, so the page's controls stay null.
@@ -28,7 +28,7 @@ namespace VelreRex
         {
         }
 
-        public BuyProductPage(String pageIdx, Models.BRAREVELProducts products)
+        public BuyProductPage(String pageIdx, global::Models.BRAREVELProducts products)
         {
             _pageIdx = pageIdx;
             _products = products;
@@ -146,10 +146,10 @@ namespace VelreRex
             selectedPickerObj = BRAREVELProduct.Products[selectedPickerIndex];
         }
 
-        async Task FillPicker(List<Models.ValuePackProductDetail> data)
+        async Task FillPicker(List<global::Models.ValuePackProductDetail> data)
         {
 
-            foreach (Models.ValuePackProductDetail item in data)
+            foreach (global::Models.ValuePackProductDetail item in data)
             {
                 picker_buyproducts.Items.Add(item.ProductName);
             }
@@ -171,7 +171,7 @@ namespace VelreRex
                 return;
             }
 
-            var hud = DependencyService.Get<Models.IHud>();
+            var hud = DependencyService.Get<global::Models.IHud>();
             // The HUD is shown through the main-thread queue, so Dismiss below may run before Show
             // on a fast response.
             Device.BeginInvokeOnMainThread(() =>
@@ -185,7 +185,7 @@ namespace VelreRex
             {
                 // This replaces the empty BRAREVELProduct created with the page, and PackChanged
                 // reads Products from whatever object this field holds.
-                BRAREVELProduct = await Data.WSGaming.GetValuePackProducts();
+                BRAREVELProduct = await global::Data.WSGaming.GetValuePackProducts();
                 // Only codes 0 and 1 are handled; any other code leaves the HUD showing.
                 switch (BRAREVELProduct.Response.Code)
                 {

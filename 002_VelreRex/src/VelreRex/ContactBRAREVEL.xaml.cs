@@ -3,15 +3,11 @@ using System.Net.Http;
 using Xamarin.Forms;
 using Newtonsoft.Json;
 using Xamarin.Forms.Internals;
-using ModernHttpClient;
 using Models;
 using Utils;
 using Data;
-using Plugin.Connectivity;
 using VelreRex.Resx;
-using Plugin.Messaging;
 using Xamarin.Forms.Xaml;
-using Constants;
 
 namespace VelreRex
 {

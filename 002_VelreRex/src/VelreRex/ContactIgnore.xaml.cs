@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using Plugin.Connectivity;
-using ModernHttpClient;
 using Xamarin.Forms.Xaml;
 using VelreRex.Resx;
 using Models;

@@ -6,7 +6,6 @@ using System.Linq;
 using Xamarin.Forms;
 using Newtonsoft.Json;
 using Xamarin.Forms.Internals;
-using ModernHttpClient;
 using Models;
 using Utils;
 using Data;
@@ -14,7 +13,6 @@ using Plugin.Connectivity;
 using VelreRex.Resx;
 using Plugin.Messaging;
 using Xamarin.Forms.Xaml;
-using Constants;
 
 namespace VelreRex
 {

@@ -1,5 +1,4 @@
 using VelreRex.Messages;
-using Rox.CpSync;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
@@ -35,7 +34,7 @@ namespace VelreRex
                     });
 
                     
-                    await Data.WSRecruitment.ContactSyncAfterToken(TokenNumber);
+                    await global::Data.WSRecruitment.ContactSyncAfterToken(TokenNumber);
 
 
                     MoveMessage message = new MoveMessage();

@@ -11,13 +11,7 @@ using VelreRex.Resx;
 using System.Collections.ObjectModel;
 using Plugin.Connectivity;
 using Plugin.Messaging;
-using Badge.Plugin;
 using VelreRex.Messages;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
-using HashKeyGenerator;
-using Plugin.Permissions;
-using Plugin.Permissions.Abstractions;
 
 namespace VelreRex
 {
@@ -126,10 +120,10 @@ namespace VelreRex
             new_tab_list.ItemsSource = UserContacts.GetUserContactsByStatus("New");
             UserContacts.GetSyncedUserContacts();
 
-            var last_data_sync = Models.UserSchedules.GetContactSycnedFirst().ContactSyncDtTime;
+            var last_data_sync = global::Models.UserSchedules.GetContactSycnedFirst().ContactSyncDtTime;
             contacts_lastsync_date.Text = last_data_sync.Year + "-" + last_data_sync.Month + "-" + last_data_sync.Day;
 
-            int total_count = Models.UserContacts.GetUserContactsCount();
+            int total_count = global::Models.UserContacts.GetUserContactsCount();
 
             if (total_count > 0)
             {
@@ -137,7 +131,7 @@ namespace VelreRex
                 new_tab_list.IsVisible = true;
                 icn_re_sync.IsVisible = true;
 
-                contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("New"));
+                contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("New"));
                 new_tab_list.ItemsSource = contacts;
             }
             else
@@ -320,16 +314,16 @@ namespace VelreRex
                                 // stays on the picker.
                                 if (message.Total > 0 && message.IsContactSynced)
                                 {                                                                       
-                                    contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("New"));                
+                                    contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("New"));                
                                     new_tab_list.ItemsSource = contacts;  
                                     pbtContainer.IsVisible = false;
                                     new_tab_list.IsVisible = true;
 
-                                    var last_data_sync = Models.UserSchedules.GetContactSycnedFirst().ContactLoadDtTime;
+                                    var last_data_sync = global::Models.UserSchedules.GetContactSycnedFirst().ContactLoadDtTime;
                                     contacts_lastsync_date.Text = last_data_sync.Year + "-" + last_data_sync.Month + "-" + last_data_sync.Day;
 
-                                    Models.UserContacts.GetUserContactsCount();
-                                    Models.UserContacts.GetSyncedUserContacts();
+                                    global::Models.UserContacts.GetUserContactsCount();
+                                    global::Models.UserContacts.GetSyncedUserContacts();
 
                                     icn_re_sync.IsVisible = true;                                    
                                 }
@@ -420,10 +414,10 @@ namespace VelreRex
             }
             else
             {
-                var last_data_sync = Models.UserSchedules.GetContactSycnedFirst().ContactSyncDtTime;
+                var last_data_sync = global::Models.UserSchedules.GetContactSycnedFirst().ContactSyncDtTime;
                 contacts_lastsync_date.Text = last_data_sync.Year + "-" + last_data_sync.Month + "-" + last_data_sync.Day;
 
-                contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("New"));
+                contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("New"));
                 new_tab_list.ItemsSource = contacts;
                 return 1;
             }
@@ -475,7 +469,7 @@ namespace VelreRex
                                 DisplayAlert("VelreRex", AppResources.msg_contacts_sent_to_server, AppResources.msg_ok);
                                 new_tab_list.IsVisible = false;
                             }
-                            contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("New"));
+                            contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("New"));
                             new_tab_list.ItemsSource = contacts;
                             new_tab_list.IsVisible = true;
 
@@ -528,7 +522,7 @@ namespace VelreRex
             joined_tab_list.IsVisible = false;
             ignore_tab_list.IsVisible = false;
 
-            contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("Brarevel"));
+            contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Brarevel"));
             brarevel_tab_list.ItemsSource = contacts;
         }
 
@@ -552,7 +546,7 @@ namespace VelreRex
                 });
             }
 
-            contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("Invite"));
+            contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Invite"));
             // The Invite list gets a copy, while contacts stays the search source for
             // GetUserContactByQuery.
             invite_tab_list.ItemsSource = new ObservableCollection<UserContacts>(contacts);
@@ -678,7 +672,7 @@ namespace VelreRex
                                 string invite_count_code = UserContacts.GetInvitationSentCount() + "/10";
                                 invite_count.Text = invite_count_code;
 
-                                contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("Invite"));
+                                contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Invite"));
                                 invite_tab_list.ItemsSource = contacts;
 
                                 string fmsg = string.Empty;
@@ -776,7 +770,7 @@ namespace VelreRex
                 // network requirement here.
                 if (Utils.Recruitment.Move(item, "Ignore").Equals(1))
                 {
-                    contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("Invite"));
+                    contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Invite"));
                     invite_tab_list.ItemsSource = contacts;
                     hud.Dismiss();
                     await DisplayAlert(AppResources.dialog_title_success, string.Format(AppResources.msg_move_ignore, item.ContactName, item.MobileNumber), AppResources.msg_ok);
@@ -848,7 +842,7 @@ namespace VelreRex
             joined_tab_list.IsVisible = false;
             ignore_tab_list.IsVisible = false;
 
-            contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("Pending"));
+            contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Pending"));
             follow_up_tab_list.ItemsSource = contacts;
 
                 if (Device.RuntimePlatform == "iOS")
@@ -915,7 +909,7 @@ namespace VelreRex
                         {
                             hud.Dismiss();
 
-                            contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("Pending"));
+                            contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Pending"));
                             follow_up_tab_list.ItemsSource = contacts;
                             await DisplayAlert(AppResources.dialog_title_success, string.Format(AppResources.msg_move_ignore, item.ContactName, item.MobileNumber), AppResources.msg_ok);
                         }
@@ -969,7 +963,7 @@ namespace VelreRex
 
                         if (Utils.Recruitment.MarkInvite(item.MobileNumber).Equals(1))
                         {
-                            contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("Pending"));
+                            contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Pending"));
                             follow_up_tab_list.ItemsSource = contacts;
 
                             if (Device.RuntimePlatform.Equals("Android"))
@@ -1044,7 +1038,7 @@ namespace VelreRex
 
             try
             {
-                contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("Team"));
+                contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Team"));
                 // The Joined list is made visible in both branches. An empty result leaves its
                 // previous ItemsSource in place.
                 if (contacts.Count() > 0)
@@ -1082,7 +1076,7 @@ namespace VelreRex
             joined_tab_list.IsVisible = false;
             ignore_tab_list.IsVisible = true;
 
-            contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("Ignore"));
+            contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Ignore"));
             ignore_tab_list.ItemsSource = contacts;
 
             if (Device.RuntimePlatform == "iOS")
@@ -1142,7 +1136,7 @@ namespace VelreRex
                     if (Utils.Recruitment.Move(item, "Invite").Equals(1))
                     {
                         await DisplayAlert(AppResources.dialog_title_success, string.Format(AppResources.msg_contact_move, item.ContactName, item.MobileNumber), AppResources.msg_ok);
-                        contacts = new ObservableCollection<UserContacts>(Models.UserContacts.GetUserContactsByStatus("Ignore"));
+                        contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Ignore"));
                         ignore_tab_list.ItemsSource = contacts;
                     }
                     else

@@ -8,7 +8,6 @@ using VelreRex.Messages;
 using VelreRex.Resx;
 using VelreRex.Controls;
 using VelreRex.View.BRAREVEL;
-using Plugin.DeviceInfo;
 using VelreRex.Interfaces;
 
 namespace VelreRex

@@ -4,18 +4,11 @@ using System.Linq;
 using Xamarin.Forms;
 using VelreRex.Data;
 using Models;
-using Plugin.Media;
 using Plugin.Share;
 using Plugin.Share.Abstractions;
 using Plugin.Connectivity;
-using Plugin.Media.Abstractions;
-using Rox.Xamarin.Video.Portable;
 using VelreRex.Resx;
-using Plugin.DeviceInfo;
-using Message;
-using Plugin.DeviceInfo.Abstractions;
 using VelreRex.Models;
-using VelreRex.Helpers;
 using VelreRex.Interfaces;
 using VelreRex.Messages;
 using VelreRex.View.BRAREVEL;
@@ -34,7 +27,7 @@ namespace VelreRex
 
         string title, desc, url, fileSize, titleToShare;
         string FullCurrLangName, FullCurrLangSymbol;
-        Models.IHud hud = DependencyService.Get<Models.IHud>();
+        global::Models.IHud hud = DependencyService.Get<global::Models.IHud>();
         UserInfo userInfo = UserInfo.GetUserInfo();
 
         #region OnLoad

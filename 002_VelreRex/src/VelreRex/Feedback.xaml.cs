@@ -16,7 +16,7 @@ namespace VelreRex
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Feedback : ContentPage
     {
-        private Models.Feedback feedback;
+        private global::Models.Feedback feedback;
 
         private string DeviceIdType { get; set; }
 
@@ -75,7 +75,7 @@ namespace VelreRex
         /// </summary>
         public Feedback()
         {
-            feedback = new Models.Feedback();
+            feedback = new global::Models.Feedback();
 
             ImageByte = null;
             ImageSize = null;

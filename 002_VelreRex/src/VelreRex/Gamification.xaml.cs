@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using System.Threading.Tasks;
 using Models;
-using Syncfusion.SfGauge.XForms;
 using Data;
 using VelreRex.Models;
-using VelreRex.Menu_Components;
 using VelreRex.Resx;
 
 namespace VelreRex

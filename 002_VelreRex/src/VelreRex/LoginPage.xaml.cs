@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using VelreRex.Utils;
+using Utils;
 using VelreRex.Resx;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -9,7 +9,6 @@ using System.Text.RegularExpressions;
 using Plugin.Connectivity;
 using Utils;
 using VelreRex.View;
-using VelreRex.Data.Database;
 using VelreRex.Models;
 using Data;
 using Models;

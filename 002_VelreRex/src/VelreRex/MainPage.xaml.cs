@@ -1,9 +1,8 @@
 using Data;
-using VelreRex.Data.Database;
 using VelreRex.Interfaces;
 using VelreRex.Models;
 using VelreRex.Resx;
-using VelreRex.Utils;
+using Utils;
 using VelreRex.View;
 using VelreRex.View.BRAREVEL;
 using Models;

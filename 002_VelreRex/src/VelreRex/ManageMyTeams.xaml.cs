@@ -5,7 +5,7 @@ using VelreRex.Models;
 using Plugin.Connectivity;
 using VelreRex.Resx;
 using Xamarin.Forms.Xaml;
-using VelreRex.Utils;
+using Utils;
 using Models;
 using Data;
 

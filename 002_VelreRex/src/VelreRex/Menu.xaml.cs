@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Database;
 using Models;
 using SQLite;
 using System.Threading.Tasks;
-using ImageCircle.Forms.Plugin.Abstractions;
 using Data;
 using Xamarin.Forms;
 
@@ -232,7 +230,7 @@ namespace VelreRex
 		/// </summary>
 		public static async Task<ResponseStatus> SendEmail()
 		{
-			return await Data.WSRecruitment.AppLogsAttachment();
+			return await global::Data.WSRecruitment.AppLogsAttachment();
 		}
 	}
 }

@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Data;
-using Syncfusion.SfGauge.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using VelreRex.Resx;
 using VelreRex.Controls;
-using VelreRex.Utils;
+using Utils;
 using Models;
 using VelreRex.Models;
 

@@ -1,5 +1,5 @@
 using VelreRex.Models;
-using VelreRex.Utils;
+using Utils;
 using Models;
 using Newtonsoft.Json;
 using System;

@@ -1,4 +1,3 @@
-using ModernHttpClient;
 using Newtonsoft.Json;
 using System.Net.Http;
 namespace VelreRex.Models

@@ -1,5 +1,4 @@
-using VelreRex.Utils;
-using Rox.VideoPlayer;
+using Utils;
 using Xamarin.Forms;
 
 namespace VelreRex.View
