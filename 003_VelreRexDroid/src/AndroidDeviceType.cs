@@ -7,6 +7,7 @@ using Android.Views;
 using Android.Widget;
 
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.Droid.AndroidDeviceType))]
 namespace VelreRex.Droid
 {
     public class AndroidDeviceType : IAndroidDeviceType

@@ -3,7 +3,7 @@ using System.IO;
 using Android.Content.Res;
 
 using VelreRex.Droid;
-using VelreRex.Utils;
+using Utils;
 using Android.OS;
 
 using Xamarin.Forms;

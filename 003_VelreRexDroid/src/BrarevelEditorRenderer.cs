@@ -1,5 +1,6 @@
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
+using VelreRex;
 using VelreRex.Droid;
 using Android.Graphics;
 using Android.Widget;

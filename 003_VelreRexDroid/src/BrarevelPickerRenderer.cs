@@ -3,6 +3,7 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Views;
 using Android.Widget;
+using VelreRex;
 using VelreRex.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;

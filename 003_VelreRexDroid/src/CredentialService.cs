@@ -1,3 +1,4 @@
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.Droid.CredentialService))]
 namespace VelreRex.Droid
 {
     using System;
@@ -54,6 +55,11 @@ namespace VelreRex.Droid
                  }
 
                  return IMEI;
+        }
+
+        public string GetSecureAndroidId()
+        {
+            return Android.Provider.Settings.Secure.GetString(Xamarin.Forms.Forms.Context.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
         }
         /// <summary>
         /// Get Device IMEI

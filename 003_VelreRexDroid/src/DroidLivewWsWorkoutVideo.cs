@@ -12,8 +12,7 @@ using Android.Graphics;
 using Xamarin.Forms;
 
 using VelreRex.Droid;
-using VelreRex.Data;
-using WLib;
+using Data;
 using Android.Media;
 using WebView = Android.Webkit.WebView;
 
@@ -54,9 +53,9 @@ namespace VelreRex.Droid
         {
             base.OnCreate(savedInstanceState);
 
-            SetContentView(Resource.Layout.WorkoutVideo);
+            SetContentView(Resource.Layout.VIdeoWebView);
 
-            web_view = FindViewById<WebView>(Resource.Id.WebView);
+            web_view = FindViewById<WebView>(Resource.Id.webview);
 
             // JavaScript is enabled because the video page needs scripts to play.
             web_view.Settings.JavaScriptEnabled = true;

@@ -6,6 +6,7 @@ using Java.Security;
 [assembly: Xamarin.Forms.Dependency (typeof (VelreRex.Droid.Hud))]
 namespace VelreRex.Droid
 {
+	using Models = global::Models;
 	public class Hud: Models.IHud
 	{
 		public Hud()

@@ -9,6 +9,7 @@ using DToast = AndroidHUD.AndHUD;
 [assembly: Dependency (typeof (VelreRex.Droid.LocNotification))]
 namespace VelreRex.Droid
 {
+	using Models = global::Models;
 	public class LocNotification: Models.ILocalNotification
 	{
 		public LocNotification()
@@ -25,7 +26,7 @@ namespace VelreRex.Droid
 
 			Notification.Builder mBuilder =
 				new Notification.Builder (context)
-					.SetSmallIcon (Resource.Drawable.icon)
+					.SetSmallIcon (Resource.Drawable.Icon)
 					.SetContentTitle (action)
 					.SetContentText (body)
 					.SetAutoCancel (true)

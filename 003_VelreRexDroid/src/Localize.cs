@@ -5,6 +5,7 @@ using Android.Content.Res;
 using Android.Runtime;
 using Android.App;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.Droid.Localize))]
 namespace VelreRex.Droid
 {
     /// <summary>

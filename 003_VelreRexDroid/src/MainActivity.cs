@@ -18,6 +18,8 @@ using Xamarin.Forms;
 
 namespace VelreRex.Droid
 {
+    using Models = global::Models;
+    using Data = global::Data;
     [Activity (Icon = "@drawable/icon", Theme = "@style/MyTheme",MainLauncher = false, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation,ScreenOrientation = ScreenOrientation.Portrait, WindowSoftInputMode = global::Android.Views.SoftInput.AdjustResize)]
 	public class MainActivity : Xamarin.Forms.Platform.Android.FormsAppCompatActivity 
 	{
@@ -42,6 +44,7 @@ namespace VelreRex.Droid
 		};
 		protected override async void OnCreate (Bundle bundle)
         {
+			Instance = this;
 			StrictMode.SetVmPolicy(new StrictMode.VmPolicy.Builder().Build());
             TabLayoutResource = Resource.Layout.Tabbar;
 		    ToolbarResource = Resource.Layout.Toolbar;
@@ -408,6 +411,7 @@ namespace VelreRex.Droid
 		}
 		#endregion
 
+		public static MainActivity Instance { get; private set; }
 		App app { get; set; }
 		bool ForJoinedTab;
 		DownloadProgressReceiver receiver;

@@ -1,6 +1,6 @@
 using Xamarin.Forms;
 using Android.Graphics;
-using ImageCircle.Forms.Plugin.Android;
+using ImageCircle.Forms.Plugin.Droid;
 using VelreRex.Droid;
 
 [assembly: Dependency(typeof(MergeImage))]

@@ -8,6 +8,7 @@ using System;
 
 namespace VelreRex.Droid
 {
+    using Models = global::Models;
     /// <summary>
     /// Runs when a GCM message arrives; not exported, so only the system's GCM delivery reaches it
     /// through the RECEIVE filter.
@@ -197,7 +198,7 @@ namespace VelreRex.Droid
             PendingIntent pendingIntent = PendingIntent.GetActivity(this, reqCode, intent, PendingIntentFlags.UpdateCurrent);
 
             Notification.Builder notificationBuilder = new Notification.Builder(this)
-                .SetSmallIcon(Resource.Drawable.iocn)
+                .SetSmallIcon(Resource.Drawable.Icon)
                 .SetContentTitle(title)
                 .SetContentText(message)
                 .SetAutoCancel(true)

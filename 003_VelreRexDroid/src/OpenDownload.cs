@@ -2,7 +2,7 @@ using System;
 using System.Security.Cryptography.X509Certificates;
 using Android.Content;
 using Android.Net;
-using VelreRex.Models;
+using Models;
 
 using Xamarin.Forms;
 using File = Java.IO.File;

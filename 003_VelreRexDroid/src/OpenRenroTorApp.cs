@@ -2,9 +2,8 @@ using System;
 using VelreRex.Interfaces;
 using Android.Content;
 using Android.Net;
-using VelreRex.ContentPages;
-using VelreRex.Resources;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.Droid.OpenRenroTorApp))]
 namespace VelreRex.Droid
 {
     public class OpenRenroTorApp : IOpenRenroTorApp

@@ -2,6 +2,7 @@ using Xamarin.Forms;
 using Android.Content.PM;
 using Android.App;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.Droid.OrientationHandlerImplementation))]
 namespace VelreRex.Droid
 {
     public class OrientationHandlerImplementation : IOrientationHandler

@@ -19,6 +19,7 @@ using System.Linq;
 [assembly: Xamarin.Forms.Dependency(typeof(PhoneContacts))]
 namespace VelreRex.Droid
 {
+	using Models = global::Models;
 	public class PhoneContacts : Models.IPoneContacts
 	{
 		public async Task<List<Models.UserContacts>> GetContacts()

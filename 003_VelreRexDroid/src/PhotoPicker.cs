@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.Droid.PhotoPicker))]
 namespace VelreRex.Droid
 {
     public class PhotoPicker : IPhotoPicker

@@ -5,8 +5,8 @@ using Android.Graphics;
 using Android.Media;
 using Android.OS;
 using Xamarin.Forms;
-using VelreRex.Models;
-using VelreRex.Utils;
+using Models;
+using Utils;
 using VelreRex.Messages;
 
 namespace VelreRex.Droid
@@ -211,7 +211,7 @@ namespace VelreRex.Droid
             var pendingIntent = PendingIntent.GetActivity (context, reqCode, intent, PendingIntentFlags.UpdateCurrent);
             var notificationBuilder = new Notification.Builder (context)
     
-                .SetSmallIcon (Resource.Drawable.velrerexicon_small)
+                .SetSmallIcon (Resource.Drawable.Icon)
                 .SetContentTitle (title) 
                 .SetContentText (message)
                 .SetAutoCancel (true)

@@ -7,6 +7,8 @@ using System;
 
 namespace VelreRex.Droid
 {
+    using Models = global::Models;
+    using Data = global::Data;
     [Service(Exported = false)]
     class RegistrationIntentService : IntentService
     {

@@ -7,7 +7,6 @@ namespace VelreRex.Droid {
 		
 		public partial class Styleable {
 			
-			public static int[] ActionBar;
 			
 			public const int ActionBar_background = 10;
 			
@@ -67,17 +66,14 @@ namespace VelreRex.Droid {
 			
 			public const int ActionBar_titleTextStyle = 5;
 			
-			public static int[] ActionBarLayout;
 			
 			public const int ActionBarLayout_android_layout_gravity = 0;
 			
-			public static int[] ActionMenuItemView;
 			
 			public const int ActionMenuItemView_android_minWidth = 0;
 			
 			public static int[] ActionMenuView;
 			
-			public static int[] ActionMode;
 			
 			public const int ActionMode_background = 3;
 			
@@ -91,13 +87,11 @@ namespace VelreRex.Droid {
 			
 			public const int ActionMode_titleTextStyle = 1;
 			
-			public static int[] ActivityChooserView;
 			
 			public const int ActivityChooserView_expandActivityOverflowButtonDrawable = 1;
 			
 			public const int ActivityChooserView_initialActivityCount = 0;
 			
-			public static int[] AlertDialog;
 			
 			public const int AlertDialog_android_layout = 0;
 			
@@ -113,7 +107,6 @@ namespace VelreRex.Droid {
 			
 			public const int AlertDialog_singleChoiceItemLayout = 4;
 			
-			public static int[] AppBarLayout;
 			
 			public const int AppBarLayout_android_background = 0;
 			
@@ -121,19 +114,16 @@ namespace VelreRex.Droid {
 			
 			public const int AppBarLayout_expanded = 2;
 			
-			public static int[] AppBarLayoutStates;
 			
 			public const int AppBarLayoutStates_state_collapsed = 0;
 			
 			public const int AppBarLayoutStates_state_collapsible = 1;
 			
-			public static int[] AppBarLayout_Layout;
 			
 			public const int AppBarLayout_Layout_layout_scrollFlags = 0;
 			
 			public const int AppBarLayout_Layout_layout_scrollInterpolator = 1;
 			
-			public static int[] AppCompatImageView;
 			
 			public const int AppCompatImageView_android_src = 0;
 			
@@ -143,7 +133,6 @@ namespace VelreRex.Droid {
 			
 			public const int AppCompatImageView_tintMode = 3;
 			
-			public static int[] AppCompatSeekBar;
 			
 			public const int AppCompatSeekBar_android_thumb = 0;
 			
@@ -153,7 +142,6 @@ namespace VelreRex.Droid {
 			
 			public const int AppCompatSeekBar_tickMarkTintMode = 3;
 			
-			public static int[] AppCompatTextHelper;
 			
 			public const int AppCompatTextHelper_android_drawableBottom = 2;
 			
@@ -169,13 +157,11 @@ namespace VelreRex.Droid {
 			
 			public const int AppCompatTextHelper_android_textAppearance = 0;
 			
-			public static int[] AppCompatTextView;
 			
 			public const int AppCompatTextView_android_textAppearance = 0;
 			
 			public const int AppCompatTextView_textAllCaps = 1;
 			
-			public static int[] AppCompatTheme;
 			
 			public const int AppCompatTheme_actionBarDivider = 23;
 			
@@ -409,7 +395,6 @@ namespace VelreRex.Droid {
 			
 			public const int AppCompatTheme_windowNoTitle = 3;
 			
-			public static int[] BottomNavigationView;
 			
 			public const int BottomNavigationView_elevation = 0;
 			
@@ -421,7 +406,6 @@ namespace VelreRex.Droid {
 			
 			public const int BottomNavigationView_menu = 1;
 			
-			public static int[] BottomSheetBehavior_Layout;
 			
 			public const int BottomSheetBehavior_Layout_behavior_hideable = 1;
 			
@@ -429,11 +413,9 @@ namespace VelreRex.Droid {
 			
 			public const int BottomSheetBehavior_Layout_behavior_skipCollapsed = 2;
 			
-			public static int[] ButtonBarLayout;
 			
 			public const int ButtonBarLayout_allowStacking = 0;
 			
-			public static int[] CardView;
 			
 			public const int CardView_android_minHeight = 1;
 			
@@ -461,7 +443,6 @@ namespace VelreRex.Droid {
 			
 			public const int CardView_contentPaddingTop = 11;
 			
-			public static int[] CollapsingToolbarLayout;
 			
 			public const int CollapsingToolbarLayout_collapsedTitleGravity = 13;
 			
@@ -495,13 +476,11 @@ namespace VelreRex.Droid {
 			
 			public const int CollapsingToolbarLayout_toolbarId = 10;
 			
-			public static int[] CollapsingToolbarLayout_Layout;
 			
 			public const int CollapsingToolbarLayout_Layout_layout_collapseMode = 0;
 			
 			public const int CollapsingToolbarLayout_Layout_layout_collapseParallaxMultiplier = 1;
 			
-			public static int[] ColorStateListItem;
 			
 			public const int ColorStateListItem_alpha = 2;
 			
@@ -509,7 +488,6 @@ namespace VelreRex.Droid {
 			
 			public const int ColorStateListItem_android_color = 0;
 			
-			public static int[] CompoundButton;
 			
 			public const int CompoundButton_android_button = 0;
 			
@@ -517,13 +495,11 @@ namespace VelreRex.Droid {
 			
 			public const int CompoundButton_buttonTintMode = 2;
 			
-			public static int[] CoordinatorLayout;
 			
 			public const int CoordinatorLayout_keylines = 0;
 			
 			public const int CoordinatorLayout_statusBarBackground = 1;
 			
-			public static int[] CoordinatorLayout_Layout;
 			
 			public const int CoordinatorLayout_Layout_android_layout_gravity = 0;
 			
@@ -539,7 +515,6 @@ namespace VelreRex.Droid {
 			
 			public const int CoordinatorLayout_Layout_layout_keyline = 3;
 			
-			public static int[] DesignTheme;
 			
 			public const int DesignTheme_bottomSheetDialogTheme = 0;
 			
@@ -547,7 +522,6 @@ namespace VelreRex.Droid {
 			
 			public const int DesignTheme_textColorError = 2;
 			
-			public static int[] DrawerArrowToggle;
 			
 			public const int DrawerArrowToggle_arrowHeadLength = 4;
 			
@@ -565,7 +539,6 @@ namespace VelreRex.Droid {
 			
 			public const int DrawerArrowToggle_thickness = 7;
 			
-			public static int[] FloatingActionButton;
 			
 			public const int FloatingActionButton_backgroundTint = 1;
 			
@@ -583,11 +556,9 @@ namespace VelreRex.Droid {
 			
 			public const int FloatingActionButton_useCompatPadding = 7;
 			
-			public static int[] FloatingActionButton_Behavior_Layout;
 			
 			public const int FloatingActionButton_Behavior_Layout_behavior_autoHide = 0;
 			
-			public static int[] ForegroundLinearLayout;
 			
 			public const int ForegroundLinearLayout_android_foreground = 0;
 			
@@ -595,7 +566,6 @@ namespace VelreRex.Droid {
 			
 			public const int ForegroundLinearLayout_foregroundInsidePadding = 2;
 			
-			public static int[] LinearLayoutCompat;
 			
 			public const int LinearLayoutCompat_android_baselineAligned = 2;
 			
@@ -615,7 +585,6 @@ namespace VelreRex.Droid {
 			
 			public const int LinearLayoutCompat_showDividers = 7;
 			
-			public static int[] LinearLayoutCompat_Layout;
 			
 			public const int LinearLayoutCompat_Layout_android_layout_gravity = 0;
 			
@@ -625,13 +594,11 @@ namespace VelreRex.Droid {
 			
 			public const int LinearLayoutCompat_Layout_android_layout_width = 1;
 			
-			public static int[] ListPopupWindow;
 			
 			public const int ListPopupWindow_android_dropDownHorizontalOffset = 0;
 			
 			public const int ListPopupWindow_android_dropDownVerticalOffset = 1;
 			
-			public static int[] MediaRouteButton;
 			
 			public const int MediaRouteButton_android_minHeight = 1;
 			
@@ -641,7 +608,6 @@ namespace VelreRex.Droid {
 			
 			public const int MediaRouteButton_externalRouteEnabledDrawable = 2;
 			
-			public static int[] MenuGroup;
 			
 			public const int MenuGroup_android_checkableBehavior = 5;
 			
@@ -655,7 +621,6 @@ namespace VelreRex.Droid {
 			
 			public const int MenuGroup_android_visible = 2;
 			
-			public static int[] MenuItem;
 			
 			public const int MenuItem_actionLayout = 14;
 			
@@ -691,7 +656,6 @@ namespace VelreRex.Droid {
 			
 			public const int MenuItem_showAsAction = 13;
 			
-			public static int[] MenuView;
 			
 			public const int MenuView_android_headerBackground = 4;
 			
@@ -711,7 +675,6 @@ namespace VelreRex.Droid {
 			
 			public const int MenuView_subMenuArrow = 8;
 			
-			public static int[] NavigationView;
 			
 			public const int NavigationView_android_background = 0;
 			
@@ -733,7 +696,6 @@ namespace VelreRex.Droid {
 			
 			public const int NavigationView_menu = 4;
 			
-			public static int[] PopupWindow;
 			
 			public const int PopupWindow_android_popupAnimationStyle = 1;
 			
@@ -741,11 +703,9 @@ namespace VelreRex.Droid {
 			
 			public const int PopupWindow_overlapAnchor = 2;
 			
-			public static int[] PopupWindowBackgroundState;
 			
 			public const int PopupWindowBackgroundState_state_above_anchor = 0;
 			
-			public static int[] ProgressWheel;
 			
 			public const int ProgressWheel_ahBarColor = 3;
 			
@@ -771,13 +731,11 @@ namespace VelreRex.Droid {
 			
 			public const int ProgressWheel_ahTextSize = 2;
 			
-			public static int[] RecycleListView;
 			
 			public const int RecycleListView_paddingBottomNoButtons = 0;
 			
 			public const int RecycleListView_paddingTopNoTitle = 1;
 			
-			public static int[] RecyclerView;
 			
 			public const int RecyclerView_android_descendantFocusability = 1;
 			
@@ -791,15 +749,12 @@ namespace VelreRex.Droid {
 			
 			public const int RecyclerView_stackFromEnd = 5;
 			
-			public static int[] ScrimInsetsFrameLayout;
 			
 			public const int ScrimInsetsFrameLayout_insetForeground = 0;
 			
-			public static int[] ScrollingViewBehavior_Layout;
 			
 			public const int ScrollingViewBehavior_Layout_behavior_overlapTop = 0;
 			
-			public static int[] SearchView;
 			
 			public const int SearchView_android_focusable = 0;
 			
@@ -835,7 +790,6 @@ namespace VelreRex.Droid {
 			
 			public const int SearchView_voiceIcon = 12;
 			
-			public static int[] SegmentedControlOption;
 			
 			public const int SegmentedControlOption_lineColor = 1;
 			
@@ -845,7 +799,6 @@ namespace VelreRex.Droid {
 			
 			public const int SegmentedControlOption_segmentedControlOptionStyle = 0;
 			
-			public static int[] SnackbarLayout;
 			
 			public const int SnackbarLayout_android_maxWidth = 0;
 			
@@ -853,7 +806,6 @@ namespace VelreRex.Droid {
 			
 			public const int SnackbarLayout_maxActionInlineWidth = 2;
 			
-			public static int[] Spinner;
 			
 			public const int Spinner_android_dropDownWidth = 3;
 			
@@ -865,7 +817,6 @@ namespace VelreRex.Droid {
 			
 			public const int Spinner_popupTheme = 4;
 			
-			public static int[] SwitchCompat;
 			
 			public const int SwitchCompat_android_textOff = 1;
 			
@@ -895,7 +846,6 @@ namespace VelreRex.Droid {
 			
 			public const int SwitchCompat_trackTintMode = 7;
 			
-			public static int[] TabItem;
 			
 			public const int TabItem_android_icon = 0;
 			
@@ -903,7 +853,6 @@ namespace VelreRex.Droid {
 			
 			public const int TabItem_android_text = 2;
 			
-			public static int[] TabLayout;
 			
 			public const int TabLayout_tabBackground = 3;
 			
@@ -937,7 +886,6 @@ namespace VelreRex.Droid {
 			
 			public const int TabLayout_tabTextColor = 9;
 			
-			public static int[] TextAppearance;
 			
 			public const int TextAppearance_android_shadowColor = 5;
 			
@@ -959,7 +907,6 @@ namespace VelreRex.Droid {
 			
 			public const int TextAppearance_textAllCaps = 9;
 			
-			public static int[] TextInputLayout;
 			
 			public const int TextInputLayout_android_hint = 1;
 			
@@ -993,7 +940,6 @@ namespace VelreRex.Droid {
 			
 			public const int TextInputLayout_passwordToggleTintMode = 15;
 			
-			public static int[] Toolbar;
 			
 			public const int Toolbar_android_gravity = 0;
 			
@@ -1053,7 +999,6 @@ namespace VelreRex.Droid {
 			
 			public const int Toolbar_titleTextColor = 27;
 			
-			public static int[] View;
 			
 			public const int View_android_focusable = 1;
 			
@@ -1065,7 +1010,6 @@ namespace VelreRex.Droid {
 			
 			public const int View_theme = 4;
 			
-			public static int[] ViewBackgroundHelper;
 			
 			public const int ViewBackgroundHelper_android_background = 0;
 			
@@ -1073,7 +1017,6 @@ namespace VelreRex.Droid {
 			
 			public const int ViewBackgroundHelper_backgroundTintMode = 2;
 			
-			public static int[] ViewStubCompat;
 			
 			public const int ViewStubCompat_android_id = 0;
 			

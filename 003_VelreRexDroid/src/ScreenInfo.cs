@@ -4,6 +4,7 @@ using Android.Content.Res;
 using Android.Util;
 using Java.IO;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.Droid.ScreenInfo))]
 namespace VelreRex.Droid
 {
     public class ScreenInfo : IDevice

@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Net;
 using VelreRex.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.Droid.SendSmsToInvite))]
 namespace VelreRex.Droid
 {
     public class SendSmsToInvite : ISendSmsToInvite

@@ -6,6 +6,7 @@ using Xamarin.Forms;
 [assembly: Dependency(typeof(VelreRex.Droid.StatusBarImplementation))]
 namespace VelreRex.Droid
 {
+	using Models = global::Models;
 	public class StatusBarImplementation: Models.IStatusBar
 	{
 		public StatusBarImplementation()

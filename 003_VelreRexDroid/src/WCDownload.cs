@@ -18,6 +18,7 @@ using File = System.IO.File;
 using Xamarin.Forms;
 using System.Collections.Generic;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.Droid.WCDownload))]
 namespace VelreRex.Droid
 {
     /// <summary>

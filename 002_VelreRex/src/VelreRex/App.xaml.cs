@@ -179,17 +179,17 @@ namespace VelreRex
 
                 if (Device.RuntimePlatform.Equals(Device.Android))
                 {
-                    GeneralUtils.SetMainPage(new View.MarketingSlider());
+                    GeneralUtils.SetMainPage(new MarketingPage());
                 }
                 else
                 {
-                    GeneralUtils.SetMainPage(new View.MarketingSlider());
+                    GeneralUtils.SetMainPage(new MarketingPage());
                 }
             }
             else if (user.LoggedIn == 1 && user.Verified == 1 && user.DontShowWelcome == 0)
             {
                 CheckUserProfilePic();
-                GeneralUtils.SetMainPage(new View.WelcomeSlider());
+                GeneralUtils.SetMainPage(new Welcome());
             }
             else if (user.LoggedIn == 1 && user.Verified == 1 && user.DontShowWelcome == 1)
             {
@@ -355,11 +355,11 @@ namespace VelreRex
             {
                 if (Device.RuntimePlatform.Equals(Device.Android))
                 {
-                    await GeneralUtils.SetMainPage(new View.MarketingSlider());
+                    await GeneralUtils.SetMainPage(new MarketingPage());
                 }
                 else
                 {
-                    await GeneralUtils.SetMainPage(new View.MarketingSlider());
+                    await GeneralUtils.SetMainPage(new MarketingPage());
                 }
                 message.Message = Resx.AppResources.err_no_internet;
                 SendCancelMessage(message);
@@ -370,11 +370,11 @@ namespace VelreRex
             {
                 if (Device.RuntimePlatform.Equals(Device.Android))
                 {
-                    await GeneralUtils.SetMainPage(new View.MarketingSlider());
+                    await GeneralUtils.SetMainPage(new MarketingPage());
                 }
                 else
                 {
-                    await GeneralUtils.SetMainPage(new View.MarketingSlider());
+                    await GeneralUtils.SetMainPage(new MarketingPage());
                 }
                 message.Message = res.Message;
                 SendCancelMessage(message);

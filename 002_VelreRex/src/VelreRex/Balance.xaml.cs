@@ -13,21 +13,6 @@ namespace VelreRex
 {
     public partial class Balance : ContentPage
     {
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Grid brarevelListHeader;
-
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private ColumnDefinition cRU;
-
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Grid brarevelList;
-
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private Grid brarevelListFooter;
-
-        [System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private BrarevelFontLabel Label_Total_Value_footer;
-
         public string TotalCoins { get; set; }
 
         UserInfo userInfo = UserInfo.GetUserInfo();

@@ -193,7 +193,7 @@ namespace VelreRex
 						if (App.SyncLock)
 						{
 							App.SyncLock = false;
-							await GeneralUtils.SetMainPage(new NavigationPage(new ContactsPage())
+							await GeneralUtils.SetMainPage(new NavigationPage(new ContactsMainPage("Invite"))
 							{
 								BarBackgroundColor = Color.FromHex(App.BarBackgroundColor),
 								BarTextColor = App.BarTextColor

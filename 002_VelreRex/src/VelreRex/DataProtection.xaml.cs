@@ -21,11 +21,11 @@ namespace VelreRex
 
                if (Device.RuntimePlatform == "Android")
                {
-                    await GeneralUtils.SetMainPage(new MarketingSlider(isDashBoard: true));
+                    await GeneralUtils.SetMainPage(new MarketingPage(isDashBoard: true));
                }
                else if (Device.RuntimePlatform == "iOS")
                {
-                    await GeneralUtils.SetMainPage(new MarketingSlider(isDashBoard: true));
+                    await GeneralUtils.SetMainPage(new MarketingPage(isDashBoard: true));
                 }
 
            };

@@ -147,7 +147,7 @@ namespace VelreRex
                     }
                     else
                     {                                      
-                        await GeneralUtils.SetMainPage(new VelreRex.View.WelcomeSlider());
+                        await GeneralUtils.SetMainPage(new Welcome());
                     }
                 }
                 else if (response.Code.Equals(-1))

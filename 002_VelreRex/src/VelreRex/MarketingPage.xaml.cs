@@ -25,7 +25,8 @@ namespace VelreRex
         /// FillMarketingData reads CurrLang.
         /// </summary>
         UserInfo userInfo = UserInfo.GetUserInfo();
-        public MarketingPage()
+        // isDashBoard: passed true by the privacy pages' back buttons; the slider shows the same either way.
+        public MarketingPage(bool isDashBoard = false)
         {
             InitializeComponent();
             FillMarketingData();

@@ -75,7 +75,7 @@ namespace VelreRex.Droid.Broadcast
             foreach (string files in App.downloadItem) {
                 int NotificationId = int.Parse (DateTime.Now.ToString ("hhmmssfff")) + App.downloadItem.IndexOf (files);
                 var notificationBuilder = new Android.App.Notification.Builder (ccc)
-                    .SetSmallIcon (Resource.Drawable.logo2)
+                    .SetSmallIcon (Resource.Drawable.logo)
                     .SetContentTitle (files)
                     .SetContentText ("OnReceive")
                     .SetAutoCancel (true)

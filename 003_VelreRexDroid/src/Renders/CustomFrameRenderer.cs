@@ -1,13 +1,12 @@
 using Android.Content;
 using Android.Views;
 using VelreRex.Droid.Renders;
-using VelreRex.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
 using Color = Android.Graphics.Color;
 
-
+[assembly: ExportRenderer(typeof(VelreRex.Renders.CustomFrame), typeof(CustomFrameRenderer))]
 namespace VelreRex.Droid.Renders
 {
 	public class CustomFrameRenderer : VisualElementRenderer<Frame> {
@@ -17,7 +16,7 @@ namespace VelreRex.Droid.Renders
             
 			// Replaces the native frame background with the shadow drawable each time the element
 			// changes, including when it is detached.
-			SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.shadow));
+			SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.customFrameShape));
    
 
 		}

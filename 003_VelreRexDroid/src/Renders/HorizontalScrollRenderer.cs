@@ -4,6 +4,7 @@ using VelreRex.Droid.Renders;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(VelreRex.Renders.HorizontalScroll), typeof(HorizontalScrollRenderer))]
 namespace VelreRex.Droid.Renders
 {
     public class HorizontalScrollRenderer : ScrollViewRenderer

@@ -64,7 +64,7 @@ namespace VelreRex.Droid.Services
                     // range) plus the list index. Entries missing from downloadItem get index -1.
                     int NotificationId = int.Parse (DateTime.Now.ToString ("hhmmssfff")) + App.downloadItem.IndexOf (files);
                     var notificationBuilder2 = new Android.App.Notification.Builder (ccc)
-                        .SetSmallIcon (Resource.Drawable.logo2)
+                        .SetSmallIcon (Resource.Drawable.logo)
                         .SetContentTitle (files)
                         .SetContentText ("Download Failed")
                         .SetAutoCancel (true)
@@ -109,7 +109,7 @@ namespace VelreRex.Droid.Services
 
                     var notificationBuilder = new NotificationCompat.Builder (ctx);
                     notificationBuilder
-                        .SetSmallIcon (Resource.Drawable.logo2)
+                        .SetSmallIcon (Resource.Drawable.logo)
                         .SetContentTitle (fileName)
                         .SetContentText ("Download in progress")
                         .SetAutoCancel (true)

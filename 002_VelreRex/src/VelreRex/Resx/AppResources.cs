@@ -3524,5 +3524,215 @@ namespace VelreRex.Resx {
                 return ResourceManager.GetString("pg_welcome_scr10_thank_you", resourceCulture);
             }
         }
+        
+        internal static string attend_webinars {
+            get {
+                return ResourceManager.GetString("attend_webinars", resourceCulture);
+            }
+        }
+        
+        internal static string backoffice {
+            get {
+                return ResourceManager.GetString("backoffice", resourceCulture);
+            }
+        }
+        
+        internal static string btn_buy_now {
+            get {
+                return ResourceManager.GetString("btn_buy_now", resourceCulture);
+            }
+        }
+        
+        internal static string elearn {
+            get {
+                return ResourceManager.GetString("elearn", resourceCulture);
+            }
+        }
+        
+        internal static string exclusive_member_benefits {
+            get {
+                return ResourceManager.GetString("exclusive_member_benefits", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_become_member_title {
+            get {
+                return ResourceManager.GetString("lbl_become_member_title", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_brarevel_download {
+            get {
+                return ResourceManager.GetString("lbl_brarevel_download", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_brarevel_membership {
+            get {
+                return ResourceManager.GetString("lbl_brarevel_membership", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_brarevel_membership_13 {
+            get {
+                return ResourceManager.GetString("lbl_brarevel_membership_13", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_brarevel_membership_more {
+            get {
+                return ResourceManager.GetString("lbl_brarevel_membership_more", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_brarevel_membership_pres {
+            get {
+                return ResourceManager.GetString("lbl_brarevel_membership_pres", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_brarevel_membership_pres1 {
+            get {
+                return ResourceManager.GetString("lbl_brarevel_membership_pres1", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_brarevel_membership_pres2 {
+            get {
+                return ResourceManager.GetString("lbl_brarevel_membership_pres2", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_brarevel_membership_terms {
+            get {
+                return ResourceManager.GetString("lbl_brarevel_membership_terms", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_brarevel_membership_terms2 {
+            get {
+                return ResourceManager.GetString("lbl_brarevel_membership_terms2", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_congrats_desc {
+            get {
+                return ResourceManager.GetString("lbl_congrats_desc", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_congrats_inner_txt {
+            get {
+                return ResourceManager.GetString("lbl_congrats_inner_txt", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_congrats_ios {
+            get {
+                return ResourceManager.GetString("lbl_congrats_ios", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_congrats_msg_sub {
+            get {
+                return ResourceManager.GetString("lbl_congrats_msg_sub", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_congrats_tiltle {
+            get {
+                return ResourceManager.GetString("lbl_congrats_tiltle", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_congrats_title_sub {
+            get {
+                return ResourceManager.GetString("lbl_congrats_title_sub", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_conguralations_txt {
+            get {
+                return ResourceManager.GetString("lbl_conguralations_txt", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_conguralations_x {
+            get {
+                return ResourceManager.GetString("lbl_conguralations_x", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_coreline_activated {
+            get {
+                return ResourceManager.GetString("lbl_coreline_activated", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_coreline_completed {
+            get {
+                return ResourceManager.GetString("lbl_coreline_completed", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_long_brarevel_member {
+            get {
+                return ResourceManager.GetString("lbl_long_brarevel_member", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_skills_activated {
+            get {
+                return ResourceManager.GetString("lbl_skills_activated", resourceCulture);
+            }
+        }
+        
+        internal static string lbl_skills_completed {
+            get {
+                return ResourceManager.GetString("lbl_skills_completed", resourceCulture);
+            }
+        }
+        
+        internal static string maximize_earnings {
+            get {
+                return ResourceManager.GetString("maximize_earnings", resourceCulture);
+            }
+        }
+        
+        internal static string monthly_value_packs {
+            get {
+                return ResourceManager.GetString("monthly_value_packs", resourceCulture);
+            }
+        }
+        
+        internal static string page_experience_more {
+            get {
+                return ResourceManager.GetString("page_experience_more", resourceCulture);
+            }
+        }
+        
+        internal static string upgrade_your_package {
+            get {
+                return ResourceManager.GetString("upgrade_your_package", resourceCulture);
+            }
+        }
+        
+        internal static string view_my_life_insurance {
+            get {
+                return ResourceManager.GetString("view_my_life_insurance", resourceCulture);
+            }
+        }
+        
+        internal static string view_my_range {
+            get {
+                return ResourceManager.GetString("view_my_range", resourceCulture);
+            }
+        }
+        
+        internal static string your_live_seminars {
+            get {
+                return ResourceManager.GetString("your_live_seminars", resourceCulture);
+            }
+        }
     }
 }

@@ -2,13 +2,14 @@ using Android.Content;
 using Android.Content.Res;
 using Android.Graphics.Drawables;
 using Android.Widget;
-using VelreRex.Android;
+using VelreRex;
+using VelreRex.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Android.Graphics;
 
 [assembly: ExportRenderer (typeof (NoBorderEntry), typeof (NoBorderEntryWhiteTintRenderer))]
-namespace VelreRex.Android
+namespace VelreRex.Droid
 {
 	class NoBorderEntryWhiteTintRenderer : EntryRenderer
 	{		
