@@ -21,6 +21,7 @@
 //   POST logs/CheckLogEnableRequest | logs/AppLogsAttachment (multipart, part "file")
 //   POST feedback/SendFeedback             (multipart, optional part "image")
 //   POST backoffice/GetBrarevelCoins | GetValuePackProducts | GetBRAREVELPackProducts | GetGoldPackProducts
+//   POST backoffice/GetBrarevelSummary
 //   POST backoffice/GetBRAREVELPack | GetGoldPack   (E0062 unless a test called State.RecordPurchase)
 //   POST gaming/GetBrarevelJourney | GetMyTeamJourney | TeamMemberJourney | ChangeTeamRule
 //   POST gaming/ChangeCustomerStatus | GetCustomerProfileImages
@@ -390,6 +391,20 @@ public static class ServerHost
                 ["MemberName"] = $"{x.FirstName} {x.LastName}", ["Description"] = $"{x.UserName} joined your team", ["Quantity"] = st.CoinsPerMember.ToString(),
                 ["SmallImageURL"] = Image(c, x.ProfilePic), ["MediumImageURL"] = Image(c, x.ProfilePic), ["LargeImageURL"] = Image(c, x.ProfilePic), ["FrameName"] = x.FrameName ?? "",
             }).ToList();
+            return r;
+        });
+
+        // The account balances: earnings are the coins of the members placed directly; the other accounts
+        // are kept on the member (0 until a test sets them). The business figures come from the journey.
+        User("backoffice/GetBrarevelSummary", (q, m, c) =>
+        {
+            var j = st.Journey(m, Base(c));
+            var r = Ok();
+            r["BRAREVELAccount"] = new[] { new Dictionary<string, object> {
+                ["OnlineAccountBalance"] = m.OnlineBalance.ToString("0.00"), ["EarningAccountBalance"] = (st.Team(m, null).Count * st.CoinsPerMember).ToString("0.00"),
+                ["OwnershipAccountBalance"] = m.OwnershipBalance.ToString("0.00"), ["BonousAccountBalance"] = m.BonusBalance.ToString("0.00") } };
+            r["BRAREVELBusiness"] = new[] { new Dictionary<string, object> {
+                ["LeftTeamSize"] = j["LeftCount"], ["RightTeamSize"] = j["RightCount"], ["LeftRankPoints"] = j["Left_RP"], ["RightRankPoints"] = j["Right_RP"], ["CurrentRank"] = j["RankTitle"] } };
             return r;
         });
 

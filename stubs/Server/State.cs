@@ -33,6 +33,9 @@ public class Member
     public string ProfilePic { get; set; } = "profile.png";         // file under files/images
     public string FrameName { get; set; } = "frame1.png";
     public bool CanSendLogs { get; set; }
+    public decimal OnlineBalance { get; set; }
+    public decimal OwnershipBalance { get; set; }
+    public decimal BonusBalance { get; set; }
     public string ResetToken { get; set; }
     public string TokenID { get; set; }
     public string DeviceID { get; set; }
