@@ -25,6 +25,13 @@ namespace VelreRex.iOS
         public static Action BackgroundSessionCompletionHandler;
         LongRunningContactLoadService longRunningContactLoad;
 
+        public override bool FinishedLaunching(UIApplication app, NSDictionary options)
+        {
+            global::Xamarin.Forms.Forms.Init();
+            LoadApplication(new App());
+            return base.FinishedLaunching(app, options);
+        }
+
         public override void HandleEventsForBackgroundUrl(UIApplication application, string sessionIdentifier, Action completionHandler)
         {
             // The handler is kept so the background download code can call it once its session's
@@ -156,7 +163,6 @@ namespace VelreRex.iOS
             var pushResult = await sc.SimplePush();
             var message = new SyncPuchMessage()
             {
-                PushResult = (global::Models.ResponseStatus)pushResult
             };
 
             // Subscribers may touch the UI, so the result is sent on the main thread.

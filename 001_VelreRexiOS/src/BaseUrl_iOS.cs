@@ -1,6 +1,7 @@
 using VelreRex.iOS;
 using System;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.iOS.BaseUrl_iOS))]
 namespace VelreRex.iOS
 {
     public class BaseUrl_iOS : IBaseUrl
@@ -14,5 +15,9 @@ namespace VelreRex.iOS
                 return Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
         }
+        public string Get() { return "file://" + BaseDir + "/"; }
+        public string GetBasePath() { return BaseDir; }
+        public bool isExistImage(string imageName) { return System.IO.File.Exists(System.IO.Path.Combine(BaseDir, imageName + ".png")); }
+        public string GetImagePathByName(string imageName) { return isExistImage(imageName) ? System.IO.Path.Combine(BaseDir, imageName + ".png") : null; }
     }
 }

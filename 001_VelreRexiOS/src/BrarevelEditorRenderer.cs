@@ -1,7 +1,6 @@
 using UIKit;
 using Foundation;
 using CoreGraphics;
-using Messaging;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
 using Renders;

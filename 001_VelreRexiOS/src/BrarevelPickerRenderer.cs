@@ -15,10 +15,9 @@ namespace VelreRex.iOS
         {
             base.OnElementChanged(e);
 
-            // Casts to CustomPicker and throws if the element is any other picker type. A null
+            // Casts to BrarevelPicker and throws if the element is any other picker type. A null
             // Element also throws here.
-            var labelView = (CustomPicker)Element;
-            labelView.ListToolBar.SetItemTextAttributes(new UITextAttributes { Font = UIFont.SystemFontOfSize(13f) }, UIControlState.Normal);
+            var labelView = (BrarevelPicker)Element;
 
             if (Control != null)
             {

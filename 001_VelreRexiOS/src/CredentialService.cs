@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
-using Xamarin.Auth;
 using UIKit;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.iOS.CredentialService))]
 namespace VelreRex.iOS
 {
     public class CredentialService : ICredentialService
@@ -15,6 +15,8 @@ namespace VelreRex.iOS
                 return UIDevice.CurrentDevice.IdentifierForVendor.AsString();
             }
         }
+        public string GetUniqueID(string deviceId) { return DeviceId; }
+        public string GetSecureAndroidId() { return DeviceId; }
 
         /// <summary>
         /// Does nothing, so credentials passed here are not kept.

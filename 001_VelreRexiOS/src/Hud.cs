@@ -1,6 +1,7 @@
 using Models;
 using BigTed;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.iOS.Hud))]
 namespace VelreRex.iOS
 {
     public class Hud : IHud

@@ -13,5 +13,7 @@ namespace VelreRex.iOS
         public void SetLocale(CultureInfo ci)
         {
         }
+        public CultureInfo GetCurrentCultureInfo() { return GetCultureInfoByLangCode(CultureInfo.CurrentUICulture.Name == "" ? "en" : CultureInfo.CurrentUICulture.TwoLetterISOLanguageName); }
+        public CultureInfo GetCultureInfoByLangCode(string code) { try { return new CultureInfo(code); } catch (CultureNotFoundException) { return new CultureInfo("en"); } }
     }
 }

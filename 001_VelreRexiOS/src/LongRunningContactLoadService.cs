@@ -12,6 +12,11 @@ namespace VelreRex.iOS
 
         CancellationTokenSource _cts;
 
+        public void Start()
+        {
+            _taskId = UIApplication.SharedApplication.BeginBackgroundTask(OnExpiration);
+        }
+
         public void Stop()
         {
             MessagingCenter.Send<VelreRex.Messages.CancelledMessage>(new VelreRex.Messages.CancelledMessage(), "CancelledMessage");

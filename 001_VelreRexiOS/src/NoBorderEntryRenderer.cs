@@ -3,7 +3,7 @@ using Xamarin.Forms.Platform.iOS;
 using Foundation;
 using UIKit;
 
-[assembly: ExportRenderer(typeof(RowEntry), typeof(VelreRex.iOS.NoBorderEntryRenderer))]
+[assembly: ExportRenderer(typeof(NoBorderEntry), typeof(VelreRex.iOS.NoBorderEntryRenderer))]
 namespace VelreRex.iOS
 {
     public class NoBorderEntryRenderer : EntryRenderer

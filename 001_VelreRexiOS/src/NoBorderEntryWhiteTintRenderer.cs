@@ -1,7 +1,6 @@
 using UIKit;
 using Foundation;
 using CoreGraphics;
-using Messaging;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
 using Renders;
@@ -9,7 +8,7 @@ using Renders;
 
 
 
-[assembly: ExportRenderer(typeof(RowEntryForFilter), typeof(VelreRex.iOS.NoBorderEntryWhiteTintRenderer))]
+[assembly: ExportRenderer(typeof(NoBorderEntry), typeof(VelreRex.iOS.NoBorderEntryWhiteTintRenderer))]
 namespace VelreRex.iOS
 {
     public class NoBorderEntryWhiteTintRenderer : EntryRenderer

@@ -4,6 +4,7 @@ using System.Net;
 using Foundation;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.iOS.OpenRenroTorApp))]
 namespace VelreRex.iOS
 {
 	public class OpenRenroTorApp : IOpenRenroTorApp

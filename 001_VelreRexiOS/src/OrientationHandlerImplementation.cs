@@ -2,6 +2,7 @@ using Xamarin.Forms;
 using UIKit;
 using Foundation;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.iOS.OrientationHandlerImplementation))]
 namespace VelreRex.iOS
 {
     public class OrientationHandlerImplementation : IOrientationHandler

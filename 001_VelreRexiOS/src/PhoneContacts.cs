@@ -7,6 +7,7 @@ using Foundation;
 using Xamarin.Contacts;
 using System.Linq;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.iOS.PhoneContacts))]
 namespace VelreRex.iOS
 {
     public class PhoneContacts : global::Models.IPoneContacts
@@ -41,7 +42,7 @@ namespace VelreRex.iOS
                     && contact.Phones.Any() == true
                     && contact.Phones.First() != null
                     && contact.Phones.First().Number != null)
-                        _userContacts.Add(new UserContacts(contact.Id, contact.DisplayName, contact.Phones.First().Number, 0));
+                        _userContacts.Add(new UserContacts { NativeId = contact.Id, ContactName = contact.DisplayName, MobileNumber = contact.Phones.First().Number });
                 }
             }
 

@@ -7,7 +7,7 @@ using ImageCircle.Forms.Plugin.iOS;
 using Xamarin.Contacts;
 using VelreRex.iOS;
 
-
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.iOS.PhotoPicker))]
 namespace VelreRex.iOS
 {
     public class PhotoPicker : IPhotoPicker
@@ -35,5 +35,8 @@ namespace VelreRex.iOS
             this.documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             this.libraryPath = System.IO.Path.Combine(documentsPath, "..", "Library");
         }
+        public byte[] GetImage() { return _imageContent; }
+        public byte[] SaveImage(string path) { return ImageContent = System.IO.File.ReadAllBytes(path); }
+        public byte[] ImageSize(string path) { return ImageContent = System.IO.File.ReadAllBytes(path); }
     }
 }

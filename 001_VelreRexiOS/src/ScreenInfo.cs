@@ -2,6 +2,7 @@ using UIKit;
 using CoreGraphics;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(VelreRex.iOS.ScreenInfo))]
 namespace VelreRex.iOS
 {
     public class ScreenInfo : IDevice
@@ -22,5 +23,7 @@ namespace VelreRex.iOS
 
             _screen = new CGRect(0, 0, uiWidth, uiHeight);
         }
+        public System.Collections.Generic.Dictionary<string, string> GetScreenSize() { return new System.Collections.Generic.Dictionary<string, string> { { "Width", screenRect.Width.ToString() }, { "Height", screenRect.Height.ToString() } }; }
+        public bool IsRooted() { return false; }
     }
 }

@@ -8,6 +8,7 @@ using Models;
 using VelreRex.Interfaces;
 using Newtonsoft.Json;
 
+[assembly: Xamarin.Forms.Dependency(typeof(VelreRex.iOS.WCDownload))]
 namespace VelreRex.iOS
 {
     public class WCDownload : VelreRex.Interfaces.IWebClient
@@ -55,7 +56,7 @@ namespace VelreRex.iOS
                 // not seen here.
                 Task.Run(async () =>
                 {
-                    await client.DownloadFileTaskAsyncNew(saveLocation, urlToDownload, fileName);
+                    await client.DownloadFileTaskAsync(urlToDownload, Path.Combine(saveLocation, fileName));
                 });
             }
         }

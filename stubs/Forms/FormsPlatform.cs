@@ -65,8 +65,6 @@ namespace Stubs
             app.PropertyChanged += OnAppPropertyChanged;
             app.ModalPushed += OnModal;
             app.ModalPopped += OnModal;
-            app.PageAppearing += OnPageAppearing;
-            app.PageDisappearing += OnPageDisappearing;
             Refresh();
         }
 
@@ -76,18 +74,15 @@ namespace Stubs
             if (app == null) return;
             foreach (Page page in visible.AsEnumerable().Reverse().ToList()) page.SendDisappearing();
             visible = new List<Page>();
-            foreach (Page page in watched) page.PropertyChanged -= OnContainerChanged;
-            watched.Clear();
+            foreach (Page page in watched.ToList()) Unwatch(page);
             app.PropertyChanged -= OnAppPropertyChanged;
             app.ModalPushed -= OnModal;
             app.ModalPopped -= OnModal;
-            app.PageAppearing -= OnPageAppearing;
-            app.PageDisappearing -= OnPageDisappearing;
             app = null;
         }
 
-        static void OnPageAppearing(object sender, Page page) => PageAppeared?.Invoke(page);
-        static void OnPageDisappearing(object sender, Page page) => PageDisappeared?.Invoke(page);
+        static void OnPageAppearing(object sender, EventArgs e) => PageAppeared?.Invoke((Page)sender);
+        static void OnPageDisappearing(object sender, EventArgs e) => PageDisappeared?.Invoke((Page)sender);
         static void OnModal(object sender, EventArgs e) => Refresh();
 
         static void OnAppPropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -115,7 +110,9 @@ namespace Stubs
             var now = new List<Page>();
             IReadOnlyList<Page> modals = app.NavigationProxy.ModalStack;
             Collect(modals.Count > 0 ? modals[modals.Count - 1] : app.MainPage, now);
-            foreach (Page page in visible.AsEnumerable().Reverse().Where(p => !now.Contains(p)).ToList()) page.SendDisappearing();
+            List<Page> gone = visible.AsEnumerable().Reverse().Where(p => !now.Contains(p)).ToList();
+            foreach (Page page in gone) page.SendDisappearing();
+            foreach (Page page in gone) Unwatch(page);
             foreach (Page page in now) page.IsPlatformEnabled = true;
             List<Page> before = visible;
             visible = now;
@@ -126,15 +123,14 @@ namespace Stubs
         {
             if (page == null) return;
             into.Add(page);
+            Watch(page);
             if (page is FlyoutPage flyout)
             {
-                Watch(page);
                 Collect(flyout.Flyout, into);
                 Collect(flyout.Detail, into);
             }
             else if (page is IPageContainer<Page> container)
             {
-                Watch(page);
                 Collect(container.CurrentPage, into);
             }
         }
@@ -144,6 +140,16 @@ namespace Stubs
             if (watched.Contains(page)) return;
             watched.Add(page);
             page.PropertyChanged += OnContainerChanged;
+            page.Appearing += OnPageAppearing;
+            page.Disappearing += OnPageDisappearing;
+        }
+
+        static void Unwatch(Page page)
+        {
+            watched.Remove(page);
+            page.PropertyChanged -= OnContainerChanged;
+            page.Appearing -= OnPageAppearing;
+            page.Disappearing -= OnPageDisappearing;
         }
     }
 }

@@ -4,7 +4,7 @@ using UIKit;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
 
-[assembly: ExportRenderer(typeof(HorizontalScrollView), typeof(HorizontalScrollRenderer))]
+[assembly: ExportRenderer(typeof(VelreRex.Renders.HorizontalScroll), typeof(HorizontalScrollRenderer))]
 namespace VelreRex.iOS.Renders
 {
     /// <summary>
