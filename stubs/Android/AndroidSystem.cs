@@ -44,7 +44,6 @@ namespace Stubs
         public static Android.App.Application Start(Assembly app)
         {
             MainLoop.Attach();
-            Directory.CreateDirectory(Path.Combine(Home, "Documents"));
             var context = new Android.App.Application();
             Android.App.Application.Context = context;
             Type launcher = app.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);

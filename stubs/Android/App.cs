@@ -67,6 +67,9 @@ namespace Android.App
     /// <summary>The application context; created when the app's process starts.</summary>
     public class Application : ContextWrapper
     {
+        /// <summary>The process starts: the app's documents folder exists from now on.</summary>
+        public Application() { System.IO.Directory.CreateDirectory(System.IO.Path.Combine(AndroidSystem.Home, "Documents")); }
+
         public static Context Context { get; internal set; }
     }
 

@@ -2,13 +2,10 @@ using Android.Content;
 using Android.Content.Res;
 using Android.Graphics.Drawables;
 using Android.Widget;
-using VelreRex;
-using VelreRex.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Android.Graphics;
 
-[assembly: ExportRenderer (typeof (NoBorderEntry), typeof (NoBorderEntryRenderer))]
 namespace VelreRex.Droid
 {
 	internal class NoBorderEntryRenderer : EntryRenderer
