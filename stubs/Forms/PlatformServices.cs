@@ -35,7 +35,9 @@ namespace Stubs
         public void StartTimer(TimeSpan interval, Func<bool> callback) => MainLoop.StartTimer(interval, callback);
         public Ticker CreateTicker() => new LoopTicker();
 
-        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies().Union(extra).ToArray();
+        // The phone holds one head: the loaded assemblies built on another platform's API are left out.
+        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies()
+            .Where(a => !a.GetReferencedAssemblies().Any(n => n.Name == "Mono.Android" || n.Name == "Xamarin.iOS")).Union(extra).ToArray();
 
         public void OpenUriAction(Uri uri) { lock (Phone.OpenedUris) Phone.OpenedUris.Add(uri.ToString()); }
 
