@@ -17,7 +17,7 @@ namespace VelreRex
 {
     public partial class DownloadsPage : ContentPage
     {
-        static readonly string DownloadBaseUrl = Environment.GetEnvironmentVariable("VELREREX_FILES") ?? "https://www.files-portal.example/assets/Stuff/";
+        readonly string DownloadBaseUrl = Environment.GetEnvironmentVariable("VELREREX_FILES") ?? "https://www.files-portal.example/assets/Stuff/";
 
         List<DownloadsData> downloadsData = new List<DownloadsData>();
         List<LanguageFilterData> languageFilterData = new List<LanguageFilterData>();
