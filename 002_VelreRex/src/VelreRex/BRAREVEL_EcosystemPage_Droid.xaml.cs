@@ -1,32 +1,9 @@
-using Xamarin.Forms;
-
 namespace VelreRex
 {
-    public partial class BRAREVEL_EcosystemPage_Droid : ContentPage
+    /// <summary>
+    /// The Android variant shows the same content as BRAREVEL_EcosystemPage.
+    /// </summary>
+    public class BRAREVEL_EcosystemPage_Droid : BRAREVEL_EcosystemPage
     {
-        public BRAREVEL_EcosystemPage_Droid()
-        {
-            InitializeComponent();
-
-            var url = DependencyService.Get<IBaseUrl>().Get();
-            local.Source = url + "Content/BRAREVEL_Ecosystem.html";
-        }
-
-        /// <summary>
-        /// Handle back button click of hardware / software
-        /// </summary>
-        protected override bool OnBackButtonPressed()
-        {
-            try
-            {
-                (Xamarin.Forms.Application.Current.MainPage as MasterDetailPage).Detail = new NavigationPage(new Dashboard()) { BarTextColor = App.BarTextColor };
-                return true;
-            }
-            catch (System.Exception)
-            {
-            }
-
-            return base.OnBackButtonPressed();
-        }
     }
 }
