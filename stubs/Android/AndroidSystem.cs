@@ -33,6 +33,9 @@ namespace Stubs
 
         public static HashSet<string> GrantedPermissions { get; } = new HashSet<string>();
 
+        /// <summary>Files on the phone's system partition (e.g. "/system/xbin/su" on a rooted phone); the app's own files live under HOME.</summary>
+        public static HashSet<string> SystemFiles { get; } = new HashSet<string>();
+
         /// <summary>Set once the app listens for pushes (Pushy.Listen).</summary>
         public static bool PushListening { get; internal set; }
 

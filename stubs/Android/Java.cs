@@ -52,7 +52,7 @@ namespace Java.IO
 
         public string Path { get; }
         public string AbsolutePath => System.IO.Path.GetFullPath(Path);
-        public bool Exists() => System.IO.File.Exists(Path) || Directory.Exists(Path);
+        public bool Exists() => AbsolutePath.StartsWith(Stubs.AndroidSystem.Home) ? System.IO.File.Exists(Path) || Directory.Exists(Path) : Stubs.AndroidSystem.SystemFiles.Contains(Path);
     }
 
     public class IOException : Java.Lang.Exception

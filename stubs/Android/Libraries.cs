@@ -1,5 +1,5 @@
 // Stand-in for the Android libraries the app uses: the Pushy SDK (ME.Pushy.Sdk: a device token made
-// for this device; pushes arrive through Stubs.AndroidSystem.Push), AndroidHUD (the progress overlay)
+// for this device, none offline; pushes arrive through Stubs.AndroidSystem.Push), AndroidHUD (the progress overlay)
 // and Xamarin.Mobile's Xamarin.Contacts (the address book, read from Stubs.Phone.AddressBook).
 using System.Collections;
 using System.Collections.Generic;
@@ -12,8 +12,8 @@ namespace ME.Pushy.Sdk
 {
     public static class Pushy
     {
-        /// <summary>The device token: 22 hex digits made for this device.</summary>
-        public static string Register(Context context) => AndroidSystem.DeviceHex("pushy", 22);
+        /// <summary>The device token: 22 hex digits made for this device; without a network (airplane mode) Pushy's servers cannot be reached.</summary>
+        public static string Register(Context context) => Phone.AirplaneMode ? throw new Util.Exceptions.PushyException("Unable to resolve host \"api.pushy.me\"") : AndroidSystem.DeviceHex("pushy", 22);
 
         public static void Listen(Context context) => AndroidSystem.PushListening = true;
     }

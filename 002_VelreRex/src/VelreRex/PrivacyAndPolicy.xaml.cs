@@ -41,12 +41,9 @@ namespace VelreRex
           
         }
 
-        /// <summary>
-        /// Only works when this page was pushed modally.
-        /// </summary>
         async void RedirectTo(object sender, EventArgs e)
         {
-            await this.Navigation.PopModalAsync(true);
+            await GeneralUtils.SetMainPage(new MarketingPage(isDashBoard: true));
         }
     }
 }
