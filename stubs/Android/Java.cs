@@ -52,6 +52,7 @@ namespace Java.IO
 
         public string Path { get; }
         public string AbsolutePath => System.IO.Path.GetFullPath(Path);
+        /// <summary>The app's files (under HOME) are real files; any other path is on the phone's system partition (AndroidSystem.SystemFiles), not this machine's.</summary>
         public bool Exists() => AbsolutePath.StartsWith(Stubs.AndroidSystem.Home) ? System.IO.File.Exists(Path) || Directory.Exists(Path) : Stubs.AndroidSystem.SystemFiles.Contains(Path);
     }
 

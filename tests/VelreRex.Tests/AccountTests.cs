@@ -27,7 +27,6 @@ namespace VelreRex.Tests
             StartDroid();
         }
 
-        /// <summary>The marketing slider's page that holds the sign-up and log-in buttons, or the slider itself.</summary>
         static Page Marketing() => FormsPlatform.VisiblePages.OfType<MarketingPage>().Single();
 
         LoginPage OpenLogin()
@@ -45,7 +44,7 @@ namespace VelreRex.Tests
             return WaitForPage<SignupPage>();
         }
 
-        static void Type(Page page, params (string Name, string Text)[] entries)
+        static void Enter(Page page, params (string Name, string Text)[] entries)
         {
             foreach (var (name, text) in entries) Find<Entry>(page, name).Text = text;
         }
@@ -53,7 +52,7 @@ namespace VelreRex.Tests
         void LogIn(string user, string password)
         {
             LoginPage login = WaitForPage<LoginPage>();
-            Type(login, ("username", user), ("password", password));
+            Enter(login, ("username", user), ("password", password));
             Click(ButtonWithText(login, Text("login_enter_btn")));
         }
 
@@ -170,13 +169,13 @@ namespace VelreRex.Tests
         public void ANewUserSignsUpWithAnInvitersGiftCodeAndIsAskedToVerifyTheEmail()
         {
             SignupPage page = OpenSignup();
-            Type(page, ("gift_code", " WELCOME 1 "));
+            Enter(page, ("gift_code", " WELCOME 1 "));
             Click(ButtonWithText(page, "Go"));
             Pump(() => Find<Label>(page, "mobile_no").Text == "447700900123");
             Assert.Equal("Vera Rex (velrerex)", Find<Label>(page, "invited_by").Text);
             Assert.Equal("United Kingdom", Find<Label>(page, "picker_country_lbl").Text);
 
-            Type(page, ("first_name", "Nina"), ("last_name", "Nova"), ("username", "nina nova"), ("email", "nina@example.com"), ("password", "Nova#2024"), ("password_confirm", "Nova#2024"));
+            Enter(page, ("first_name", "Nina"), ("last_name", "Nova"), ("username", "nina nova"), ("email", "nina@example.com"), ("password", "Nova#2024"), ("password_confirm", "Nova#2024"));
             Assert.False(Find<Button>(page, "btn_signup").IsVisible);
             TapHandler(page, "ToggleSwitch");
             Assert.True(Find<Button>(page, "btn_signup").IsVisible);
@@ -202,19 +201,19 @@ namespace VelreRex.Tests
             Assert.Equal(Errors("err_gift_code", "err_first_name", "err_last_name", "err_username", "err_enter_valid_email", "err_password", "err_confirm_password", "err_country"),
                 AlertAfter(() => Click(signup)).Message);
 
-            Assert.Equal(Text("E0002"), AlertAfter(() => { Type(page, ("gift_code", "NOPE99")); Click(ButtonWithText(page, "Go")); }).Message);
-            Type(page, ("first_name", "Nina"), ("last_name", "Nova"), ("username", "ni_a"), ("email", "nina@"), ("password", "x"), ("password_confirm", "x"));
+            Assert.Equal(Text("E0002"), AlertAfter(() => { Enter(page, ("gift_code", "NOPE99")); Click(ButtonWithText(page, "Go")); }).Message);
+            Enter(page, ("first_name", "Nina"), ("last_name", "Nova"), ("username", "ni_a"), ("email", "nina@"), ("password", "x"), ("password_confirm", "x"));
             Assert.Equal(Errors("err_username_lenght", "err_username_pattern", "err_email_pattern", "err_country"), AlertAfter(() => Click(signup)).Message);
 
-            Type(page, ("gift_code", SeedGiftCode));
+            Enter(page, ("gift_code", SeedGiftCode));
             Click(ButtonWithText(page, "Go"));
             Pump(() => Find<Label>(page, "picker_country_lbl").Text == "United Kingdom");
-            Type(page, ("username", "ninanova"), ("email", "nina@example.com"), ("password", "Nova#2024"), ("password_confirm", "Nova#2025"));
+            Enter(page, ("username", "ninanova"), ("email", "nina@example.com"), ("password", "Nova#2024"), ("password_confirm", "Nova#2025"));
             Assert.Equal(Text("err_password_nomatch") + "\n", AlertAfter(() => Click(signup)).Message);
-            Type(page, ("password", "Nova2024"), ("password_confirm", "Nova2024"));
+            Enter(page, ("password", "Nova2024"), ("password_confirm", "Nova2024"));
             Assert.Equal(Text("err_confirm_password_pattern") + "\n", AlertAfter(() => Click(signup)).Message);
 
-            Type(page, ("username", "velrerex"), ("password", "Nova#2024"), ("password_confirm", "Nova#2024"));
+            Enter(page, ("username", "velrerex"), ("password", "Nova#2024"), ("password_confirm", "Nova#2024"));
             Assert.Equal(Text("E0004"), AlertAfter(() => Click(signup)).Message);
             Assert.IsType<SignupPage>(FormsPlatform.CurrentPage);
             lock (State) Assert.Single(State.Members);
@@ -277,9 +276,9 @@ namespace VelreRex.Tests
             Button send = ButtonWithText(page, Text("lbl_reset_password"));
 
             Assert.Equal((Text("err_title"), Text("placeholder_enter_username")), Pair(AlertAfter(() => Click(send))));
-            Type(page, ("username", "nobody"));
+            Enter(page, ("username", "nobody"));
             Assert.Equal(("Error", Text("E0006")), Pair(AlertAfter(() => Click(send))));
-            Type(page, ("username", " velre rex "));
+            Enter(page, ("username", " velre rex "));
             Assert.Equal(("OK", Text("msg_resent_password_link")), Pair(AlertAfter(() => Click(send))));
             Assert.NotNull(State.FindMember(SeedUser).ResetToken);
 
@@ -337,7 +336,8 @@ namespace VelreRex.Tests
 
             Dialog expired = AlertAfter(() => TapMenu("pg_my_team"));
             Assert.Equal((Text("err_title"), Text("E0061")), Pair(expired));
-            Assert.IsType<LoginPage>(FormsPlatform.CurrentPage);
+            Assert.IsType<LoginPage>(expired.Page);
+            WaitForPage<LoginPage>();
             UserInfo user = UserInfo.GetUserInfo();
             Assert.Equal((0, "", ""), (user.LoggedIn, user.Password, user.TokenID));
         }
