@@ -14,12 +14,6 @@ namespace VelreRex.Tests
 {
     public class AccountTests : AppTest
     {
-        public override void Dispose()
-        {
-            AndroidSystem.SystemFiles.Clear();
-            base.Dispose();
-        }
-
         void Restart()
         {
             AndroidSystem.Destroy();

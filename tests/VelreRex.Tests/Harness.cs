@@ -65,7 +65,7 @@ namespace VelreRex.Tests
             Phone.Badge = 0;
             Phone.SentSms.Clear(); Phone.OpenedUris.Clear(); Phone.Shared.Clear(); Phone.Notifications.Clear(); Phone.Gallery.Clear(); Phone.AddressBook.Clear();
             AndroidSystem.Activities.Clear(); AndroidSystem.StartedActivities.Clear(); AndroidSystem.Services.Clear();
-            AndroidSystem.Notifications.Clear(); AndroidSystem.GrantedPermissions.Clear();
+            AndroidSystem.Notifications.Clear(); AndroidSystem.GrantedPermissions.Clear(); AndroidSystem.SystemFiles.Clear();
             typeof(AndroidSystem).GetProperty(nameof(AndroidSystem.PushListening)).SetValue(null, false);
             Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(null).Edit().Clear().Apply();
             typeof(Foundation.NSUserDefaults).GetField("standard", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
