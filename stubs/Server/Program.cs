@@ -22,7 +22,7 @@
 //   POST feedback/SendFeedback             (multipart, optional part "image")
 //   POST backoffice/GetBrarevelCoins | GetValuePackProducts | GetBRAREVELPackProducts | GetGoldPackProducts
 //   POST backoffice/GetBrarevelSummary
-//   POST backoffice/GetBRAREVELPack | GetGoldPack   (E0062 unless a test called State.RecordPurchase)
+//   POST backoffice/GetBRAREVELPack | GetGoldPack   (E0062 with the shop's URL unless a test called State.RecordPurchase)
 //   POST gaming/GetBrarevelJourney | GetMyTeamJourney | TeamMemberJourney | ChangeTeamRule
 //   POST gaming/ChangeCustomerStatus | GetCustomerProfileImages
 //   GET  /assets/Stuff/{file}, /images/{file} (also under /api): files from files/
@@ -478,7 +478,7 @@ public static class ServerHost
             User("backoffice/" + path, (q, m, c) =>
             {
                 var p = st.Purchases.LastOrDefault(x => x.UserName == m.UserName && x.Family == family && x.IsActive);
-                if (p == null) { var e = Err("E0062"); e["Error"] = "You have not bought a pack yet."; return e; }
+                if (p == null) { var e = Err("E0062"); e["Error"] = "You have not bought a pack yet."; e["URL"] = st.ShopUrl.Replace("{CustomerId}", m.CustomerId); return e; }
                 var r = new Dictionary<string, object> { ["Status"] = "1", ["Error"] = "", ["ErrorCode"] = "" };
                 foreach (var prop in typeof(Purchase).GetProperties().Where(x => x.PropertyType == typeof(string) && x.Name != "Family"))
                     r[prop.Name] = prop.GetValue(p) ?? "";

@@ -153,6 +153,7 @@ public class ServerState
     public JsonArray Downloads { get; set; } = new();
     public JsonArray TV { get; set; } = new();
     public Dictionary<string, List<Product>> Products { get; set; } = new();
+    public string ShopUrl { get; set; }                              // the shop's full range, with {CustomerId}
     public List<Rank> Ranks { get; set; } = new();
     public int CoinsPerMember { get; set; }
     public int GiftCodeDays { get; set; } = 16;

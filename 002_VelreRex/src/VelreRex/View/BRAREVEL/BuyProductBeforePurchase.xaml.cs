@@ -24,6 +24,7 @@ namespace VelreRex.View.BRAREVEL
 
             _pageIdx = pageIdx;
             _products = products;
+            BindingContext = _products;
 
             this.Title = AppResources.lbl_menu;
 

@@ -35,6 +35,7 @@ namespace VelreRex.View.BRAREVEL
             InitializeComponent();
             _pageIdx = pageIdx;
             _products = products;
+            BindingContext = _products;
 
             Title = AppResources.lbl_menu;
 
