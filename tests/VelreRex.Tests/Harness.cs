@@ -175,6 +175,7 @@ namespace VelreRex.Tests
         {
             Page first = StartDroid();
             Assert.IsType<MarketingPage>(FormsPlatform.VisiblePages.First());
+            Pump(() => !string.IsNullOrEmpty(global::Models.UserInfo.GetUserInfo().DeviceToken));
             Click(ButtonWithText(first.Parent as Page ?? first, Text("lbl_login")));
             LoginPage login = WaitForPage<LoginPage>();
             Find<Entry>(login, "username").Text = user;

@@ -16,10 +16,6 @@ namespace VelreRex.Tests
         /// <summary>A member who logged in before starts the app on the main page.</summary>
         MainPage Member()
         {
-            StartDroid();
-            Pump(() => !string.IsNullOrEmpty(global::Models.UserInfo.GetUserInfo().DeviceToken));
-            AndroidSystem.Destroy();
-            MainLoop.Pump();
             LoginAs();
             var user = global::Models.UserInfo.GetUserInfo();
             user.DontShowWelcome = 1;
