@@ -44,7 +44,6 @@ namespace VelreRex.Droid
 					while (enumerator.MoveNext())
 					{
 						Xamarin.Contacts.Contact c = enumerator.Current;
-						var userContact = new Models.UserContacts();
 						var dp = "IconProfileImage.png";
 						ImageSource.FromFile ("IconProfileImage.png");
 						var phones = c.Phones;
@@ -60,6 +59,7 @@ namespace VelreRex.Droid
 
 						foreach (Phone p in phones)
 						{
+							var userContact = new Models.UserContacts();
 							userContact.ContactName = String.Format ("{0} {1} {2}", c.FirstName, c.MiddleName, c.LastName);
 							if (!userContact.ContactName.ToLower ().Contains ("identified as spam") && 
 								!userContact.ContactName.ToLower ().Trim().Equals("spam")) 

@@ -287,7 +287,7 @@ namespace VelreRex
                             if (message.Total.Equals(0))
                             {
                                 MessagingCenter.Unsubscribe<LoadMessage>(this, "LoadMessage");
-                                MessagingCenter.Send(new CompleteLongRunningTaskMessage(), "StopContactLoadTaskMessage");
+                                MessagingCenter.Send(new StopContactLoadTaskMessage(), "StopContactLoadTaskMessage");
 
                                 hud.Dismiss();
 
@@ -329,7 +329,7 @@ namespace VelreRex
                                 }
 
                                 MessagingCenter.Unsubscribe<LoadMessage>(this, "LoadMessage");
-                                MessagingCenter.Send(new CompleteLongRunningTaskMessage(), "StopContactLoadTaskMessage");
+                                MessagingCenter.Send(new StopContactLoadTaskMessage(), "StopContactLoadTaskMessage");
 
                                 // The user is read again after the load, which may have changed
                                 // stored user data.
@@ -450,7 +450,7 @@ namespace VelreRex
                         if (message.Total.Equals(0))
                         {
                             MessagingCenter.Unsubscribe<LoadMessage>(this, "LoadMessage");
-                            MessagingCenter.Send(new CompleteLongRunningTaskMessage(), "StopContactLoadTaskMessage");
+                            MessagingCenter.Send(new StopContactLoadTaskMessage(), "StopContactLoadTaskMessage");
 
                             hud.Dismiss();
 
@@ -474,7 +474,7 @@ namespace VelreRex
                             new_tab_list.IsVisible = true;
 
                             MessagingCenter.Unsubscribe<LoadMessage>(this, "LoadMessage");
-                            MessagingCenter.Send(new CompleteLongRunningTaskMessage(), "StopContactLoadTaskMessage");
+                            MessagingCenter.Send(new StopContactLoadTaskMessage(), "StopContactLoadTaskMessage");
 
                             hud.Dismiss();
                         }
