@@ -162,11 +162,11 @@ namespace VelreRex.Droid
 					ForJoinedTab = false;
 				}
 
+				WireUpContactTask();
 				await Task.Run(async () =>
 				{
 					await FirePermissionDialog();
 				});				
-				WireUpContactTask();
 				WireUpLongDownloadTask();
 
 				if (!string.IsNullOrEmpty(profilePic))

@@ -272,7 +272,7 @@ namespace VelreRex.Tests
         }
 
         [Fact]
-        public void J26_TheTokenPushSyncsTheStatusesInTheBackgroundAndOpensTheInviteTab()
+        public void J26_TheTokenPushSyncsTheStatusesInTheBackgroundAndOpensTheInviteTabAndStillSyncsFromAColdStart()
         {
             ContactsMainPage page = OpenContacts("Ana Maria Pop", "07700 900123", "Bob Lee Stone", "07700 900456", "Cara Jo Lane", "07700 900789");
             Sync(page);
@@ -292,9 +292,12 @@ namespace VelreRex.Tests
             Assert.Empty(AndroidSystem.Services);
             Assert.False(App.SyncLock);
 
+            // The app's process ends; a later push starts it from its notification.
             Member("carajo", "447700900789", SeedUser);
+            Android.App.Activity gone = AndroidSystem.Foreground;
             AndroidSystem.Destroy();
             MainLoop.Pump();
+            MessagingCenter.Unsubscribe<Messages.MoveMessage>(gone, "StartMoveMessage");
             App.AppInit = false;
             AndroidSystem.Notifications.Clear();
             AndroidSystem.Push(State.Pushes.Single(p => p.Data.ContainsKey("tokenNumber")).Data);
