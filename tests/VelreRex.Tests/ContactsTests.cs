@@ -321,7 +321,7 @@ namespace VelreRex.Tests
             Assert.Equal(new[] { "Eve Lu Hart" }, Items(tab, list).Select(c => c.ContactName));
             Assert.Equal(status, Row("Eve Lu Hart").Status);
             Assert.Equal("VelreRex: Eve Hart joined.", Phone.Notifications.Last());
-            Assert.Contains(DialogAfter(seen).Title, new[] { Text(help) });
+            Assert.Equal(Text(help), DialogAfter(seen).Title);
         }
 
         [Fact]
