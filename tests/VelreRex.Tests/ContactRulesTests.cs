@@ -48,6 +48,8 @@ namespace VelreRex.Tests
         public void MakeValidNumberDropsSignsAndTrunkPrefixesAndAddsTheSyncCountryCodeToShortNumbers()
         {
             StartDroid();
+            Pump(() => !string.IsNullOrEmpty(global::Models.UserInfo.GetUserInfo().DeviceToken));
+            Settle();
             var user = global::Models.UserInfo.GetUserInfo();
             var cases = new (string country, string number, string expected)[]
             {
