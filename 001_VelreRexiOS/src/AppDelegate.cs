@@ -29,6 +29,8 @@ namespace VelreRex.iOS
         {
             global::Xamarin.Forms.Forms.Init();
             LoadApplication(new App());
+            WireUpContactTask();
+            app.RegisterForRemoteNotifications();
             return base.FinishedLaunching(app, options);
         }
 
@@ -50,6 +52,9 @@ namespace VelreRex.iOS
 
         public override void RegisteredForRemoteNotifications(UIApplication application, NSData deviceToken)
         {
+            var user = global::Models.UserInfo.GetUserInfo();
+            user.DeviceToken = BitConverter.ToString(deviceToken.ToArray()).Replace("-", "");
+            user.Save();
         }
 
         public override void FailedToRegisterForRemoteNotifications(UIApplication application, NSError error)
@@ -87,9 +92,6 @@ namespace VelreRex.iOS
 
         public override void DidEnterBackground(UIApplication uiApplication)
         {
-            // Subscribes again on every entry to the background. MessagingCenter ignores a second
-            // subscription with the same subscriber, type and name.
-            WireUpContactTask();
         }
 
         private void FinishLongRunningTask(nint taskID)
@@ -178,7 +180,6 @@ namespace VelreRex.iOS
 
         public override void WillTerminate(UIApplication application)
         {
-            WireUpContactTask();
         }
 
 

@@ -50,6 +50,8 @@ namespace VelreRex.iOS
                     pref.SetString(JsonConvert.SerializeObject(pendingList), prefFileName);
 
                     hud.Dismiss();
+                    if (args.Error == null)
+                        Xamarin.Forms.Device.BeginInvokeOnMainThread(() => Xamarin.Forms.MessagingCenter.Send(new VelreRex.Messages.DownloadMessage { FilePath = Path.Combine(saveLocation, fileName), FileName = fileName, IsCompleted = true }, "CompleteDownloadFile"));
                 };
 
                 // Fire-and-forget: DownloadUrl returns at once, and any exception in the task is

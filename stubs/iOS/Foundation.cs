@@ -67,7 +67,14 @@ namespace Foundation
         public override int GetHashCode() => Int32Value;
     }
 
-    public class NSData : NSObject { }
+    public class NSData : NSObject
+    {
+        byte[] bytes = new byte[0];
+
+        public static NSData FromArray(byte[] buffer) => new NSData { bytes = (byte[])buffer.Clone() };
+
+        public byte[] ToArray() => (byte[])bytes.Clone();
+    }
 
     public class NSError : NSObject
     {

@@ -115,6 +115,13 @@ namespace UIKit
             return true;
         }
 
+        /// <summary>APNs gives this device (this machine and HOME) its token, handed to the delegate on the main thread.</summary>
+        public void RegisterForRemoteNotifications()
+        {
+            NSData token = NSData.FromArray(SHA256.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "|" + Stubs.IOSSystem.Home + "|apns")));
+            Stubs.MainLoop.Post(() => Delegate?.RegisteredForRemoteNotifications(this, token));
+        }
+
         public void RegisterUserNotificationSettings(UIUserNotificationSettings notificationSettings)
         {
             CurrentUserNotificationSettings = notificationSettings;
