@@ -27,13 +27,8 @@ namespace VelreRex.Tests
             Find<Entry>(login, "password").Text = SeedPassword;
             Click(ButtonWithText(login, Text("login_enter_btn")));
             Pump(() => FormsPlatform.VisiblePages.Any(p => p is Welcome || p is MainPage));
+            Assert.Matches("^[0-9A-F]{64}$", State.FindMember(SeedUser).DeviceToken);
             return FormsPlatform.CurrentPage;
-        }
-
-        public override void Dispose()
-        {
-            IOSSystem.Background();
-            base.Dispose();
         }
 
         [Fact]
@@ -64,8 +59,13 @@ namespace VelreRex.Tests
         }
 
         [Fact]
-        public void OnIosADownloadedFileOpensInTheViewer()
+        public void OnIosAFinishedDownloadOpensInTheViewerAndAFailedOneOpensNothing()
         {
+            State.Downloads.Add(new System.Text.Json.Nodes.JsonObject
+            {
+                ["Download_id"] = 3, ["Icon_file"] = "icn-pdf.png", ["Download_File"] = "Gone.pdf", ["File_Name"] = "Gone", ["Thumbnail"] = "thumb.png",
+                ["UpdatedDate"] = "2024-04-01T00:00:00", ["FileType"] = "PDF", ["LanguageId"] = 1, ["LanguageName"] = "English",
+            });
             LoginOnIos();
             Welcome welcome = FormsPlatform.VisiblePages.OfType<Welcome>().FirstOrDefault();
             if (welcome != null) Click(ButtonWithText(welcome, Text("pg_add_member")));
@@ -74,10 +74,18 @@ namespace VelreRex.Tests
             Tap((XView)All(main.Master).OfType<Label>().First(l => l.Text == Text("pg_download")).Parent.Parent);
             DownloadsPage page = WaitForPage<DownloadsPage>();
             ListView list = Find<ListView>(page, "lvDownloadList");
-            Pump(() => (list.ItemsSource as IEnumerable)?.Cast<DownloadsData>().Any() == true);
+            Pump(() => (list.ItemsSource as IEnumerable)?.Cast<DownloadsData>().Count() == 2);
+            DownloadsData Item(string name) => ((IEnumerable)list.ItemsSource).Cast<DownloadsData>().Single(d => d.File_Name == name);
 
-            list.SelectedItem = ((IEnumerable)list.ItemsSource).Cast<DownloadsData>().Single(d => d.File_Name == "VelreRex Guide");
+            list.SelectedItem = Item("Gone");
+            Assert.True(BigTed.BTProgressHUD.IsVisible);
+            Pump(() => !BigTed.BTProgressHUD.IsVisible);
+            Settle();
+            Assert.DoesNotContain(FormsPlatform.VisiblePages, p => p is WebViewIOS);
+
+            list.SelectedItem = Item("VelreRex Guide");
             WebViewIOS viewer = WaitForPage<WebViewIOS>();
+            Assert.False(BigTed.BTProgressHUD.IsVisible);
             string shown = new Uri(((UrlWebViewSource)Find<WebView>(viewer, "web_file").Source).Url).LocalPath;
             Assert.Equal(File.ReadAllBytes(Path.Combine(State.FilesDir, "Stuff", "VelreRex Guide.pdf")), File.ReadAllBytes(shown));
         }
