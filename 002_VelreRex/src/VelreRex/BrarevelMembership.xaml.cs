@@ -84,7 +84,7 @@ namespace VelreRex
                 _hud.Dismiss();
                 await DisplayAlert("VelreRex", status.Message, Resx.AppResources.msg_ok);
             }
-            else if (status.Equals(2))
+            else if (status.Code.Equals(2))
             {
                 _hud.Dismiss();
                 await DisplayAlert(Resx.AppResources.err_title, status.Message, Resx.AppResources.msg_ok);
