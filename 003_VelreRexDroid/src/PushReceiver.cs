@@ -30,6 +30,7 @@ namespace VelreRex.Droid
             string pushLogout = intent.GetStringExtra("logout");
             string pushProfilePic = intent.GetStringExtra("profilePic");
             string pushbonustype = intent.GetStringExtra("bonustype");
+            string data = intent.Extras.ToString();
 
             // Logging needs the app's database and user record, so it only happens once the app is
             // initialised; pushes that arrive earlier are not logged.
@@ -64,7 +65,7 @@ namespace VelreRex.Droid
                 {
                     intent = new Intent(context, typeof(SplashActivity));
                     intent.PutExtra("canSendLogs", "1");
-                    intent.PutExtra("GcmBundleData", intent.Extras.ToString());
+                    intent.PutExtra("GcmBundleData", data);
                 }
                 // Request code 3 is both the PendingIntent code and the notification id. A later
                 // log push therefore replaces this notification instead of adding another.
@@ -89,7 +90,7 @@ namespace VelreRex.Droid
                 {
                     intent = new Intent(context, typeof(SplashActivity));
                     intent.PutExtra("logout", "1");
-                    intent.PutExtra("GcmBundleData", intent.Extras.ToString());
+                    intent.PutExtra("GcmBundleData", data);
                 }
                 SendNotification(message, title, intent, 4, context);
                 return;
@@ -110,7 +111,7 @@ namespace VelreRex.Droid
                 {
                     intent = new Intent(context, typeof(SplashActivity));
                     intent.PutExtra("tokenNumber", tokenNumber);
-                    intent.PutExtra("GcmBundleData", intent.Extras.ToString());
+                    intent.PutExtra("GcmBundleData", data);
                 }
                 // Code 0 is reserved for move-start pushes, so only the latest one stays visible.
                 SendNotification(message, title, intent, 0, context);
@@ -157,7 +158,7 @@ namespace VelreRex.Droid
                     intent = new Intent(context, typeof(SplashActivity));
                     intent.PutExtra("moveNumber", moveNumber);
                     intent.PutExtra("moveStatus", moveStatus);
-                    intent.PutExtra("GcmBundleData", intent.Extras.ToString());
+                    intent.PutExtra("GcmBundleData", data);
 
                     SendNotification(message, title, intent, 1, context);
                 }
@@ -178,7 +179,7 @@ namespace VelreRex.Droid
                 {
                     intent = new Intent(context, typeof(SplashActivity));
                     intent.PutExtra("profilePic", pushProfilePic);
-                    intent.PutExtra("GcmBundleData", intent.Extras.ToString());
+                    intent.PutExtra("GcmBundleData", data);
                     SendNotification(message, title, intent, 2, context);
                 }
                 return;

@@ -12,8 +12,8 @@ namespace ME.Pushy.Sdk
 {
     public static class Pushy
     {
-        /// <summary>The device token: 22 hex digits made for this device.</summary>
-        public static string Register(Context context) => AndroidSystem.DeviceHex("pushy", 22);
+        /// <summary>The device token: 22 hex digits made for this device; without a network it fails.</summary>
+        public static string Register(Context context) => Stubs.Phone.AirplaneMode ? throw new ME.Pushy.Sdk.Util.Exceptions.PushyException("A network error occurred.") : AndroidSystem.DeviceHex("pushy", 22);
 
         public static void Listen(Context context) => AndroidSystem.PushListening = true;
     }

@@ -158,7 +158,7 @@ namespace Utils
         /// </summary>
         public static void DownloadProfileImage(string imageName, string url, string isUserPic)
         {
-            MessagingCenter.Send(new DownloadMessage { ImageName = imageName, Url = url, IsUserPic = isUserPic }, "Download");
+            MessagingCenter.Send(new DownloadMessage { ImageName = imageName ?? "UserProfilePic", Url = url, IsUserPic = isUserPic }, "Download");
         }
     }
 }
