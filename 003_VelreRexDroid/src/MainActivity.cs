@@ -53,6 +53,7 @@ namespace VelreRex.Droid
 
 			global::Xamarin.Forms.Forms.Init (this, bundle);
 
+			WireUpLongDownloadTask();
 			app = new App();
 
 			receiver = new DownloadProgressReceiver ();
@@ -167,7 +168,6 @@ namespace VelreRex.Droid
 					await FirePermissionDialog();
 				});				
 				WireUpContactTask();
-				WireUpLongDownloadTask();
 
 				if (!string.IsNullOrEmpty(profilePic))
 				{

@@ -37,13 +37,23 @@ namespace VelreRex.Tests
             App.UserCache = null;
         }
 
+        /// <summary>LoginAs once the device has its push token: a user cannot tap "log in" before Pushy has answered.</summary>
+        void SignIn()
+        {
+            StartDroid();
+            Pump(() => !string.IsNullOrEmpty(UserInfo.GetUserInfo().DeviceToken));
+            AndroidSystem.Destroy();
+            MainLoop.Pump();
+            LoginAs();
+        }
+
         /// <summary>What the server would push to the member last, delivered by the push SDK.</summary>
         void DeliverLastPush() => AndroidSystem.Push(State.Pushes.Last().Data);
 
         [Fact]
         public void RegistrationSavesThePushyTokenAndLogsTheMemberInAgainWhenItChanged()
         {
-            LoginAs();
+            SignIn();
             string token = Pushy.Register(null);
             Assert.Equal(token, UserInfo.GetUserInfo().DeviceToken);
             Assert.Equal(token, State.FindMember(SeedUser).DeviceToken);
@@ -52,12 +62,16 @@ namespace VelreRex.Tests
             user.DeviceToken = "an-older-token";
             user.Save();
             string session = State.FindMember(SeedUser).TokenID;
+            // The pictures are on the phone from an earlier start, so no start-up call with the old session races the new login.
+            File.WriteAllText(Documents("brarevel.png"), "");
+            File.WriteAllText(Documents("UserProfilePic.png"), "");
             AndroidSystem.Destroy();
             MainLoop.Pump();
             StartDroid();
             Pump(() => State.FindMember(SeedUser).TokenID != session && UserInfo.GetUserInfo().TokenID == State.FindMember(SeedUser).TokenID);
             Assert.Equal(token, UserInfo.GetUserInfo().DeviceToken);
             Assert.Equal(token, State.FindMember(SeedUser).DeviceToken);
+            Assert.Equal(1, UserInfo.GetUserInfo().LoggedIn);
 
             AndroidSystem.Destroy();
             MainLoop.Pump();
@@ -71,7 +85,7 @@ namespace VelreRex.Tests
         [Fact]
         public void ALogRequestPushedWhileTheAppRunsEnablesLogsAtOnce()
         {
-            LoginAs();
+            SignIn();
             State.RequestLogs(SeedUser);
             DeliverLastPush();
             Pump(() => UserInfo.GetUserInfo().CanSendLog == 1);
@@ -83,7 +97,7 @@ namespace VelreRex.Tests
         [Fact]
         public void ALogRequestPushedWhileTheAppIsNotRunningActsWhenTheNotificationIsOpened()
         {
-            LoginAs();
+            SignIn();
             EndApp();
             State.RequestLogs(SeedUser);
             DeliverLastPush();
@@ -102,7 +116,7 @@ namespace VelreRex.Tests
         [Fact]
         public void TheProfilePictureComesDownAtStartAndAgainWithAPush()
         {
-            LoginAs();
+            SignIn();
             lock (State) State.Members.Add(new VelreRexServer.Member { UserName = "anna", Sponsor = SeedUser, Leg = "Left", ProfilePic = "thumb.png" });
             var user = UserInfo.GetUserInfo();
             user.DontShowWelcome = 1;
@@ -120,12 +134,13 @@ namespace VelreRex.Tests
             Image picture = Find<Image>(dashboard, "profile_pic");
             Pump(() => (picture.Source as FileImageSource)?.File == Documents("UserProfilePic.png"));
 
+            Settle(); // the destroyed activity still answers "Download" too, so the start-up picture may come down twice
             ImageSource shown = picture.Source;
             int notifications = AndroidSystem.Notifications.Count;
             AndroidSystem.Push(Push("profilePic", Server.Url + "/images/thumb.png"));
-            Pump(() => picture.Source != shown);
+            Pump(() => picture.Source != shown && File.ReadAllBytes(Documents("UserProfilePic.png")).SequenceEqual(images("thumb.png")));
             Assert.Equal(Documents("UserProfilePic.png"), ((FileImageSource)picture.Source).File);
-            Assert.Equal(images("thumb.png"), File.ReadAllBytes(Documents("UserProfilePic.png")));
+            Assert.Equal(Documents("UserProfilePic.png"), UserInfo.GetUserInfo().ProfilePic);
             Assert.False(File.Exists(Documents(".png")));
             Assert.Equal(notifications, AndroidSystem.Notifications.Count);
         }
@@ -133,7 +148,7 @@ namespace VelreRex.Tests
         [Fact]
         public void WhileTheAppRunsThePushTakesTheBranchOfItsFirstKey()
         {
-            LoginAs();
+            SignIn();
             var moves = new List<string>();
             var redirections = new List<string>();
             MessagingCenter.Subscribe<MoveMessage>(this, "StartMoveMessage", m => moves.Add(m.TokenNumber));
@@ -175,7 +190,7 @@ namespace VelreRex.Tests
         [Fact]
         public void WhileTheAppIsNotRunningTheSplashHandsEachPushToMainActivity()
         {
-            LoginAs();
+            SignIn();
             lock (State) State.ContactUploads.Add(new VelreRexServer.ContactUpload { Token = "T-1", UserName = SeedUser });
             string picture = Server.Url + "/images/profile.png";
             var pushes = new (Dictionary<string, string> data, int id, string[] extras)[]
