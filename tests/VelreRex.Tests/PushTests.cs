@@ -78,7 +78,7 @@ namespace VelreRex.Tests
             Phone.AirplaneMode = true;
             StartDroid();
             Pump(() => Logs("Pushy Registration Token").Any());
-            Assert.Equal("A network error occurred.", Logs("Pushy Registration Token").Single().LogData);
+            Assert.Contains("api.pushy.me", Logs("Pushy Registration Token").Single().LogData);
             Assert.Equal(token, UserInfo.GetUserInfo().DeviceToken);
         }
 
