@@ -80,7 +80,7 @@ namespace VelreRex
 							if (message.Total.Equals(0)) // Unexpected Error
 							{
 								MessagingCenter.Unsubscribe<LoadMessage>(this, "LoadMessage");
-								MessagingCenter.Send(new CompleteLongRunningTaskMessage(), "StopContactLoadTaskMessage");
+								MessagingCenter.Send(new StopContactLoadTaskMessage(), "StopContactLoadTaskMessage");
 								hud.Dismiss();
 
 								if (String.IsNullOrEmpty(message.Message))
@@ -122,7 +122,7 @@ namespace VelreRex
 								}
 
 								MessagingCenter.Unsubscribe<LoadMessage>(this, "LoadMessage");
-								MessagingCenter.Send(new CompleteLongRunningTaskMessage(), "StopContactLoadTaskMessage");
+								MessagingCenter.Send(new StopContactLoadTaskMessage(), "StopContactLoadTaskMessage");
 								user = UserInfo.GetUserInfo();
 								hud.Dismiss();
 
@@ -338,7 +338,7 @@ namespace VelreRex
 					if (message.Total.Equals(0)) // Unexpected Error
 					{
 						MessagingCenter.Unsubscribe<LoadMessage>(this, "LoadMessage");
-						MessagingCenter.Send(new CompleteLongRunningTaskMessage(), "StopContactLoadTaskMessage");
+						MessagingCenter.Send(new StopContactLoadTaskMessage(), "StopContactLoadTaskMessage");
 						hud.Dismiss();
 
 						// message.Message is shown as it is here, even if it is empty.
@@ -359,7 +359,7 @@ namespace VelreRex
 						contactList.ItemsSource = contacts;
 
 						MessagingCenter.Unsubscribe<LoadMessage>(this, "LoadMessage");
-						MessagingCenter.Send(new CompleteLongRunningTaskMessage(), "StopContactLoadTaskMessage");
+						MessagingCenter.Send(new StopContactLoadTaskMessage(), "StopContactLoadTaskMessage");
 						hud.Dismiss();
 					}
 				}
