@@ -1,32 +1,13 @@
-using Xamarin.Forms;
-
 namespace VelreRex
 {
-    public partial class BRAREVELCoin_EcosystemPage : ContentPage
+    /// <summary>
+    /// The LEOcoin ecosystem: the same page as BRAREVEL_EcosystemPage with its own title and content.
+    /// </summary>
+    public class BRAREVELCoin_EcosystemPage : BRAREVEL_EcosystemPage
     {
-        public BRAREVELCoin_EcosystemPage()
+        public BRAREVELCoin_EcosystemPage() : base("BRAREVELCoin_Ecosystem.html")
         {
-            InitializeComponent();
-
-            var url = DependencyService.Get<IBaseUrl>().Get();
-            local.Source = url + "Content/BRAREVELCoin_Ecosystem.html";
-        }
-
-        /// <summary>
-        /// Handle back button click of hardware / software
-        /// </summary>
-        protected override bool OnBackButtonPressed()
-        {
-            try
-            {
-                (Xamarin.Forms.Application.Current.MainPage as MasterDetailPage).Detail = new NavigationPage(new Dashboard()) { BarTextColor = App.BarTextColor };
-                return true;
-            }
-            catch (System.Exception)
-            {
-            }
-
-            return base.OnBackButtonPressed();
+            Title = Resx.AppResources.lbl_leocoin_ecosystem;
         }
     }
 }

@@ -4,12 +4,16 @@ namespace VelreRex
 {
     public partial class BRAREVEL_EcosystemPage : ContentPage
     {
-        public BRAREVEL_EcosystemPage()
+        public BRAREVEL_EcosystemPage() : this("BRAREVEL_Ecosystem.html")
+        {
+        }
+
+        protected BRAREVEL_EcosystemPage(string content)
         {
             InitializeComponent();
 
             var url = DependencyService.Get<IBaseUrl>().Get();
-            local.Source = url + "Content/BRAREVEL_Ecosystem.html";
+            local.Source = url + "Content/" + content;
         }
 
         /// <summary>
