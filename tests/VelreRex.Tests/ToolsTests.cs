@@ -136,14 +136,15 @@ namespace VelreRex.Tests
             string token = State.FindMember(SeedUser).TokenID;
             global::Models.JourneyCacheData.Parent = null;
 
-            Find<ListView>(page, "lvLanguage").NotifyRowTapped(9, null);
+            Find<ListView>(page, "lvLanguage").NotifyRowTapped(1, null);
             Pump(() => MainPage.mainPageInstance != before && FormsPlatform.VisiblePages.Contains(MainPage.mainPageInstance));
-            Assert.Equal("de", State.FindMember(SeedUser).CurrLang);
+            Assert.Equal("fr", State.FindMember(SeedUser).CurrLang);
             Assert.NotEqual(token, State.FindMember(SeedUser).TokenID);
             Assert.Equal(State.FindMember(SeedUser).TokenID, global::Models.UserInfo.GetUserInfo().TokenID);
             Assert.NotNull(global::Models.JourneyCacheData.Parent);
-            Assert.Equal(("de", "de", "de"), (global::Models.UserInfo.GetUserInfo().CurrLang, App.CurLangCode, ((System.Globalization.CultureInfo)typeof(App).Assembly.GetType("VelreRex.Resx.AppResources").GetProperty("Culture", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Name));
-            Assert.Equal(new System.Resources.ResourceManager("VelreRex.Resx.AppResources", typeof(App).Assembly).GetString("lbl_menu", System.Globalization.CultureInfo.InvariantCulture), MainPage.mainPageInstance.Title);
+            Assert.Equal(("fr", "fr", "fr"), (global::Models.UserInfo.GetUserInfo().CurrLang, App.CurLangCode, ((System.Globalization.CultureInfo)typeof(App).Assembly.GetType("VelreRex.Resx.AppResources").GetProperty("Culture", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null)).Name));
+            Pump(() => All(MainPage.mainPageInstance.Master).OfType<Label>().Any(l => l.Text == "Changer de langue"));
+            Assert.DoesNotContain(All(MainPage.mainPageInstance.Master).OfType<Label>(), l => l.Text == "Change Language");
         }
 
         [Fact]
