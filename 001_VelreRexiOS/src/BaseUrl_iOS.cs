@@ -15,7 +15,7 @@ namespace VelreRex.iOS
                 return Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
         }
-        public string Get() { return "file://" + BaseDir + "/"; }
+        public string Get() { return Foundation.NSBundle.MainBundle.BundlePath + "/"; }
         public string GetBasePath() { return BaseDir; }
         public bool isExistImage(string imageName) { return System.IO.File.Exists(System.IO.Path.Combine(BaseDir, imageName + ".png")); }
         public string GetImagePathByName(string imageName) { return isExistImage(imageName) ? System.IO.Path.Combine(BaseDir, imageName + ".png") : null; }

@@ -98,6 +98,7 @@ namespace VelreRex.Droid
                 if (!string.IsNullOrEmpty(sendLogOutSignal))
                 {
                     Utils.GeneralUtils.Logout();
+                    Utils.GeneralUtils.SetMainPage(new LoginPage());
                 }
                 else if (!string.IsNullOrEmpty(moveNumber) && !string.IsNullOrEmpty(moveStatus))
                 {

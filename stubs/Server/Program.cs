@@ -8,7 +8,7 @@
 // Tests: `await using var s = await ServerHost.StartAsync("http://127.0.0.1:0")`, then s.ApiUrl, s.State.
 //
 // Endpoints (prefix /api; "session" = UserName, TokenID, DeviceID, DeviceTypeId, LangCode in the body):
-//   GET  contacts/{token}/                 results of a contact upload (Contacts[]); unknown token: "2" E0010
+//   GET  contacts/{token}/                 results of a contact upload (Contacts[]); unknown token: "0" E0010
 //   POST login/GetCustomerVersion          {DeviceTypeId} -> VersionNumber, RestrictedDate
 //   GET  backoffice/BrarevelTvs | Languages | Categories | DownloadsFiles | FileTypes | Countries
 //   POST login/Login                       check password, issue TokenID, store device; "-1" unverified
@@ -138,7 +138,7 @@ public static class ServerHost
         Get("contacts/{token}/", c =>
         {
             var up = st.ContactUploads.FirstOrDefault(u => u.Token == (string)c.Request.RouteValues["token"]);
-            if (up == null) return Err("E0010", "2");
+            if (up == null) return Err("E0010");
             var owner = st.FindMember(up.UserName);
             var list = up.Contacts.Select(x =>
             {

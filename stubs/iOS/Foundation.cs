@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.iOS's Foundation namespace: the [Register] attribute, NSObject (main-thread calls,
 // key-value coding), the value types the head passes around (NSString, NSNumber, NSDictionary, NSSet,
-// NSDate, NSTimeZone, NSUrl, NSUuid, NSData, NSError) and NSUserDefaults, which keeps its values in the
+// NSDate, NSTimeZone, NSUrl, NSUuid, NSData, NSError), NSBundle (the app's own folder) and NSUserDefaults, which keeps its values in the
 // app's Library/Preferences folder under HOME as iOS keeps them in the app's sandbox.
 using System;
 using System.Collections.Generic;
@@ -148,6 +148,14 @@ namespace Foundation
         public NSUuid(Guid value) { this.value = value; }
 
         public string AsString() => value.ToString().ToUpperInvariant();
+    }
+
+    /// <summary>The app's bundle: the folder the app's files are installed in.</summary>
+    public class NSBundle : NSObject
+    {
+        public static NSBundle MainBundle { get; } = new NSBundle();
+
+        public string BundlePath => AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
     }
 
     /// <summary>The app's defaults, kept in HOME/Library/Preferences, so they outlive the process as on the phone.</summary>

@@ -11,7 +11,7 @@ using XView = Xamarin.Forms.View;
 
 namespace VelreRex.Tests
 {
-    // The jobs that run through the iOS head: the contact load and a download opened on the phone.
+    // The jobs that run through the iOS head: the bundled privacy pages, the contact load and a download opened on the phone.
     public class IosTests : AppTest
     {
         /// <summary>As LoginAs, through the iOS head, once the push registration has given the device its token.</summary>
@@ -29,6 +29,19 @@ namespace VelreRex.Tests
             Pump(() => FormsPlatform.VisiblePages.Any(p => p is Welcome || p is MainPage));
             Assert.Matches("^[0-9A-F]{64}$", State.FindMember(SeedUser).DeviceToken);
             return FormsPlatform.CurrentPage;
+        }
+
+        [Fact]
+        public void OnIosThePrivacyPagesLoadTheContentShippedInTheAppBundle()
+        {
+            typeof(VelreRex.iOS.Application).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
+            foreach (var (handler, heading) in new[] { ("PrivacyAndPolicy", "<h1>Privacy policy</h1>"), ("DataProtection", "<h1>Data protection</h1>") })
+            {
+                TapHandler(WaitForPage<MarketingPage>(), handler);
+                Pump(() => FormsPlatform.CurrentPage.GetType().Name == handler);
+                Assert.Contains(heading, File.ReadAllText(((UrlWebViewSource)Find<WebView>(FormsPlatform.CurrentPage, "local").Source).Url));
+                Click(ButtonWithText(FormsPlatform.CurrentPage, Text("lbl_back")));
+            }
         }
 
         [Fact]

@@ -213,6 +213,8 @@ namespace VelreRex.Tests
                 Assert.Equal(extras.Length > 0, opened.GetStringExtra("GcmBundleData")?.Contains("message=" + data["message"]) ?? false);
                 Assert.Equal(data.ContainsKey("logout") ? 0 : 1, UserInfo.GetUserInfo().LoggedIn);
             }
+            Settle(2);
+            Assert.IsType<LoginPage>(FormsPlatform.CurrentPage);
             Assert.Equal(4, Logs("GCM Data").Count);
         }
 

@@ -8,7 +8,7 @@ namespace Data
 {
     /// <summary>
     /// Journeys, teams, membership, profile images and packs. Each call goes through
-    /// WSRecruitment.Call with the session block; paths and keys are those of server-api.md part 2.
+    /// WSRecruitment.Call with the session block; paths and keys are those of the endpoint list at the top of stubs/Server/Program.cs.
     /// </summary>
     public static class WSGaming
     {

@@ -11,7 +11,7 @@ namespace Data
 {
     /// <summary>
     /// Sign-in, sign-up, invitations, contact sync, logs and feedback. Each call follows WSUtils and
-    /// WSTvAndDownload; paths, bodies and keys are those of server-api.md part 2.
+    /// WSTvAndDownload; paths, bodies and keys are those of the endpoint list at the top of stubs/Server/Program.cs.
     /// </summary>
     public static class WSRecruitment
     {
@@ -52,7 +52,7 @@ namespace Data
 
                 string status = resp["Status"].ToString();
                 res_status.Status = status.Equals("1") ? "OK" : "Error";
-                // Errors carry an E#### key and successes a msg_* key (server-api.md §0.3); both are translated.
+                // Errors carry an E#### key and successes a msg_* key; both are translated.
                 res_status.Message = resp.ContainsKey("ErrorCode") && !string.IsNullOrEmpty(resp["ErrorCode"]?.ToString()) ? Utils.GeneralUtils.GetTranslatedText(resp["ErrorCode"].ToString()) : "";
                 if (status.Equals("0") || status.Equals("1") || status.Equals("2") || status.Equals("-1"))
                 {
@@ -98,7 +98,7 @@ namespace Data
         }
 
         /// <summary>
-        /// The session block of every user POST (server-api.md §0.4).
+        /// The session block of every user POST.
         /// </summary>
         internal static Dictionary<string, string> Session(UserInfo user = null)
         {

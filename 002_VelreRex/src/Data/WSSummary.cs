@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 namespace Data
 {
     /// <summary>
-    /// The account and business summary (server-api.md §2.26, POST backoffice/GetBrarevelSummary).
+    /// The account and business summary (POST backoffice/GetBrarevelSummary).
     /// </summary>
     public static class WSSummary
     {
