@@ -89,6 +89,10 @@ namespace VelreRex.Tests
             return FormsPlatform.CurrentPage;
         }
 
+        /// <summary>The app's icon is tapped on iOS: UIApplication.Main through the head's Main.</summary>
+        protected static void StartIos() =>
+            typeof(VelreRex.iOS.Application).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
+
         /// <summary>Pumps the main loop until the condition holds; fails with what is on screen.</summary>
         protected void Pump(Func<bool> condition)
         {

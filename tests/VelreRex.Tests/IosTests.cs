@@ -17,7 +17,7 @@ namespace VelreRex.Tests
         /// <summary>As LoginAs, through the iOS head, once the push registration has given the device its token.</summary>
         Page LoginOnIos()
         {
-            typeof(VelreRex.iOS.Application).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
+            StartIos();
             Pump(() => FormsPlatform.CurrentPage != null && !(FormsPlatform.CurrentPage is NavigationPage) && global::Models.UserInfo.GetUserInfo().DeviceToken != null);
             Page first = FormsPlatform.CurrentPage;
             Assert.IsType<MarketingPage>(FormsPlatform.VisiblePages.First());
@@ -34,7 +34,7 @@ namespace VelreRex.Tests
         [Fact]
         public void OnIosThePrivacyPagesLoadTheContentShippedInTheAppBundle()
         {
-            typeof(VelreRex.iOS.Application).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
+            StartIos();
             foreach (var (handler, heading) in new[] { ("PrivacyAndPolicy", "<h1>Privacy policy</h1>"), ("DataProtection", "<h1>Data protection</h1>") })
             {
                 TapHandler(WaitForPage<MarketingPage>(), handler);

@@ -221,7 +221,7 @@ namespace VelreRex.Tests
         [Fact]
         public void OnIosAPushBecomesALocalNotificationAndABackgroundFetchRunsThePendingContactSync()
         {
-            typeof(VelreRex.iOS.Application).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
+            StartIos();
             Pump(() => FormsPlatform.CurrentPage != null);
             NSDictionary push(string alert) => NSDictionary.FromObjectAndKey(NSDictionary.FromObjectAndKey(new NSString(alert), new NSString("alert")), new NSString("aps"));
 

@@ -30,7 +30,7 @@ namespace VelreRex.Tests
         [Fact]
         public void TheIosHeadStartsThroughFinishedLaunchingOnTheMarketingSlider()
         {
-            typeof(VelreRex.iOS.Application).GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, new object[] { new string[0] });
+            StartIos();
             Pump(() => FormsPlatform.CurrentPage != null);
             Assert.IsType<MarketingPage>(FormsPlatform.VisiblePages.First());
             Assert.Equal(Device.iOS, Device.RuntimePlatform);
