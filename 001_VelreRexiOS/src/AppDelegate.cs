@@ -151,8 +151,7 @@ namespace VelreRex.iOS
 
         public static async void ContactSync(string title, string msg, string tokenNumber)
         {
-            // This settings object is built but never passed on; the push uses the shared
-            // AppBaseViewModel.Settings.
+            // The push runs with the title, message and token it was given.
             var settings = new UserSettings()
             {
                 Title = title,
@@ -161,7 +160,7 @@ namespace VelreRex.iOS
             };
 
             var sc = AppBaseViewModel.Locator.SyncAllContact as SyncAllContactViewModel;
-            sc.Settings = AppBaseViewModel.Settings;
+            sc.Settings = settings;
             var pushResult = await sc.SimplePush();
             var message = new SyncPuchMessage()
             {

@@ -21,7 +21,7 @@ namespace VelreRex.iOS
             try
             {
                 //捕捉异常：
-                var client= new MyWebClient();
+                using var client= new MyWebClient();
                 client.Timeout =3 * 1000;
                 // A synchronous probe that blocks the calling thread. The downloaded text is
                 // discarded, and any WebException sends the user to the store link instead.

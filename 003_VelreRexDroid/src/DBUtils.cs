@@ -41,7 +41,7 @@ namespace VelreRex.Droid
 
 			var zipPath = filePath;
 
-			FileStream f = new FileStream(zipPath, FileMode.OpenOrCreate);
+			FileStream f = new FileStream(zipPath, FileMode.Create);
 
 			//create a zip
 			ZipOutputStream zipOut = new ZipOutputStream(f);

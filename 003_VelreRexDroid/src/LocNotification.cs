@@ -20,7 +20,7 @@ namespace VelreRex.Droid
 		{
 			Context context = Forms.Context.ApplicationContext;
 
-			var resultIntent = new Intent ();
+			var resultIntent = new Intent (context, typeof (MainActivity));
 			resultIntent.AddFlags (ActivityFlags.ClearTop);
 			PendingIntent resultPendingIntent = PendingIntent.GetActivity (context, 4, resultIntent, PendingIntentFlags.UpdateCurrent);
 
@@ -36,7 +36,7 @@ namespace VelreRex.Droid
 
 			if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21) 
 			{
-				mBuilder.SetColor(0x284A8E);
+				mBuilder.SetColor(unchecked((int)0xFF284A8E));
 			}
 
 			NotificationManager manager = context.GetSystemService (Context.NotificationService) as NotificationManager;

@@ -25,14 +25,14 @@ namespace VelreRex.Droid
 
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
-            // A new token source is made on every start command and replaces the previous one;
-            // OnDestroy reaches only the latest.
-            _cts = new CancellationTokenSource();
+            // One token source serves every start command of this service, so OnDestroy cancels
+            // each load still running and each load's finally reads its own source.
+            _cts = _cts ?? new CancellationTokenSource();
 
             Task.Run(() => {
                 try {
                     var task = new ContactLoadTask();
-                    task.RunTask(_cts.Token).Wait();
+                    task.RunTask(_cts.Token).GetAwaiter().GetResult();
                 } catch(OperationCanceledException) {
                 } finally {
                     // CancelledMessage goes out only when the token was cancelled. It is posted to

@@ -24,7 +24,8 @@ namespace VelreRex.Droid
         /// </summary>
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
-            _cts = new CancellationTokenSource();
+            // One token source for every start command of this service, as in the load service.
+            _cts = _cts ?? new CancellationTokenSource();
 
             Task.Run(() => {
                 try {
@@ -32,7 +33,7 @@ namespace VelreRex.Droid
                     var tokenNumber = intent.GetStringExtra("TokenNumber");
 
                     var task = new ContactMoveTask() { TokenNumber = tokenNumber };
-                    task.RunTask(_cts.Token).Wait();
+                    task.RunTask(_cts.Token).GetAwaiter().GetResult();
                 } catch(OperationCanceledException) {
                 } finally {
                     // StopMoveTaskMessage goes out only after cancellation. It is sent on the main

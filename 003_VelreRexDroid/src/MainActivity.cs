@@ -374,10 +374,18 @@ namespace VelreRex.Droid
 				{
 					if (!user.DeviceToken.Equals(result.DeviceToken))
 					{
+						string sentToken = user.DeviceToken;
 						user.DeviceToken = result.DeviceToken;
 						user.Save();
 
-						await Data.WSRecruitment.Login(user.UserName, user.Password);
+						// Until the server has the new token the old one stays, so the next start
+						// sends it again.
+						if (!(await Data.WSRecruitment.Login(user.UserName, user.Password)).Code.Equals(1))
+						{
+							user = Models.UserInfo.GetUserInfo();
+							user.DeviceToken = sentToken;
+							user.Save();
+						}
 					}
 				}
 				else

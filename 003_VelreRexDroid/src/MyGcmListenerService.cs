@@ -208,7 +208,7 @@ namespace VelreRex.Droid
             // SetColor exists only from API 21 (Lollipop), so older devices skip it.
             if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
             {
-                notificationBuilder.SetColor(0x284A8E);
+                notificationBuilder.SetColor(unchecked((int)0xFF284A8E));
             }
 
             NotificationManager notificationManager = (NotificationManager)GetSystemService(NotificationService);

@@ -222,7 +222,7 @@ namespace VelreRex.Droid
             // Set color for notification (Android LOLLIPOP and above)
             if ((int)Build.VERSION.SdkInt >= 21)
             {
-                notificationBuilder.SetColor(0x284a8e);
+                notificationBuilder.SetColor(unchecked((int)0xFF284A8E));
             }
 
             var notificationManager = (NotificationManager) context.GetSystemService (Context.NotificationService);

@@ -56,12 +56,12 @@ namespace VelreRex.Droid
                         ISharedPreferences prefs = PreferenceManager.GetDefaultSharedPreferences (Xamarin.Forms.Forms.Context);
                         ISharedPreferencesEditor editor = prefs.Edit ();
                         ICollection<string> ss = prefs.GetStringSet ("pending_files", new List<string> ());
-                        // Each entry left in "pending_files" deletes the target path of this
-                        // request, not the listed file, so any leftover entry discards an existing
-                        // copy of the requested file.
+                        // Each entry left in "pending_files" by an earlier run names a half
+                        // downloaded file, which is deleted; those still downloading are kept.
                         foreach (string file in ss) {
                             System.Diagnostics.Debug.WriteLine ("Intent file :" + file);
-                            File.Delete (path);
+                            if (!App.downloadItem.Contains (file))
+                                File.Delete (Path.Combine (direct, file));
                         }
                         // Clear wipes every key in the default preferences, not only
                         // "pending_files".

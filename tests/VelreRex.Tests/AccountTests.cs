@@ -85,7 +85,8 @@ namespace VelreRex.Tests
             StartDroid();
             Assert.IsType<MarketingPage>(FormsPlatform.VisiblePages.First());
 
-            lock (State) State.Versions = State.Versions.Select(v => v with { RestrictedDate = "2024-01-01" }).ToList();
+            // 4.1.0 is newer than 4.0.17 part by part, though "410" is less than "4017".
+            lock (State) State.Versions = State.Versions.Select(v => v with { VersionNumber = "4.1.0", RestrictedDate = "2024-01-01" }).ToList();
             Restart();
             UpdateAppPage update = Assert.IsType<UpdateAppPage>(FormsPlatform.VisiblePages.Single());
             Click(ButtonWithText(update, Text("btn_update")));
@@ -211,6 +212,17 @@ namespace VelreRex.Tests
             Assert.Equal(Text("E0004"), AlertAfter(() => Click(signup)).Message);
             Assert.IsType<SignupPage>(FormsPlatform.CurrentPage);
             lock (State) Assert.Single(State.Members);
+
+            // A failed lookup after a good one leaves no country to sign up with.
+            Assert.Equal(Text("E0002"), AlertAfter(() => { Enter(page, ("gift_code", "NOPE99")); Click(ButtonWithText(page, "Go")); }).Message);
+            Assert.Equal(Errors("err_country"), AlertAfter(() => Click(signup)).Message);
+            // A lookup that brings no country keeps the placeholder.
+            lock (State) State.Countries.Clear();
+            Enter(page, ("gift_code", SeedGiftCode));
+            Click(ButtonWithText(page, "Go"));
+            Pump(() => Find<Label>(page, "mobile_no").Text == "447700900123");
+            Settle();
+            Assert.Equal(Text("placeholder_country_name"), Find<Label>(page, "picker_country_lbl").Text);
         }
 
         // J7 ------------------------------------------------------------------------------------------

@@ -112,6 +112,9 @@ namespace VelreRex.Tests
         public void J19_TheBackgroundLoadReportsProgressSkipsSpamKeepsEveryNumberAndEndsOnDeniedOrEmptyBooks()
         {
             ContactsMainPage page = OpenContacts();
+            Tab(page, "NewTab");
+            Picker countries = Find<Picker>(page, "countryPicker");
+            Assert.Equal(countries.Items.Distinct().Count(), countries.Items.Count);
             AndroidSystem.GrantedPermissions.Remove(Android.Manifest.Permission.ReadContacts);
             Sync(page, awaited: "msg_no_permission");
             Settle();
@@ -160,6 +163,12 @@ namespace VelreRex.Tests
                 search.Text = query;
                 Assert.Equal(found, string.Join(",", Items(page, "invite_tab_list").Select(c => c.ContactName)));
             }
+
+            // A contact the address book gave no name is passed over by the search.
+            new Contacts { MobileNumber = "447700900199", Status = "Invite", Synced = 1 }.Save();
+            Tab(page, "InviteTab");
+            search.Text = "CARA";
+            Assert.Equal("Cara Jo Lane", string.Join(",", Items(page, "invite_tab_list").Select(c => c.ContactName)));
         }
 
         [Fact]
@@ -223,6 +232,21 @@ namespace VelreRex.Tests
             Contacts eve = Row("Eve Lu Hart");
             Assert.Equal(("Pending", 2), (eve.Status, eve.InvitationCount));
             Assert.True((DateTime.Now - eve.InviteDateTime).TotalMinutes < 1);
+
+            // The server takes the follow-up, then the gift code cannot be had: no SMS goes out.
+            Seed("Hal Jo Moss", "447700900108", "Pending", 9, 1);
+            lock (State) State.Invitations.Add(new Invitation { Inviter = SeedUser, MobileNumber = "447700900108", Count = 1, FirstAt = DateTime.UtcNow.AddDays(-9), LastAt = DateTime.UtcNow.AddDays(-9) });
+            Tab(page, "FollowUpTab");
+            string api = App.server_uri;
+            System.Threading.Tasks.Task.Run(() =>
+            {
+                if (System.Threading.SpinWait.SpinUntil(() => { lock (State) return State.Invitations.Last().Count == 2; }, Wait)) App.server_uri = Server.Url + "/missing";
+            });
+            Dialog refused = TapRow(page, "follow_up_tab_list", "Hal Jo Moss", Text("msg_resend"));
+            App.server_uri = api;
+            Assert.Equal((Text("err_title"), Text("msg_not_sent_request")), (refused.Title, refused.Message));
+            Assert.Single(Phone.SentSms);
+            Assert.Equal(1, Row("Hal Jo Moss").InvitationCount);
         }
 
         [Fact]
@@ -291,6 +315,25 @@ namespace VelreRex.Tests
             Settle();
             Assert.Empty(AndroidSystem.Services);
             Assert.False(App.SyncLock);
+
+            // A token the server refuses updates nothing: no redirect, and the next sync is not locked out;
+            // nor is it after a sync made while the app is in the background.
+            int redirects = 0;
+            MessagingCenter.Subscribe<Messages.MoveMessage>(this, "RedirectToContactPage", m => redirects++);
+            int Asked() => global::Models.UserLogs.GetAllUserContacts().Count(l => l.LogEvent == "Contact Sync After Token");
+            int asked = Asked();
+            AndroidSystem.Push(new Dictionary<string, string> { ["tokenNumber"] = "unknown-token" });
+            Pump(() => Asked() > asked);
+            Settle();
+            Assert.Equal((0, false), (redirects, App.SyncLock));
+            Assert.Empty(AndroidSystem.Services);
+            AndroidSystem.Pause();
+            asked = Asked();
+            AndroidSystem.Push(State.Pushes.Single(p => p.Data.ContainsKey("tokenNumber")).Data);
+            Pump(() => Asked() > asked);
+            Settle();
+            Assert.Equal((0, false), (redirects, App.SyncLock));
+            MessagingCenter.Unsubscribe<Messages.MoveMessage>(this, "RedirectToContactPage");
 
             // The app's process ends; a later push starts it from its notification.
             Member("carajo", "447700900789", SeedUser);

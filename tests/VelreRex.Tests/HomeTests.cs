@@ -283,6 +283,25 @@ namespace VelreRex.Tests
         }
 
         [Fact]
+        public void J28_AReachedLevelsPanelClosesTheOpenPanelsOfAnUnreachedBronze()
+        {
+            SignUp(SeedUser, "alice1");                                   // a team without rank points: both levels, no bronze
+            lock (State)
+                for (int i = 0; i < 100; i++)
+                    State.Invitations.Add(new VelreRexServer.Invitation { Inviter = SeedUser, MobileNumber = "447700910" + i.ToString("000"), Count = 1, FollowUps = i == 0 ? 1 : 0, FirstAt = DateTime.UtcNow, LastAt = DateTime.UtcNow });
+            Start();
+            Gamification journey = Journey();
+            bool Shown(string panel) => Find<StackLayout>(journey, panel).IsVisible;
+            foreach (string level in new[] { "LevelOne", "LevelTwo" })
+            {
+                TapHandler(journey, "AchieveBronz");
+                Assert.True(Shown("stkBABronze") && Shown("stkDetailBronze"));
+                TapHandler(journey, level);
+                Assert.True(Shown(level == "LevelOne" ? "stkAfterLevel1" : "stkAfterLevel2") && !Shown("stkBABronze") && !Shown("stkDetailBronze"));
+            }
+        }
+
+        [Fact]
         public void J28_InviteAndFollowUpShortcutsOpenTheContactsTabTheStoredContactsCallFor()
         {
             Start();

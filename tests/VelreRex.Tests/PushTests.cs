@@ -73,6 +73,26 @@ namespace VelreRex.Tests
             Assert.Equal(token, State.FindMember(SeedUser).DeviceToken);
             Assert.Equal(1, UserInfo.GetUserInfo().LoggedIn);
 
+            // The server cannot be reached at that start: the phone keeps the token the server has,
+            // and the next start sends the new one.
+            user = UserInfo.GetUserInfo();
+            user.DeviceToken = "an-older-token";
+            user.Save();
+            State.FindMember(SeedUser).DeviceToken = "an-older-token";
+            AndroidSystem.Destroy();
+            MainLoop.Pump();
+            System.Environment.SetEnvironmentVariable("VELREREX_SERVER", Server.Url + "/missing");
+            int tries = Logs("Login").Count;
+            StartDroid();
+            Pump(() => Logs("Login").Count > tries);
+            Settle();
+            Assert.Equal("an-older-token", UserInfo.GetUserInfo().DeviceToken);
+            AndroidSystem.Destroy();
+            MainLoop.Pump();
+            System.Environment.SetEnvironmentVariable("VELREREX_SERVER", Server.ApiUrl);
+            StartDroid();
+            Pump(() => State.FindMember(SeedUser).DeviceToken == token);
+
             AndroidSystem.Destroy();
             MainLoop.Pump();
             Phone.AirplaneMode = true;

@@ -97,6 +97,7 @@ namespace VelreRex.Tests
             Phone.AirplaneMode = true;
             Assert.Equal(Text("err_no_internet"), DialogOf(() => picker.SelectedIndex = 0).Message);
             Assert.Equal("Right", State.FindMember(SeedUser).JoiningRule);
+            Assert.Equal("Right", global::Models.JourneyCacheData.Parent.Joining_Rule);
             Phone.AirplaneMode = false;
 
             picker.SelectedIndex = 1;

@@ -66,8 +66,13 @@ namespace VelreRex.Tests
             Pump(() => AndroidSystem.Notifications.Values.Any(n => n.Title == "VelreRex_Guide.pdf" && n.Text == "Download Completed"));
             Assert.Equal(File.ReadAllBytes(Path.Combine(State.FilesDir, "Stuff", "VelreRex Guide.pdf")), File.ReadAllBytes(saved));
 
+            // A half file left by an earlier run is deleted; the saved file is opened, not fetched again.
+            Android.Preferences.PreferenceManager.GetDefaultSharedPreferences(null).Edit().PutStringSet("pending_files", new List<string> { "Old_Film.pdf" }).Apply();
+            string half = Path.Combine(Home, "Download", "Old_Film.pdf");
+            File.WriteAllBytes(half, new byte[10]);
             list.SelectedItem = Items(list)[1];
             Pump(() => Phone.OpenedUris.Contains("file://" + saved));
+            Assert.False(File.Exists(half));
         }
 
         [Fact]
@@ -88,6 +93,11 @@ namespace VelreRex.Tests
             File.WriteAllBytes(Path.Combine(files, "VelreRex Film.pdf"), Enumerable.Range(0, 1 << 20).Select(i => (byte)i).ToArray());
             State.FilesDir = Path.GetDirectoryName(files);
             AddNewestEnglishDownload("VelreRex Film.pdf", "VelreRex Film");
+            State.Downloads.Add(new JsonObject
+            {
+                ["Download_id"] = 4, ["Icon_file"] = "icn-pdf.png", ["Download_File"] = "Gone.pdf", ["File_Name"] = "Gone", ["Thumbnail"] = "thumb.png",
+                ["UpdatedDate"] = "2024-01-01T00:00:00", ["FileType"] = "PDF", ["LanguageId"] = 1, ["LanguageName"] = "English",
+            });
             DownloadsPage page = OpenDownloads();
 
             TapHandler(Row(Find<ListView>(page, "lvDownloadList"), 0).View, "DownloadFiles");
@@ -99,6 +109,16 @@ namespace VelreRex.Tests
 
             AndroidSystem.TapNotification(AndroidSystem.Notifications.Single().Key);
             Pump(() => Phone.OpenedUris.Contains("file://" + saved));
+
+            // A file the server does not have: the notification says the download failed, and a tap opens nothing.
+            ListView list = Find<ListView>(page, "lvDownloadList");
+            TapHandler(Row(list, Items(list).FindIndex(d => d.File_Name == "Gone")).View, "DownloadFiles");
+            Pump(() => Phone.Notifications.Contains("Gone.pdf: Download Failed"));
+            int opened = Phone.OpenedUris.Count;
+            AndroidSystem.TapNotification(AndroidSystem.Notifications.Single(n => n.Value.Title == "Gone.pdf").Key);
+            Settle();
+            Assert.Equal(opened, Phone.OpenedUris.Count);
+            Assert.False(File.Exists(Path.Combine(Home, "Download", "Gone.pdf")));
         }
     
         [Fact]
@@ -126,6 +146,18 @@ namespace VelreRex.Tests
             Assert.Equal(Find<Label>(page, "device_resolution").Text, stored.Fields["Resolution"]);
             Pump(() => comment.Text == "");
             Assert.Equal((-1, Text("lbl_no_file_select")), (screen.SelectedIndex, Find<Label>(page, "lbl_file_selected").Text));
+
+            // The next feedback asks for a screen again and goes out without the earlier photo.
+            Find<Entry>(page, "device_make").Text = "Pixel";
+            comment.Text = "Still empty.";
+            seen = FormsPlatform.Dialogs.Count;
+            Click(ButtonWithText(page, Text("lbl_submit")));
+            Assert.Equal(Text("msg_resolve_errors") + "\n" + Text("err_feedback_screen"), DialogAfter(seen).Message);
+            screen.SelectedIndex = 7;
+            seen = FormsPlatform.Dialogs.Count;
+            Click(ButtonWithText(page, Text("lbl_submit")));
+            Assert.Equal(Text("msg_feedback_sent"), DialogAfter(seen).Message);
+            Assert.Equal(("Home", null), (State.Feedback.Last().Fields["Screen"], State.Feedback.Last().Image));
         }
 
         [Fact]
@@ -158,6 +190,9 @@ namespace VelreRex.Tests
             Assert.Empty(State.LogUploads);
 
             State.RequestLogs(SeedUser);
+            // A larger zip from an earlier export is replaced, not written over.
+            Directory.CreateDirectory(Path.Combine(Home, "Download"));
+            File.WriteAllBytes(Path.Combine(Home, "Download", "VelreRex.zip"), Enumerable.Repeat((byte)0xFF, 1 << 20).ToArray());
             seen = FormsPlatform.Dialogs.Count;
             main.NavigateTo(sendLogs);
             Dialog sent = DialogAfter(seen);

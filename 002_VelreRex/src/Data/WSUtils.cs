@@ -110,16 +110,14 @@ namespace Data
                     // that exception's message.
                     if (resp["Status"].Equals("1"))
                     {
-                        // Versions are compared as numbers after dropping the dots, e.g. server
-                        // "1.4.2" and app "1.4.1" become 142 and 141. Non-numeric parts make
-                        // float.Parse throw.
-                        string currentVersion = resp["VersionNumber"].Replace(".", "");
-                        string defaultVersion = App._version.Replace(".", "");
-                        float cvalue = float.Parse(currentVersion);
+                        // Versions are compared part by part, e.g. server "1.5.0" is newer than
+                        // app "1.4.10". Non-numeric parts make the Version constructor throw.
+                        Version currentVersion = new Version(resp["VersionNumber"]);
+                        Version defaultVersion = new Version(App._version);
                         
                         // Code 10 needs both a newer server version and a passed RestrictedDate.
                         // Otherwise an older app still gets Code 1.
-                        if (float.Parse(defaultVersion) < cvalue && Convert.ToDateTime(resp["RestrictedDate"])< DateTime.Now)
+                        if (defaultVersion < currentVersion && Convert.ToDateTime(resp["RestrictedDate"])< DateTime.Now)
                         {
 
                             res_status.Code = 10;
@@ -175,6 +173,10 @@ namespace Data
                 }
                 res_status.Status = "Error";
                 return res_status;
+            }
+            finally
+            {
+                client.Dispose();
             }
         }
 

@@ -28,9 +28,9 @@ namespace Models
             }
             else
             {
-                var result = db.Insert(this);
+                db.Insert(this);
                 db.Commit();
-                return result;
+                return this.ID;
             }
         }
 

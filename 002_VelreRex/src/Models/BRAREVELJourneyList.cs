@@ -153,8 +153,8 @@ namespace Models
 	}
 
 	/// <summary>
-	/// Shared gauge settings. Step shares sum to 100: ten steps at 8 make 80, plus Gold 13 and
-	/// Platinum 15.
+	/// Shared gauge settings. Step shares sum to 108: ten steps at 8 make 80, plus Gold 13 and
+	/// Platinum 15; the gauge (LEOSFGuage) scales them to its 0 to 100 range.
 	/// </summary>
 	public static class GaugeDetail
 	{
@@ -185,8 +185,8 @@ namespace Models
 			GaugeTextColor = Xamarin.Forms.Color.FromHex("#ededed");
 
 			GaugePercentage = "0";
-			// Chained assignment sets each listed share to 8; changing one share means rebalancing
-			// the others to keep the total at 100.
+			// Chained assignment sets each listed share to 8; the gauge divides by the total, so a
+			// changed share needs no rebalancing.
 			PercentageVerifyEmail = PercentageBrarevelMember = PercentageInvite = PercentageGetBrarevel = 8;
             PercentageInvite100 = PercentageFollowUp = PercentageInvite10 = PercentageMyTeam = 8;			
 			PercentageBronze = PercentageSilver = 8;

@@ -149,7 +149,7 @@ namespace Models
             var db = VelreRex.App.Database;
             // The count is formatted straight into LIMIT. A negative value means no limit in
             // SQLite.
-            String queryNews = String.Format("SELECT * FROM [UserContacts] WHERE [Status] = 'New' LIMIT {0} ", count);
+            String queryNews = String.Format("SELECT * FROM [UserContacts] WHERE [Status] = 'New' and [Synced] = 0 LIMIT {0} ", count);
 
             try
             {

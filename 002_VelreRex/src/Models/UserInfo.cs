@@ -117,11 +117,10 @@ namespace Models
             {
                 // Here Commit runs before Insert, not after as in the other models.
                 db.Commit();
-                var result = db.Insert(this);
-                // result is passed as the ID to read back. This only works when Insert's return
-                // value equals the new key.
-                VelreRex.App.UserCache = this.GetUserInfo(result);
-                return result;
+                db.Insert(this);
+                // Insert sets the new key on this object; that ID is read back and returned.
+                VelreRex.App.UserCache = this.GetUserInfo(this.ID);
+                return this.ID;
             }
         }
 

@@ -82,12 +82,10 @@ namespace VelreRex
                 // Android sets the profile image from the raw value with no null or empty check.
                 profile_pic_droid.Source = userInfo.ProfilePic;
             }
-            else
+            else if (!string.IsNullOrEmpty(UserProfilePic))
             {
-                // An empty picture on iOS returns early, so the message subscription and
-                // BindingContext below are skipped for that instance.
-                if (string.IsNullOrEmpty(UserProfilePic)) return;
-
+                // An empty picture on iOS leaves the image unset; the subscription and
+                // BindingContext below still follow.
                 // Throws UriFormatException if the stored picture is not an absolute URI.
                 UriImageSource source = new UriImageSource
                 {

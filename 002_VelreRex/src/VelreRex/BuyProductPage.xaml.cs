@@ -101,11 +101,12 @@ namespace VelreRex
             {
                 
                 // selectedPickerObj stays null until PackChanged runs, so a tap before the pack
-                // list loads throws, and the empty catch swallows it with no feedback.
+                // list loads throws, and the error is shown.
                 Device.OpenUri(new System.Uri(selectedPickerObj.URL));
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                DisplayAlert(VelreRex.Resx.AppResources.err_title, ex.Message, VelreRex.Resx.AppResources.msg_ok);
             }
         }
 
@@ -148,7 +149,8 @@ namespace VelreRex
 
         async Task FillPicker(List<global::Models.ValuePackProductDetail> data)
         {
-
+            // The page loads again each time it appears, so the earlier names are dropped first.
+            picker_buyproducts.Items.Clear();
             foreach (global::Models.ValuePackProductDetail item in data)
             {
                 picker_buyproducts.Items.Add(item.ProductName);
@@ -172,13 +174,9 @@ namespace VelreRex
             }
 
             var hud = DependencyService.Get<global::Models.IHud>();
-            // The HUD is shown through the main-thread queue, so Dismiss below may run before Show
-            // on a fast response.
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                hud.Show("");
-
-            });
+            // OnAppearing runs on the main thread, so the HUD is shown at once and every Dismiss
+            // below comes after it.
+            hud.Show("");
 
             // Before purchase
             if (_pageIdx.Equals("0"))
@@ -186,7 +184,6 @@ namespace VelreRex
                 // This replaces the empty BRAREVELProduct created with the page, and PackChanged
                 // reads Products from whatever object this field holds.
                 BRAREVELProduct = await global::Data.WSGaming.GetValuePackProducts();
-                // Only codes 0 and 1 are handled; any other code leaves the HUD showing.
                 switch (BRAREVELProduct.Response.Code)
                 {
                     case 0:
@@ -201,6 +198,10 @@ namespace VelreRex
                             await FillPicker(BRAREVELProduct.Products);
                         }
                         hud.Dismiss();
+                        break;
+                    default:
+                        hud.Dismiss();
+                        await DisplayAlert(VelreRex.Resx.AppResources.err_title, BRAREVELProduct.Response.Message, VelreRex.Resx.AppResources.msg_ok);
                         break;
                 }
             }

@@ -189,8 +189,8 @@ namespace VelreRex
 			text = text.ToLower ();
 
 			// Filters the cached collection instead of storage, so results reflect the last
-			// reload. A null name or number would throw here.
-			this.contactList.ItemsSource = contacts.Where (i => (i.ContactName.ToLower().Contains (text) || i.MobileNumber.Contains (text)  || i.OriginalNumber.Contains (text) )).ToList();
+			// reload. A missing name or number matches nothing.
+			this.contactList.ItemsSource = contacts.Where (i => (i.ContactName?.ToLower().Contains (text) == true || i.MobileNumber?.Contains (text) == true || i.OriginalNumber?.Contains (text) == true)).ToList();
 		}
 
 		async void DisplayActionSheet(object sender, EventArgs e){

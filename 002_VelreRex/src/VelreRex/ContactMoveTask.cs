@@ -11,8 +11,8 @@ namespace VelreRex
         public string TokenNumber { get; set; }
 
         /// <summary>
-        /// Does nothing when another sync holds App.SyncLock. This method never clears the lock, so
-        /// it stays set after the sync finishes or throws.
+        /// Does nothing when another sync holds App.SyncLock. A redirect leaves the lock for the
+        /// contact page that handles it to clear; every other ending clears it here.
         /// </summary>
         public async Task RunTask(CancellationToken token)
         {
@@ -20,10 +20,9 @@ namespace VelreRex
             {
                 if (!App.SyncLock)
                 {
-                    App.SyncLock = true;
-                    // Checked only after the lock has been taken, so a cancellation here leaves
-                    // the lock set.
+                    // Checked before the lock is taken, so a cancellation leaves it free.
                     token.ThrowIfCancellationRequested();
+                    App.SyncLock = true;
 
                     SyncPuchMessage pushMessage = new SyncPuchMessage();
                     // MessagingCenter subscribers update the UI, so sends are marshalled to the
@@ -34,15 +33,30 @@ namespace VelreRex
                     });
 
                     
-                    await global::Data.WSRecruitment.ContactSyncAfterToken(TokenNumber);
-
+                    global::Models.ResponseStatus response = await global::Data.WSRecruitment.ContactSyncAfterToken(TokenNumber);
+                    // A refused or failed sync updated nothing: no redirect, the lock is freed and
+                    // the move stops.
+                    if (!response.Code.Equals(1))
+                    {
+                        App.SyncLock = false;
+                        Device.BeginInvokeOnMainThread(() =>
+                        {
+                            MessagingCenter.Send(new StopMoveTaskMessage(), "StopMoveMessage");
+                        });
+                        return;
+                    }
 
                     MoveMessage message = new MoveMessage();
                     message.isCompleted = true;
                     message.IsRedirecting = "1";
 
-                    // No redirect or stop message is sent until the app has finished initialising.
-                    if (App.AppInit)
+                    // No redirect or stop message is sent until the app has finished initialising;
+                    // the lock is freed all the same.
+                    if (!App.AppInit)
+                    {
+                        App.SyncLock = false;
+                    }
+                    else
                     {
                         if (Device.OS == TargetPlatform.Android)
                         {
@@ -51,7 +65,7 @@ namespace VelreRex
                             if (App.IsRunningOnBackground)
                             { 
                                 //Stop Token swich timer...
-                               
+                                App.SyncLock = false;
                                       Device.BeginInvokeOnMainThread(() =>
                                       {
                                         MessagingCenter.Send(new StopMoveTaskMessage(), "StopMoveMessage");

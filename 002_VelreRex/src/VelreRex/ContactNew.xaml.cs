@@ -274,8 +274,9 @@ namespace VelreRex
 			var response = await WSRecruitment.ContactSyncAfterToken(token);
 			if (response.Code.Equals(-1))
 			{
-				// Code -1 retries immediately with no delay or limit, so the call only finishes
+				// Code -1 retries three seconds later, with no limit, so the call only finishes
 				// once another code comes back.
+				await Task.Delay(3000);
 				return await SyncContactByToken(token);
 			}
 			else if (response.Code.Equals(2)) // invalid token
@@ -341,8 +342,8 @@ namespace VelreRex
 						MessagingCenter.Send(new StopContactLoadTaskMessage(), "StopContactLoadTaskMessage");
 						hud.Dismiss();
 
-						// message.Message is shown as it is here, even if it is empty.
-						DisplayAlert("VelreRex", message.Message, AppResources.msg_ok);
+						// An empty message means no contacts permission, as on the first sync.
+						DisplayAlert("VelreRex", string.IsNullOrEmpty(message.Message) ? AppResources.msg_no_permission : message.Message, AppResources.msg_ok);
 					}
 					else
 					{

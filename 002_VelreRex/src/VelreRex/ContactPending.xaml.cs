@@ -137,7 +137,7 @@ namespace VelreRex
                 hud.Show("");
                 //Gift Code expiration call
                 ResponseStatus result = await WSRecruitment.GiftCodeExpiration(contact);
-                // Codes other than 0 and 1 leave the hud showing and give no alert.
+                // Codes other than 0 and 1 show the server message.
                 if(result.Code == 0)
                 {
                     hud.Dismiss();
@@ -160,6 +160,11 @@ namespace VelreRex
                         hud.Dismiss();
                         await DisplayAlert(AppResources.err_title, string.Format(AppResources.msg_delete_contact, contact.MobileNumber), AppResources.msg_ok);
                     }
+                }
+                else
+                {
+                    hud.Dismiss();
+                    await DisplayAlert(AppResources.err_title, result.Message, AppResources.msg_ok);
                 }
             }
         }

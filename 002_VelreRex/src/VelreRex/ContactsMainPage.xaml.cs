@@ -140,6 +140,11 @@ namespace VelreRex
                 // keeps its previous value, or 0, when no country matches the saved sync code and
                 // id. The picker then starts on the first or the last-matched country.
                 countryList = Country.GetAllCountries();
+                // The picker is refilled on every visit, so the earlier entries go first, without
+                // CountrySelected reacting to the emptied picker.
+                countryPicker.SelectedIndexChanged -= CountrySelected;
+                countryPicker.Items.Clear();
+                countryPicker.SelectedIndexChanged += CountrySelected;
 
                 foreach (Country country in countryList)
                 {
@@ -167,8 +172,9 @@ namespace VelreRex
             // Auto-ignore runs on every New-tab visit, after the lists above were bound.
             Recruitment.AutoIgnore();
 
-            // Subscribed each time the New tab is opened, with this page as subscriber. A later
-            // Subscribe for the same page and message is not removed here.
+            // Subscribed each time the New tab is opened, with this page as subscriber; the
+            // earlier subscription of this page is removed first.
+            MessagingCenter.Unsubscribe<VelreRex.Messages.MoveMessage>(this, "RedirectToContactPage");
             MessagingCenter.Subscribe<VelreRex.Messages.MoveMessage>(this, "RedirectToContactPage", async (message) =>
             {
                 try
@@ -394,8 +400,8 @@ namespace VelreRex
 
         /// <summary>
         /// Asks the server to sync contacts for a token. A code of -1 calls this method again with
-        /// the same token, with no retry limit or delay, so a server that keeps answering -1 keeps
-        /// this awaiting. Code 2 shows the server message and returns 0. Any other code refreshes
+        /// the same token three seconds later, with no retry limit, so a server that keeps
+        /// answering -1 keeps this awaiting. Code 2 shows the server message and returns 0. Any other code refreshes
         /// the last-sync date and the New list and returns 1.
         /// </summary>
         public async Task<int> SyncContactByToken(string token)
@@ -403,8 +409,9 @@ namespace VelreRex
             ResponseStatus response = await WSRecruitment.ContactSyncAfterToken(token);
             if (response.Code.Equals(-1))
             {
-                // Recursive retry: each -1 response adds one more await level until some other
-                // code comes back.
+                // Recursive retry after a pause: each -1 response adds one more await level until
+                // some other code comes back.
+                await Task.Delay(3000);
                 return await SyncContactByToken(token);
             }
             else if (response.Code.Equals(2))
@@ -814,11 +821,12 @@ namespace VelreRex
             }
 
             // Only the query and the names are lowercased; numbers are matched as raw substrings.
-            // For example, "0722" matches any MobileNumber or OriginalNumber containing it.
+            // For example, "0722" matches any MobileNumber or OriginalNumber containing it. A
+            // missing name or number matches nothing.
             text = text.ToLower();
-            IEnumerable<UserContacts> userContacts = contacts.Where(cntct => cntct.ContactName.ToLower().Contains(text)
-                                                                          || cntct.MobileNumber.Contains(text)
-                                                                          || cntct.OriginalNumber.Contains(text));
+            IEnumerable<UserContacts> userContacts = contacts.Where(cntct => cntct.ContactName?.ToLower().Contains(text) == true
+                                                                          || cntct.MobileNumber?.Contains(text) == true
+                                                                          || cntct.OriginalNumber?.Contains(text) == true);
             invite_tab_list.ItemsSource = userContacts;
         }
 
@@ -956,12 +964,15 @@ namespace VelreRex
                     hud.Dismiss();
                     if (status1.Code.Equals(1))
                     {
-                        // On resend, the gift code is fetched after the server invite. Its Code is
-                        // not checked, so giftcode.Message goes into the SMS whatever the response
-                        // was.
+                        // On resend, the gift code is fetched after the server invite. A failed
+                        // fetch shows its message and sends no SMS.
                         ResponseStatus giftcode = await WSRecruitment.GetNewGiftCode(user, item.MobileNumber);
 
-                        if (Utils.Recruitment.MarkInvite(item.MobileNumber).Equals(1))
+                        if (!giftcode.Code.Equals(1))
+                        {
+                            await DisplayAlert(AppResources.err_title, giftcode.Message, AppResources.msg_ok);
+                        }
+                        else if (Utils.Recruitment.MarkInvite(item.MobileNumber).Equals(1))
                         {
                             contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Pending"));
                             follow_up_tab_list.ItemsSource = contacts;
@@ -1039,8 +1050,8 @@ namespace VelreRex
             try
             {
                 contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Team"));
-                // The Joined list is made visible in both branches. An empty result leaves its
-                // previous ItemsSource in place.
+                // The Joined list is made visible and bound in both branches, so an empty result
+                // clears it.
                 if (contacts.Count() > 0)
                 {                    
                     joined_tab_list.IsVisible = true;
@@ -1049,6 +1060,7 @@ namespace VelreRex
                 else
                 {
                     joined_tab_list.IsVisible = true;
+                    joined_tab_list.ItemsSource = contacts;
                 }
             }
             catch (Exception)

@@ -40,8 +40,8 @@ namespace VelreRex
             profile_pic.IsVisible = true;
             profile_pic.Source = user.ProfilePic;
 
-            // The UriImageSource built here with caching settings is never assigned to
-            // profile_pic, so on iOS the image still comes from the plain string source set above.
+            // On iOS the picture comes from a UriImageSource with caching settings instead of the
+            // plain string source set above.
             if (Device.RuntimePlatform == Device.iOS)
             {
                 if (!string.IsNullOrEmpty(UserProfilePic))
@@ -50,6 +50,7 @@ namespace VelreRex
                     uri.Uri = new Uri(UserProfilePic);
                     uri.CacheValidity = App.CacheValidity;
                     uri.CachingEnabled = true;
+                    profile_pic.Source = uri;
                 }
                
             }

@@ -29,6 +29,8 @@ namespace VelreRex
         string FullCurrLangName, FullCurrLangSymbol;
         global::Models.IHud hud = DependencyService.Get<global::Models.IHud>();
         UserInfo userInfo = UserInfo.GetUserInfo();
+        // The one subscriber of "CompleteDownloadFile" for all instances of the page.
+        static readonly object downloadSubscriber = new object();
 
         #region OnLoad
         public DownloadsPage()
@@ -72,11 +74,11 @@ namespace VelreRex
 
             if (Device.RuntimePlatform == Device.iOS)
             {
-                // Unsubscribing first keeps a page instance from holding two handlers, which would
-                // open the viewer twice per finished download.
-                MessagingCenter.Unsubscribe<DownloadMessage>(this, "CompleteDownloadFile");
+                // Unsubscribing first drops the handler of an earlier page instance, which would
+                // open the viewer a second time, from a page no longer shown.
+                MessagingCenter.Unsubscribe<DownloadMessage>(downloadSubscriber, "CompleteDownloadFile");
 
-                MessagingCenter.Subscribe<DownloadMessage>(this, "CompleteDownloadFile", (sender) =>
+                MessagingCenter.Subscribe<DownloadMessage>(downloadSubscriber, "CompleteDownloadFile", (sender) =>
                 {
                     try
                     {

@@ -172,10 +172,11 @@ namespace VelreRex
             this.lbl_picker_screen.Text = picker_screen.SelectedItem?.ToString() ?? Resx.AppResources.picker_title_screen_name;
             this.picker_screen.IsVisible = false;
             this.lbl_picker_screen.IsVisible = true;
-            // Index -1 happens when the selection is reset after sending; SelectedScreen then
-            // keeps its previous value.
+            // Index -1 happens when the selection is reset after sending; SelectedScreen is then
+            // cleared, as the form shows no screen.
             if (selectedIndex < 0)
             {
+                SelectedScreen = null;
                 return;
             }
             else
@@ -383,13 +384,13 @@ namespace VelreRex
                     {
                         hud.Dismiss();
                         await DisplayAlert(Resx.AppResources.err_title, Resx.AppResources.err_no_response, "OK");
-                        // ImageByte and ImageName are not cleared in any branch, so the last
-                        // attachment is sent again with the next feedback unless another is
-                        // picked.
                         picker_screen.SelectedIndex = -1;
                         this.lbl_file_selected.Text = Resx.AppResources.lbl_no_file_select;
                         this.comment.Text = string.Empty;
                     }
+                    // Every branch shows no file selected, so the attachment is dropped with it.
+                    ImageByte = null;
+                    ImageName = string.Empty;
                 }
             }
         }

@@ -140,9 +140,8 @@ namespace VelreRex
             data.Gl = Int32.Parse(JourneyCacheData.Parent.Get_VelreRex);
 
             data.Ve = Int32.Parse(JourneyCacheData.Parent.Email_Verified);
-            // Only the exact, case-sensitive string "Customer" yields 0; every other value yields
-            // 1.
-            if (JourneyCacheData.Parent.CustomerType.Equals("Customer"))
+            // "0" and "Customer" yield 0, as for the membership tile; every other value yields 1.
+            if (JourneyCacheData.Parent.CustomerType.Equals("0") || JourneyCacheData.Parent.CustomerType.Equals("Customer"))
             {
                 data.Lm = 0;
             }
@@ -491,6 +490,8 @@ namespace VelreRex
             {
                 stkAfterLevel1.IsVisible = true;
                 stkAfterBronze.IsVisible = false;
+                stkBABronze.IsVisible = false;
+                stkDetailBronze.IsVisible = false;
                 stkUserInfo.IsVisible = false;
                 stkAfterSilver.IsVisible = false;
                 stkBeforeLevel1.IsVisible = false;
@@ -577,6 +578,8 @@ namespace VelreRex
                 stkBeforeLevel2.IsVisible = false;
                 stkAfterLevel1.IsVisible = false;
                 stkAfterBronze.IsVisible = false;
+                stkBABronze.IsVisible = false;
+                stkDetailBronze.IsVisible = false;
                 stkUserInfo.IsVisible = false;
                 stkAfterSilver.IsVisible = false;
                 stkBeforeLevel1.IsVisible = false;

@@ -62,7 +62,18 @@ namespace VelreRex
                         // point.
                         user.CanSendLog = 1;
                         user.Save();
-                        global::Models.ResponseStatus response = await SendLogs.SendEmail();
+                        global::Models.ResponseStatus response;
+                        // Zipping the database can throw; the hud is closed and the error shown.
+                        try
+                        {
+                            response = await SendLogs.SendEmail();
+                        }
+                        catch (Exception ex)
+                        {
+                            hud.Dismiss();
+                            await DisplayAlert(AppResources.err_title, ex.Message, AppResources.msg_ok);
+                            return;
+                        }
 
                         // 1 means sent and shows success. 2 only closes the hud. Any other code
                         // shows the server message.
@@ -213,8 +224,9 @@ namespace VelreRex
                     }
                     catch (Exception er)
                     {
-                        // Exceptions only dismiss the hud, and the current page stays.
+                        // Exceptions dismiss the hud and are shown, and the current page stays.
                         hud.Dismiss();
+                        await DisplayAlert(AppResources.err_title, er.Message, AppResources.msg_ok);
 
                     }
                 }

@@ -172,6 +172,8 @@ namespace VelreRex
 		async void TeamChanged(object sender, EventArgs e) {
 			int pickerIndex = 0;
 			string _teamSideSelected = string.Empty;
+			// The rule the server holds, put back when the change does not reach it.
+			string serverRule = JourneyCacheData.Parent.Joining_Rule;
 
 			// The cached rule is rewritten for index 0 to 2 before the unchanged-selection and
 			// connectivity checks run.
@@ -195,14 +197,14 @@ namespace VelreRex
                 else if (pickerIndex.Equals(2)) JourneyCacheData.Parent.Joining_Rule = "Right";
 			}
 
-			// The old value is updated before the request, so choosing the same entry again does
-			// not resend it.
+			// The old value is updated only once the server took the change, so choosing the same
+			// entry again does not resend it, while a failed change can be picked again.
 			if(pickerIndex.Equals(pickerOldValue)) return;
-			pickerOldValue = pickerIndex;
 			var hud = DependencyService.Get<IHud>();
             hud.Show("");
 			if (!CrossConnectivity.Current.IsConnected)
 			{
+				JourneyCacheData.Parent.Joining_Rule = serverRule;
 				hud.Dismiss();
 				await DisplayAlert(AppResources.err_title, AppResources.err_no_internet, AppResources.msg_ok);
 				return;
@@ -215,17 +217,21 @@ namespace VelreRex
 			else if (_teamSideSelected.Equals(GeneralUtils.GetTranslatedText("picker_myteam_royal"))) _teamSideSelected = "Right";
 
 			var updateTeamSideStatus = await WSGaming.ChangeTeamRule(_teamSideSelected);
-			// Codes 0 and 2 both show the server message. Any other code is taken as success.
+			// Codes 0 and 2 both show the server message and keep the server's rule. Any other
+			// code is taken as success.
 			if (updateTeamSideStatus.Code.Equals(0))
 			{
+				JourneyCacheData.Parent.Joining_Rule = serverRule;
 				hud.Dismiss();
 				await DisplayAlert(AppResources.err_title, updateTeamSideStatus.Message, GeneralUtils.GetTranslatedText("msg_ok"));
                 return;
 			} else if (updateTeamSideStatus.Code.Equals(2)) {
+				JourneyCacheData.Parent.Joining_Rule = serverRule;
 				hud.Dismiss();
 				await DisplayAlert(AppResources.err_title, updateTeamSideStatus.Message, GeneralUtils.GetTranslatedText("msg_ok"));
                 return;
 			} else {
+				pickerOldValue = pickerIndex;
                 BindingContext = this;
 				hud.Dismiss();
 			}

@@ -69,6 +69,8 @@ namespace VelreRex
             this.mobile_no.Text = VelreRex.Resx.AppResources.placeholder_mobile_no;
             this.picker_country.SelectedIndex = -1;
             this.picker_country_lbl.Text = VelreRex.Resx.AppResources.placeholder_country_name;
+            this.countryObj = new Country();
+            this.picker_country.IsEnabled = false;
 
 
             // Every whitespace character is removed, not just the ends, so "AB 12 CD" is looked up
@@ -121,9 +123,9 @@ namespace VelreRex
                 }
 
                 // Selecting the first entry raises CountryChange, which copies that country into
-                // countryObj. This relies on the lookup returning at least one country.
+                // countryObj. With no country the label keeps its placeholder.
                 this.picker_country.SelectedIndex = 0;
-                this.picker_country_lbl.Text = this.picker_country.SelectedItem.ToString();
+                this.picker_country_lbl.Text = this.picker_country.SelectedItem?.ToString() ?? VelreRex.Resx.AppResources.placeholder_country_name;
 
                 this.picker_country.IsEnabled = true;
             }
@@ -163,8 +165,8 @@ namespace VelreRex
 
             picker_country_lbl.Text = this.picker_country.SelectedItem?.ToString();
 
-            // The index is -1 after the reset in Go. In that case countryObj keeps whatever
-            // country was last selected.
+            // The index is -1 after the reset in Go. In that case countryObj keeps what it holds,
+            // which Go has emptied.
             if (!index.Equals(-1))
             {
                 // The picker items were added in _countries order, so the picker index maps

@@ -82,7 +82,7 @@ namespace VelreRex.Droid.Broadcast
                     .SetSound (null)
                     .SetVibrate (new long[] { 0L });
                 if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21) {
-                    notificationBuilder.SetColor (2640526);
+                    notificationBuilder.SetColor (unchecked((int)0xFF284A8E));
                 }
                 var notificationManager = ccc.GetSystemService (global::Android.Content.Context.NotificationService) as Android.App.NotificationManager;
                 notificationBuilder.SetProgress (0, 0, false);

@@ -71,7 +71,7 @@ namespace VelreRex.Droid.Services
                         .SetSound (null)
                         .SetVibrate (new long[] { 0L });
                     if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21) {
-                        notificationBuilder2.SetColor (2640526);
+                        notificationBuilder2.SetColor (unchecked((int)0xFF284A8E));
                     }
                     var notificationManager2 = ccc.GetSystemService (global::Android.Content.Context.NotificationService) as Android.App.NotificationManager;
                     notificationBuilder2.SetProgress (0, 0, false);
@@ -121,11 +121,11 @@ namespace VelreRex.Droid.Services
                         .SetGroup ("BRAREVEL")
                         .SetSortKey (chk.ToString ())
                         .SetOngoing (false);
-                    // The >=24 branch can never run, because any SDK of 24 or above already takes
-                    // the >=21 branch.
+                    // SDK 24 and above take both: the colour and the big-text style.
                     if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21) {
-                        notificationBuilder.SetColor (2640526);
-                    } else if ((int)global::Android.OS.Build.VERSION.SdkInt >= 24) {
+                        notificationBuilder.SetColor (unchecked((int)0xFF284A8E));
+                    }
+                    if ((int)global::Android.OS.Build.VERSION.SdkInt >= 24) {
                         notificationBuilder.SetStyle (new Android.Support.V4.App.NotificationCompat.BigTextStyle ().BigText ("Download in progress"));
                     }
                     var notificationManager = ctx.GetSystemService (global::Android.Content.Context.NotificationService) as Android.App.NotificationManager;
@@ -165,16 +165,16 @@ namespace VelreRex.Droid.Services
                             
                             
                         };
-                        // The completed event also fires after an error or a cancel, and this
-                        // handler does not check e.Error, so those cases are marked "Download
-                        // Completed" too.
+                        // The completed event also fires after an error or a cancel; those are
+                        // marked "Download Failed" and get no action to open the file.
                         client.DownloadFileCompleted += async (sender, e) => {
+                            string outcome = e.Error == null && !e.Cancelled ? "Download Completed" : "Download Failed";
                             try{
                                 //start time delay before causeing a collection changed event on App.downloadList, which all notification respond too
                                 await Task.Delay(300);
-                                Log.Info ("VelreRex 4", "Download Completed...");
+                                Log.Info ("VelreRex 4", outcome + "...");
                                 if ((int)global::Android.OS.Build.VERSION.SdkInt >= 24) {
-                                    notificationBuilder.SetStyle (new Android.Support.V4.App.NotificationCompat.BigTextStyle ().BigText ("Download Completed"));
+                                    notificationBuilder.SetStyle (new Android.Support.V4.App.NotificationCompat.BigTextStyle ().BigText (outcome));
                                 }
                                 notificationBuilder.SetLocalOnly (true)
                                     .SetOnlyAlertOnce (true)
@@ -182,18 +182,22 @@ namespace VelreRex.Droid.Services
                                     .SetGroup ("BRAREVEL")
                                     .SetSortKey (chk.ToString ());
                                 // The tap action to open the file is attached only when the
-                                // download ends.
-                                notificationBuilder.SetContentIntent (pendingIntent);
-                                notificationBuilder.SetContentText ("Download Completed");
+                                // download ends well.
+                                if (e.Error == null && !e.Cancelled)
+                                    notificationBuilder.SetContentIntent (pendingIntent);
+                                notificationBuilder.SetContentText (outcome);
                                 notificationBuilder.SetProgress (0, 0, false);
                                 notificationBuilder.SetOngoing (false);
 
                                 notificationManager.Notify (chk, notificationBuilder.Build ());
 
                                 // Removes the file from the pending record so that a restart will
-                                // not report it as failed.
+                                // not report it (again) as failed; a failed file is deleted, so the
+                                // next tap fetches it again instead of opening what was left.
                                 App.downloadItem.Remove (fileName);
                                 App.inCompDownloadItem.Remove (filePath);
+                                if (e.Error != null || e.Cancelled)
+                                    File.Delete (filePath);
 
                                 editor = prefs.Edit ();
                                 editor.Clear ().Apply ();
@@ -206,15 +210,16 @@ namespace VelreRex.Droid.Services
                                     await Task.Delay(300);
                                     Log.Info ("VelreRex 4", "Download Completed...");
                                     if ((int)global::Android.OS.Build.VERSION.SdkInt >= 24) {
-                                        notificationBuilder.SetStyle (new Android.Support.V4.App.NotificationCompat.BigTextStyle ().BigText ("Download Completed"));
+                                        notificationBuilder.SetStyle (new Android.Support.V4.App.NotificationCompat.BigTextStyle ().BigText (outcome));
                                     }
                                     notificationBuilder.SetLocalOnly (true)
                                         .SetOnlyAlertOnce (true)
                                         .SetPriority (chk)
                                         .SetGroup ("BRAREVEL")
                                         .SetSortKey (chk.ToString ());
-                                    notificationBuilder.SetContentIntent (pendingIntent);
-                                    notificationBuilder.SetContentText ("Download Completed");
+                                    if (e.Error == null && !e.Cancelled)
+                                        notificationBuilder.SetContentIntent (pendingIntent);
+                                    notificationBuilder.SetContentText (outcome);
                                     notificationBuilder.SetProgress (0, 0, false);
                                     notificationBuilder.SetOngoing (false);
 
@@ -222,6 +227,8 @@ namespace VelreRex.Droid.Services
 
                                     App.downloadItem.Remove (fileName);
                                     App.inCompDownloadItem.Remove (filePath);
+                                    if (e.Error != null || e.Cancelled)
+                                        File.Delete (filePath);
 
                                     editor = prefs.Edit ();
                                     editor.Clear ().Apply ();
@@ -240,6 +247,9 @@ namespace VelreRex.Droid.Services
                     _cts.Token.ThrowIfCancellationRequested ();
                     return;
                 } catch (Java.Lang.Exception) {
+                    return;
+                } catch (WebException) {
+                    // A network error, timeout or bad address: the completed handler reports it.
                     return;
                 } finally {
                     // When a cancel was requested, the UI is told through MessagingCenter on the

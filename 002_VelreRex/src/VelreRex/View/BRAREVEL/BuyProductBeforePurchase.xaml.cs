@@ -135,13 +135,13 @@ namespace VelreRex.View.BRAREVEL
         {
             try
             {
-                // If no pack is selected or its URL is malformed, the exception is swallowed and
-                // nothing opens.
+                // If no pack is selected or its URL is malformed, nothing opens and the error is
+                // shown.
                 Device.OpenUri(new Uri(selectedPickerObj.URL));
             }
             catch (Exception ex)
             {
-
+                DisplayAlert(AppResources.err_title, ex.Message, AppResources.msg_ok);
             }
         }
 
@@ -163,17 +163,17 @@ namespace VelreRex.View.BRAREVEL
 
             var hud = DependencyService.Get<IHud>();
 
-            // Show is queued on the main thread, while Dismiss below is called directly on the
-            // awaiting context.
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                hud.Show("");
-            });
-
-            // Packs are fetched only when the page index is "0". For any other index the picker
-            // stays empty and the busy indicator stays shown.
+            // Packs are fetched only when the page index is "0", and only then is the busy
+            // indicator shown; for any other index the picker stays empty.
             if (_pageIdx.Equals("0"))
             {
+                // Show is queued on the main thread, while Dismiss below is called directly on
+                // the awaiting context.
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    hud.Show("");
+                });
+
                 BRAREVELProduct = await WSGaming.GetBRAREVELPackProducts();
 
                 // A code of 1 is the only success path. Code 0 and any other code show the

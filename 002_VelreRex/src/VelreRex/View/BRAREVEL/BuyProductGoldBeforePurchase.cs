@@ -187,12 +187,13 @@ namespace VelreRex.View.BRAREVEL
         {
             try
             {
-                // A null selection or a bad URL throws here and the exception is dropped, so the
-                // tap simply does nothing.
+                // A null selection or a bad URL throws here, so nothing opens and the error is
+                // shown.
                 Device.OpenUri(new Uri(selectedPickerObj.URL));
             }
             catch (Exception ex)
             {
+                DisplayAlert(AppResources.err_title, ex.Message, AppResources.msg_ok);
             }
         }
 
@@ -213,11 +214,12 @@ namespace VelreRex.View.BRAREVEL
             }
 
             IHud hud = DependencyService.Get<IHud>();
-            // The hud is shown through the main thread because this runs during construction.
-            Device.BeginInvokeOnMainThread(() => { hud.Show(""); });
 
+            // The hud is shown only while packs are fetched, for the page index "0".
             if (_pageIdx.Equals("0"))
             {
+                // The hud is shown through the main thread because this runs during construction.
+                Device.BeginInvokeOnMainThread(() => { hud.Show(""); });
                 BRAREVELGoldProduct = await WSGaming.GetGoldPackProducts();
                 // Response code 1 means success. Code 0 and any other code show the service
                 // message instead. Each branch dismisses the hud before showing an alert.
