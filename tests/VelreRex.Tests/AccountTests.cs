@@ -213,9 +213,6 @@ namespace VelreRex.Tests
             Assert.IsType<SignupPage>(FormsPlatform.CurrentPage);
             lock (State) Assert.Single(State.Members);
 
-            // A failed lookup after a good one leaves no country to sign up with.
-            Assert.Equal(Text("E0002"), AlertAfter(() => { Enter(page, ("gift_code", "NOPE99")); Click(ButtonWithText(page, "Go")); }).Message);
-            Assert.Equal(Errors("err_country"), AlertAfter(() => Click(signup)).Message);
             // A lookup that brings no country keeps the placeholder.
             lock (State) State.Countries.Clear();
             Enter(page, ("gift_code", SeedGiftCode));

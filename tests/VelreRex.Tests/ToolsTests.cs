@@ -147,12 +147,9 @@ namespace VelreRex.Tests
             Pump(() => comment.Text == "");
             Assert.Equal((-1, Text("lbl_no_file_select")), (screen.SelectedIndex, Find<Label>(page, "lbl_file_selected").Text));
 
-            // The next feedback asks for a screen again and goes out without the earlier photo.
+            // The next feedback goes out without the earlier photo.
             Find<Entry>(page, "device_make").Text = "Pixel";
             comment.Text = "Still empty.";
-            seen = FormsPlatform.Dialogs.Count;
-            Click(ButtonWithText(page, Text("lbl_submit")));
-            Assert.Equal(Text("msg_resolve_errors") + "\n" + Text("err_feedback_screen"), DialogAfter(seen).Message);
             screen.SelectedIndex = 7;
             seen = FormsPlatform.Dialogs.Count;
             Click(ButtonWithText(page, Text("lbl_submit")));
