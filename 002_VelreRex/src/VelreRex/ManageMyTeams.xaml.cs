@@ -197,9 +197,10 @@ namespace VelreRex
                 else if (pickerIndex.Equals(2)) JourneyCacheData.Parent.Joining_Rule = "Right";
 			}
 
-			// The old value is updated only once the server took the change, so choosing the same
-			// entry again does not resend it, while a failed change can be picked again.
+			// The old value is updated before the request, so choosing the same entry again does
+			// not resend it.
 			if(pickerIndex.Equals(pickerOldValue)) return;
+			pickerOldValue = pickerIndex;
 			var hud = DependencyService.Get<IHud>();
             hud.Show("");
 			if (!CrossConnectivity.Current.IsConnected)
@@ -231,7 +232,6 @@ namespace VelreRex
 				await DisplayAlert(AppResources.err_title, updateTeamSideStatus.Message, GeneralUtils.GetTranslatedText("msg_ok"));
                 return;
 			} else {
-				pickerOldValue = pickerIndex;
                 BindingContext = this;
 				hud.Dismiss();
 			}
