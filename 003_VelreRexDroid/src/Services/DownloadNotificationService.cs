@@ -168,7 +168,8 @@ namespace VelreRex.Droid.Services
                         // The completed event also fires after an error or a cancel; those are
                         // marked "Download Failed" and get no action to open the file.
                         client.DownloadFileCompleted += async (sender, e) => {
-                            string outcome = e.Error == null && !e.Cancelled ? "Download Completed" : "Download Failed";
+                            bool failed = e.Error != null || e.Cancelled;
+                            string outcome = failed ? "Download Failed" : "Download Completed";
                             try{
                                 //start time delay before causeing a collection changed event on App.downloadList, which all notification respond too
                                 await Task.Delay(300);
@@ -183,7 +184,7 @@ namespace VelreRex.Droid.Services
                                     .SetSortKey (chk.ToString ());
                                 // The tap action to open the file is attached only when the
                                 // download ends well.
-                                if (e.Error == null && !e.Cancelled)
+                                if (!failed)
                                     notificationBuilder.SetContentIntent (pendingIntent);
                                 notificationBuilder.SetContentText (outcome);
                                 notificationBuilder.SetProgress (0, 0, false);
@@ -196,7 +197,7 @@ namespace VelreRex.Droid.Services
                                 // next tap fetches it again instead of opening what was left.
                                 App.downloadItem.Remove (fileName);
                                 App.inCompDownloadItem.Remove (filePath);
-                                if (e.Error != null || e.Cancelled)
+                                if (failed)
                                     File.Delete (filePath);
 
                                 editor = prefs.Edit ();
@@ -217,7 +218,7 @@ namespace VelreRex.Droid.Services
                                         .SetPriority (chk)
                                         .SetGroup ("BRAREVEL")
                                         .SetSortKey (chk.ToString ());
-                                    if (e.Error == null && !e.Cancelled)
+                                    if (!failed)
                                         notificationBuilder.SetContentIntent (pendingIntent);
                                     notificationBuilder.SetContentText (outcome);
                                     notificationBuilder.SetProgress (0, 0, false);
@@ -227,7 +228,7 @@ namespace VelreRex.Droid.Services
 
                                     App.downloadItem.Remove (fileName);
                                     App.inCompDownloadItem.Remove (filePath);
-                                    if (e.Error != null || e.Cancelled)
+                                    if (failed)
                                         File.Delete (filePath);
 
                                     editor = prefs.Edit ();
