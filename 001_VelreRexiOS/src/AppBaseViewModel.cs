@@ -1,6 +1,5 @@
-// The view models, settings and messages of the contact sync that AppDelegate names from another
-// version of the app, written from their callers on top of what the program has: the contact load
-// runs ContactLoadTask; the push and the background sync ask the server about the stored
+// The view models, settings and messages of the contact sync that AppDelegate uses: the contact
+// load runs ContactLoadTask; the push and the background sync ask the server about the stored
 // ContactSyncTokens (WSRecruitment.ContactSyncAfterToken).
 using System;
 using System.Threading;

@@ -117,7 +117,7 @@ namespace VelreRex.iOS
                 FinishLongRunningTask(taskID);
             });
 
-            var cell = AppBaseViewModel.Locator.MobileSyncStatus as MobileSyncStatusViewModel;
+            var cell = AppBaseViewModel.Locator.MobileSyncStatus;
             // The fetch always reports NewData, whatever the sync returned.
             await cell.TryRunSyncPuch();
             FinishLongRunningTask(taskID);
@@ -159,12 +159,10 @@ namespace VelreRex.iOS
                 AuthToken = tokenNumber
             };
 
-            var sc = AppBaseViewModel.Locator.SyncAllContact as SyncAllContactViewModel;
+            var sc = AppBaseViewModel.Locator.SyncAllContact;
             sc.Settings = settings;
-            var pushResult = await sc.SimplePush();
-            var message = new SyncPuchMessage()
-            {
-            };
+            await sc.SimplePush();
+            var message = new SyncPuchMessage();
 
             // Subscribers may touch the UI, so the result is sent on the main thread.
             Device.BeginInvokeOnMainThread(() => Messenger.Send<SyncPuchMessage>(message, "SyncPuchMessage"));
@@ -186,8 +184,6 @@ namespace VelreRex.iOS
         {
             // Yields once so the rest runs after the subscriber callback returns.
             await Task.Delay(1);
-            notifyAppResultFinish msg;
-            notifyAppResultReceived msgResult;
             // Handlers are attached only when the service is first created, so repeated starts
             // don't stack up duplicate OnFinish and OnReceived handlers. Later starts only refresh
             // the settings.
@@ -196,20 +192,18 @@ namespace VelreRex.iOS
                 AppBaseViewModel.ContactLoadService = new ContactLoadService(AppBaseViewModel.Settings);
                 AppBaseViewModel.ContactLoadService.OnFinish += (obj, e) =>
                 {
-                    var mobSyncStatus = AppBaseViewModel.Locator.MobileSyncStatus as MobileSyncStatusViewModel;
+                    var mobSyncStatus = AppBaseViewModel.Locator.MobileSyncStatus;
                     // When the load finishes, the sync status counters are reset and the running
                     // flag is cleared before the finish message goes out.
                     mobSyncStatus.ServerCount = 0;
                     mobSyncStatus.OnPuching = false;
                     AppBaseViewModel.ContactLoadRunning = false;
-                    msg = new notifyAppResultFinish();
-                    MessagingCenter.Send<notifyAppResultFinish>(msg, "notifyAppResultFinish");
+                    MessagingCenter.Send(new notifyAppResultFinish(), "notifyAppResultFinish");
                 };
 
                 AppBaseViewModel.ContactLoadService.OnReceived += (obj, e) =>
                 {
-                    msgResult = new notifyAppResultReceived((int)e);
-                    MessagingCenter.Send<notifyAppResultReceived>(msgResult, "notifyAppResultReceived");
+                    MessagingCenter.Send(new notifyAppResultReceived(e), "notifyAppResultReceived");
                 };
             }
             else

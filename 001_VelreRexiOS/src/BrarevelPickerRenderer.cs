@@ -27,8 +27,7 @@ namespace VelreRex.iOS
             }
 
             //remove cursor
-            UITextField textField = null;
-            textField = Control as UITextField;
+            UITextField textField = Control;
             // Editing is blocked when the field shows the title placeholder. The call throws if
             // Control is null, since there is no null check here.
             textField.ShouldBeginEditing += (sender) =>

@@ -21,7 +21,6 @@ namespace VelreRex.iOS
         {
             MessagingCenter.Send<VelreRex.Messages.CancelledMessage>(new VelreRex.Messages.CancelledMessage(), "CancelledMessage");
 
-            // _taskId is never set in this class, so it is 0 and this branch always runs.
             // EndBackgroundTask is called on the main thread.
             if (_taskId != -1)
             {

@@ -12,16 +12,8 @@ namespace VelreRex.iOS
 {
     public class PhotoPicker : IPhotoPicker
     {
-        private byte[] ImageContent
-        {
-            set { this._imageContent = value; }
-        }
         private byte[] _imageContent;
 
-        private string libraryPath
-        {
-            set { this._libraryPath = value; }
-        }
         private string _libraryPath;
 
         private string documentsPath;
@@ -33,10 +25,10 @@ namespace VelreRex.iOS
             // Library is a sibling of Documents inside the app sandbox, so "../Library" is taken
             // from the Documents path.
             this.documentsPath = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            this.libraryPath = System.IO.Path.Combine(documentsPath, "..", "Library");
+            this._libraryPath = System.IO.Path.Combine(documentsPath, "..", "Library");
         }
         public byte[] GetImage() { return _imageContent; }
-        public byte[] SaveImage(string path) { return ImageContent = System.IO.File.ReadAllBytes(path); }
-        public byte[] ImageSize(string path) { return ImageContent = System.IO.File.ReadAllBytes(path); }
+        public byte[] SaveImage(string path) { return _imageContent = System.IO.File.ReadAllBytes(path); }
+        public byte[] ImageSize(string path) { return _imageContent = System.IO.File.ReadAllBytes(path); }
     }
 }

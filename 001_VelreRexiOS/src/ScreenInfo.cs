@@ -7,10 +7,6 @@ namespace VelreRex.iOS
 {
     public class ScreenInfo : IDevice
     {
-        CGRect _screen
-        {
-            set { this.screenRect = value; }
-        }
         CGRect screenRect;
 
         public ScreenInfo()
@@ -18,10 +14,10 @@ namespace VelreRex.iOS
             UIScreen iOSScreen = UIScreen.MainScreen;
             // ApplicationFrame leaves out the status bar, so the height is smaller than the full
             // screen bounds.
-            double uiWidth = (double)iOSScreen.ApplicationFrame.Width;
-            double uiHeight = (double)iOSScreen.ApplicationFrame.Height;
+            double uiWidth = iOSScreen.ApplicationFrame.Width;
+            double uiHeight = iOSScreen.ApplicationFrame.Height;
 
-            _screen = new CGRect(0, 0, uiWidth, uiHeight);
+            screenRect = new CGRect(0, 0, uiWidth, uiHeight);
         }
         public System.Collections.Generic.Dictionary<string, string> GetScreenSize() { return new System.Collections.Generic.Dictionary<string, string> { { "Width", screenRect.Width.ToString() }, { "Height", screenRect.Height.ToString() } }; }
         public bool IsRooted() { return false; }

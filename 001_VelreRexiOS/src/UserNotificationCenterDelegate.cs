@@ -99,11 +99,9 @@ namespace VelreRex.iOS
                 // only when the trigger repeats.
                 var trigger = UNTimeIntervalNotificationTrigger.CreateTrigger(1, false);
 
-                string dot = ".";
-
                 // A fixed identifier means each new request replaces the pending one with the same
                 // identifier, so only the latest is kept.
-                var request = UNNotificationRequest.FromIdentifier(dot, content, trigger);
+                var request = UNNotificationRequest.FromIdentifier(".", content, trigger);
                 UNUserNotificationCenter.Current.AddNotificationRequest(request, (err) =>
                 {
                     if (err != null)
