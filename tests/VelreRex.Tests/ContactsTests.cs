@@ -79,7 +79,7 @@ namespace VelreRex.Tests
         public void J18_FirstSyncWithTheChosenCountryFillsTheNewListAndAReSyncSendsOnlyTheNewContacts()
         {
             ContactsMainPage page = OpenContacts("Ana Maria Pop", "07700 900123", "Bob Lee Stone", "+44 7700 900456");
-            Assert.True(Find<StackLayout>(page, "pbtContainer").IsVisible);
+            Assert.True(Find<StackLayout>(page, "countrySyncContainer").IsVisible);
             Dialog last = Sync(page);
 
             List<Dialog> shown = FormsPlatform.Dialogs.TakeWhile(d => d != last).ToList();
@@ -90,7 +90,7 @@ namespace VelreRex.Tests
             Assert.All(Stored(), c => Assert.True(c.Status == "New" && c.Synced == 1));
             Assert.Equal("07700 900123", Stored()[0].OriginalNumber);
             Assert.True(Find<Image>(page, "icn_re_sync").IsVisible);
-            Assert.False(Find<StackLayout>(page, "pbtContainer").IsVisible);
+            Assert.False(Find<StackLayout>(page, "countrySyncContainer").IsVisible);
             Assert.Equal(DateTime.Now.Year + "-" + DateTime.Now.Month + "-" + DateTime.Now.Day, Find<Label>(page, "contacts_lastsync_date").Text);
             Settle();
             Assert.Empty(AndroidSystem.Services);

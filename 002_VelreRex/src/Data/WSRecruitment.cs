@@ -180,7 +180,7 @@ namespace Data
                 {
                     UserContacts.UpdateUserContactStatus(mobile.MobileNumber, mobile.NumberStatus);
                 }
-                UserSchedules schedule = UserSchedules.GetContactSycnedFirst();
+                UserSchedules schedule = UserSchedules.GetContactSyncedFirst();
                 schedule.ContactSyncDtTime = DateTime.Now;
                 schedule.Save();
             });

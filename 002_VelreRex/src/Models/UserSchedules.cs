@@ -20,7 +20,7 @@ namespace Models
         /// Returns the first row. If First throws, which happens when the table is empty, a row
         /// stamped with the current time and FirstSync = 0 is created and saved.
         /// </summary>
-        public static UserSchedules GetContactSycnedFirst()
+        public static UserSchedules GetContactSyncedFirst()
         {
             var db = VelreRex.App.Database;
             try

@@ -8,7 +8,6 @@ using Utils;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Connectivity;
-using Utils;
 using VelreRex.Messages;
 using System.Threading;
 using System.Net.Http;
@@ -126,9 +125,9 @@ namespace VelreRex
                     user.ProfilePic = path;
                     user.Save();
 
-                    DownloadMessage msge = new DownloadMessage();
-                    msge.Url = path;
-                    MessagingCenter.Send<DownloadMessage>(msge, "UpdateProfilePicMessage");
+                    DownloadMessage downloadMessage = new DownloadMessage();
+                    downloadMessage.Url = path;
+                    MessagingCenter.Send<DownloadMessage>(downloadMessage, "UpdateProfilePicMessage");
 
                 }
                 else
@@ -137,17 +136,13 @@ namespace VelreRex
                     DependencyService.Get<IMergeImage>().SetImageName(message.UserName + "_brarevel.png");
                     string url = DependencyService.Get<IMergeImage>().NewImagePath(message.FilePath);
 
-                    DownloadMessage msge = new DownloadMessage();
-                    msge.Url = url;
-                    msge.UserName = message.UserName;
-
-                    JourneyProfilePic jpp = new JourneyProfilePic
+                    JourneyProfilePic profilePic = new JourneyProfilePic
                     {
                         UserName = message.UserName,
                         IsDownloaded = 1,
                         ImageUrl = url
                     };
-                    jpp.Save();
+                    profilePic.Save();
                 }
             });
 
@@ -215,46 +210,46 @@ namespace VelreRex
 
                 // A null message or TabPage falls back to "Joined", which matches no branch. Only
                 // the lock reset and the log then run.
-                string status = message?.TabPage ?? "Joined";
+                string tabPage = message?.TabPage ?? "Joined";
 
                 MainPage mainPage = new MainPage();
 
-                string code = "New";
+                string tabName = "New";
 
-                if (status.Equals("Team"))
+                if (tabPage.Equals("Team"))
                 {
                     // Failures are swallowed so the lock below is still released.
                     try
                     {
-                        code = "Joined";
-                        ContactsMainPage teamTabPage = new ContactsMainPage(code);
-                        NavigationPage np = new NavigationPage(teamTabPage);
+                        tabName = "Joined";
+                        ContactsMainPage contactsPage = new ContactsMainPage(tabName);
+                        NavigationPage np = new NavigationPage(contactsPage);
                         np.BarTextColor = BarTextColor;
                         mainPage.Detail = np;
                         await GeneralUtils.SetMainPage(mainPage);
-                        teamTabPage.ShowAlertAndroid("JoinedTab");
+                        contactsPage.ShowAlertAndroid("JoinedTab");
                     }
                     catch (Exception)
                     {
                     }
                 }
-                else if (status.Equals("Brarevel"))
+                else if (tabPage.Equals("Brarevel"))
                 {
                     try
                     {
-                        code = "Brarevel";
-                        ContactsMainPage teamTabPage = new ContactsMainPage(code);
-                        NavigationPage np = new NavigationPage(teamTabPage);
+                        tabName = "Brarevel";
+                        ContactsMainPage contactsPage = new ContactsMainPage(tabName);
+                        NavigationPage np = new NavigationPage(contactsPage);
                         np.BarTextColor = BarTextColor;
                         mainPage.Detail = np;
                         await GeneralUtils.SetMainPage(mainPage);
-                        teamTabPage.ShowAlertAndroid("BRAREVELTab");
+                        contactsPage.ShowAlertAndroid("BRAREVELTab");
                     }
                     catch (Exception)
                     {
                     }
                 }
-                else if (status.Equals("LoginRedirection"))
+                else if (tabPage.Equals("LoginRedirection"))
                 {
                     await GeneralUtils.SetMainPage(new LoginPage());
                 }
@@ -263,13 +258,13 @@ namespace VelreRex
 
                 // Saved after every message that gets past the lock, including statuses that match
                 // no branch.
-                UserLogs error = new UserLogs
+                UserLogs log = new UserLogs
                 {
                     LogData = "123",
                     LogType = "False Redirection Lock",
                     LogEvent = "RedirectionLock"
                 };
-                error.Save();
+                log.Save();
             });
           
         }
@@ -409,7 +404,7 @@ namespace VelreRex
                 try
                 {
                     // The reply is discarded and any failure is ignored.
-                    var data = WSRecruitment.CustomerVersion();
+                    WSRecruitment.CustomerVersion();
                 }
                 catch (Exception)
                 {
@@ -420,9 +415,9 @@ namespace VelreRex
 
         public async Task<bool> CheckAppVersion()
         {
-            ResponseStatus app = await WSUtils.CustomerAppVersionStatus();
+            ResponseStatus response = await WSUtils.CustomerAppVersionStatus();
             // Only code 10 marks the app as outdated. Every other code is treated as current.
-            if (app.Code.Equals(10))
+            if (response.Code.Equals(10))
             {
                 IsVersionUpdated = false;
                 return false;

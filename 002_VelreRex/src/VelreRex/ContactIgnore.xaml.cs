@@ -28,8 +28,8 @@ namespace VelreRex
 		}
 
 		async void Move(object sender, EventArgs e){
-			var item_source = (Button) sender;
-			var item = (UserContacts)item_source.CommandParameter;
+			var button = (Button) sender;
+			var item = (UserContacts)button.CommandParameter;
 
 			if (!CrossConnectivity.Current.IsConnected) { 
 				await this.DisplayAlert (AppResources.err_title, AppResources.err_no_internet, AppResources.msg_ok);

@@ -66,11 +66,11 @@ namespace VelreRex
 			// CheckInvite result 1 allows the invite, 2 ends silently, and any other value shows
 			// the cannot-invite error.
 			int status = Recruitment.CheckInvite (item.MobileNumber);
-			UserInfo UI = UserInfo.GetUserInfo();
+			UserInfo user = UserInfo.GetUserInfo();
 
 			if (status.Equals (1)) {
 				// The gift code is fetched first because its Message goes into the SMS text below.
-				ResponseStatus giftcode = await WSRecruitment.GetNewGiftCode(UI, item.MobileNumber);
+				ResponseStatus giftcode = await WSRecruitment.GetNewGiftCode(user, item.MobileNumber);
 
 				if (giftcode.Code.Equals (1)) {
 
@@ -139,8 +139,8 @@ namespace VelreRex
 				return;
 			}
 
-			var item_source = (Button) sender;
-			var item = (UserContacts)item_source.CommandParameter;
+			var button = (Button) sender;
+			var item = (UserContacts)button.CommandParameter;
 			// IngoreType "O" is set before the confirmation, so it stays on the item even if the
 			// user cancels; the ignore page only lets "O" contacts move back.
 			item.IngoreType = "O";
@@ -210,7 +210,7 @@ namespace VelreRex
 		/// <summary>
 		/// The sync message is cleared after it is shown so it is displayed only once.
 		/// </summary>
-		async void DisplayNoification(){
+		async void DisplayNotification(){
 			await this.DisplayAlert(App.SyncNotifyTitle, App.SyncNotifyMsg, AppResources.msg_ok);
 
 			App.SyncNotifyTitle = string.Empty;
@@ -223,7 +223,7 @@ namespace VelreRex
 			// The sync notification is shown only on iOS and only when both the title and the
 			// message are set.
 			if (!string.IsNullOrEmpty (App.SyncNotifyTitle) && !string.IsNullOrEmpty (App.SyncNotifyMsg) && Device.OS == TargetPlatform.iOS) {
-				DisplayNoification ();
+				DisplayNotification ();
 			}
 		}
 	}

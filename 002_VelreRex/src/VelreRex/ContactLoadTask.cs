@@ -63,7 +63,7 @@ namespace VelreRex
                         sent.Synced = 1;
                         sent.Save();
                     }
-                    UserSchedules schedule = UserSchedules.GetContactSycnedFirst();
+                    UserSchedules schedule = UserSchedules.GetContactSyncedFirst();
                     schedule.ContactLoadDtTime = DateTime.Now;
                     schedule.Save();
                     message.Synced = contacts.Count;

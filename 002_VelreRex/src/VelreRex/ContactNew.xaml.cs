@@ -27,7 +27,7 @@ namespace VelreRex
 			InitializeComponent();
 			var hud = DependencyService.Get<IHud>();
 			Title = AppResources.contacts_new_tab;
-			var date = UserSchedules.GetContactSycnedFirst().ContactSyncDtTime;
+			var date = UserSchedules.GetContactSyncedFirst().ContactSyncDtTime;
 			contacts_lastsync_date.Text = String.Format("{0}-{1}-{2}", date.Year, date.Month, date.Day);
 			var contactCount = UserContacts.GetUserContactsCount();
 			var user = UserInfo.GetUserInfo();
@@ -58,15 +58,15 @@ namespace VelreRex
 					hud.ShowToast(AppResources.msg_loading_contacts);
 
 					// The chosen country is saved before the load starts, so the preselection
-					// above finds it the next time the page is built.
+					// below finds it the next time the page is built.
 					user.SyncCountryCode = countryObj.CountryCode;
 					user.SyncCountryID = countryObj.CountryId;
 					user.Save();
 
 					MessagingCenter.Send(new StartContactLoadTaskMessage(), "StartContactLoadTaskMessage");
 					// This subscription is made on every confirmed tap, after the load task has
-					// been started. Both result branches unsubscribe before any further alert, so
-					// a later tap does not stack a second handler.
+					// been started. Both result branches unsubscribe, so a later tap does not
+					// stack a second handler.
 					MessagingCenter.Subscribe<LoadMessage>(this, "LoadMessage", (message) =>
 					{
 						if (!message.isCompleted)
@@ -111,7 +111,7 @@ namespace VelreRex
 
 									// This shows the load time, whereas the constructor and
 									// SyncContactByToken show the sync time.
-									var loadDate = UserSchedules.GetContactSycnedFirst().ContactLoadDtTime;
+									var loadDate = UserSchedules.GetContactSyncedFirst().ContactLoadDtTime;
 									contacts_lastsync_date.Text = String.Format("{0}-{1}-{2}", loadDate.Year, loadDate.Month, loadDate.Day);
 
 									UserContacts.GetUserContactsCount();
@@ -285,7 +285,7 @@ namespace VelreRex
 			}
 			else
 			{
-				var date = UserSchedules.GetContactSycnedFirst().ContactSyncDtTime;
+				var date = UserSchedules.GetContactSyncedFirst().ContactSyncDtTime;
 				contacts_lastsync_date.Text = String.Format("{0}-{1}-{2}", date.Year, date.Month, date.Day);
 
 				contacts = new ObservableCollection<UserContacts>(UserContacts.GetUserContactsByStatus("New"));
@@ -300,8 +300,8 @@ namespace VelreRex
 			base.OnAppearing();
 			contactList.ItemsSource = UserContacts.GetUserContactsByStatus("New");
 
-			var contactCount = UserContacts.GetUserContactsCount();
-			var contactSyncedCount = UserContacts.GetSyncedUserContacts();
+			UserContacts.GetUserContactsCount();
+			UserContacts.GetSyncedUserContacts();
 
 
 

@@ -52,8 +52,8 @@ namespace VelreRex
             hud.Show("");
 
             //Data
-            Button item = (Button)sender;
-            UserContacts contact = (UserContacts)item.CommandParameter;
+            Button button = (Button)sender;
+            UserContacts contact = (UserContacts)button.CommandParameter;
             // 1 means an invite may be sent; 0, -1 and -2 each get their own alert. Any other
             // value falls through with the hud still showing.
             int status = Recruitment.CheckInvite(contact.MobileNumber);
@@ -125,8 +125,8 @@ namespace VelreRex
             }
             IHud hud = DependencyService.Get<IHud>();
             //Data
-            Button item = (Button)sender;
-            UserContacts contact = (UserContacts)item.CommandParameter;
+            Button button = (Button)sender;
+            UserContacts contact = (UserContacts)button.CommandParameter;
             // Set before confirmation, so the contact object keeps "O" even when the user answers
             // no.
             contact.IngoreType = "O";

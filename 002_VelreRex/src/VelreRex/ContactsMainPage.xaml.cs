@@ -45,11 +45,11 @@ namespace VelreRex
             // Arabic, Chinese and every iOS device get no bottom padding; other cases get 8.
             if (user.CurrLang.Equals("ar") || user.CurrLang.Equals("zh") || Device.RuntimePlatform.Equals("iOS"))
             {
-                CHS.Padding = new Thickness(0, 0, 0, 0);
+                tabHeaderStack.Padding = new Thickness(0, 0, 0, 0);
             }
             else
             {
-                CHS.Padding = new Thickness(0, 0, 0, 8);
+                tabHeaderStack.Padding = new Thickness(0, 0, 0, 8);
             }
 
             new_tab_list.IsVisible = false;
@@ -120,14 +120,14 @@ namespace VelreRex
             new_tab_list.ItemsSource = UserContacts.GetUserContactsByStatus("New");
             UserContacts.GetSyncedUserContacts();
 
-            var last_data_sync = global::Models.UserSchedules.GetContactSycnedFirst().ContactSyncDtTime;
+            var last_data_sync = global::Models.UserSchedules.GetContactSyncedFirst().ContactSyncDtTime;
             contacts_lastsync_date.Text = last_data_sync.Year + "-" + last_data_sync.Month + "-" + last_data_sync.Day;
 
             int total_count = global::Models.UserContacts.GetUserContactsCount();
 
             if (total_count > 0)
             {
-                pbtContainer.IsVisible = false;
+                countrySyncContainer.IsVisible = false;
                 new_tab_list.IsVisible = true;
                 icn_re_sync.IsVisible = true;
 
@@ -164,7 +164,7 @@ namespace VelreRex
                 // country list makes this throw.
                 lblCountryPicker.Text = countryPicker.SelectedItem.ToString();
 
-                pbtContainer.IsVisible = true;
+                countrySyncContainer.IsVisible = true;
                 new_tab_list.IsVisible = false;
                 icn_re_sync.IsVisible = false;
             }
@@ -322,10 +322,10 @@ namespace VelreRex
                                 {                                                                       
                                     contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("New"));                
                                     new_tab_list.ItemsSource = contacts;  
-                                    pbtContainer.IsVisible = false;
+                                    countrySyncContainer.IsVisible = false;
                                     new_tab_list.IsVisible = true;
 
-                                    var last_data_sync = global::Models.UserSchedules.GetContactSycnedFirst().ContactLoadDtTime;
+                                    var last_data_sync = global::Models.UserSchedules.GetContactSyncedFirst().ContactLoadDtTime;
                                     contacts_lastsync_date.Text = last_data_sync.Year + "-" + last_data_sync.Month + "-" + last_data_sync.Day;
 
                                     global::Models.UserContacts.GetUserContactsCount();
@@ -421,7 +421,7 @@ namespace VelreRex
             }
             else
             {
-                var last_data_sync = global::Models.UserSchedules.GetContactSycnedFirst().ContactSyncDtTime;
+                var last_data_sync = global::Models.UserSchedules.GetContactSyncedFirst().ContactSyncDtTime;
                 contacts_lastsync_date.Text = last_data_sync.Year + "-" + last_data_sync.Month + "-" + last_data_sync.Day;
 
                 contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("New"));
@@ -520,7 +520,7 @@ namespace VelreRex
             joinedTabStack.BackgroundColor = Color.Transparent;
             ignoredTabStack.BackgroundColor = Color.Transparent;
             icn_re_sync.IsVisible = false;
-            pbtContainer.IsVisible = false;
+            countrySyncContainer.IsVisible = false;
             inviteTabContainer.IsVisible = false;
             new_tab_list.IsVisible = false;
             brarevel_tab_list.IsVisible = true;
@@ -538,7 +538,7 @@ namespace VelreRex
             searchBar.Text = string.Empty;
 
             // On iOS with a pending sync notification, the plain tab-help alert is skipped here.
-            // DisplayNoification shows the notification first and then the tab help, in that
+            // DisplayNotification shows the notification first and then the tab help, in that
             // order.
             bool iosSyncMsgs = !string.IsNullOrEmpty(App.SyncNotifyTitle) && !string.IsNullOrEmpty(App.SyncNotifyMsg) && Device.RuntimePlatform.Equals("iOS");
 
@@ -559,8 +559,7 @@ namespace VelreRex
             invite_tab_list.ItemsSource = new ObservableCollection<UserContacts>(contacts);
 
             // For example, 7 sent invites read as "7/10".
-            string invite_count_code = UserContacts.GetInvitationSentCount() + "/10";
-            invite_count.Text = invite_count_code;
+            invite_count.Text = UserContacts.GetInvitationSentCount() + "/10";
 
             newTabStack.BackgroundColor = Color.Transparent;
             brarevelTabStack.BackgroundColor = Color.Transparent;
@@ -569,7 +568,7 @@ namespace VelreRex
             joinedTabStack.BackgroundColor = Color.Transparent;
             ignoredTabStack.BackgroundColor = Color.Transparent;
             icn_re_sync.IsVisible = false;
-            pbtContainer.IsVisible = false;
+            countrySyncContainer.IsVisible = false;
             inviteTabContainer.IsVisible = true;
             new_tab_list.IsVisible = false;
             brarevel_tab_list.IsVisible = false;
@@ -581,7 +580,7 @@ namespace VelreRex
             if(iosSyncMsgs)
             {
                 Device.BeginInvokeOnMainThread(() => {
-                    DisplayNoification();
+                    DisplayNotification();
                 });
             }
 
@@ -595,7 +594,7 @@ namespace VelreRex
         /// The stored notification is cleared after both alerts are closed, so it is shown only
         /// once.
         /// </summary>
-        async void DisplayNoification()
+        async void DisplayNotification()
         {
             await DisplayAlert(App.SyncNotifyTitle, App.SyncNotifyMsg, AppResources.msg_ok);
             await DisplayAlert(AppResources.tab_invite_title, AppResources.msg_tab_invite, AppResources.msg_ok);
@@ -676,29 +675,28 @@ namespace VelreRex
 
                                 // The count is read again after MarkInvite, so it includes this
                                 // invite. For example, 3 earlier invites show as "4/10".
-                                string invite_count_code = UserContacts.GetInvitationSentCount() + "/10";
-                                invite_count.Text = invite_count_code;
+                                invite_count.Text = UserContacts.GetInvitationSentCount() + "/10";
 
                                 contacts = new ObservableCollection<UserContacts>(global::Models.UserContacts.GetUserContactsByStatus("Invite"));
                                 invite_tab_list.ItemsSource = contacts;
 
-                                string fmsg = string.Empty;
+                                string firstName = string.Empty;
 
-                                // fmsg is the first word of the contact name; for "Ana Maria Pop"
+                                // firstName is the first word of the contact name; for "Ana Maria Pop"
                                 // it is "Ana". The try block sets it to empty if reading the name
                                 // throws, for example when the name is null.
                                 try
                                 {
-                                    fmsg = item.ContactName.Split(' ')[0];
+                                    firstName = item.ContactName.Split(' ')[0];
                                 }
                                 catch (Exception)
                                 {
-                                    fmsg = string.Empty;
+                                    firstName = string.Empty;
                                 }
 
                                 // Android sends through the platform ISendSmsToInvite service with
                                 // the full contact name. Other platforms open the plugin SMS
-                                // composer with only the first name in fmsg.
+                                // composer with only the first name.
                                 if (Device.RuntimePlatform.Equals("Android"))
                                 {
                                     string formattedMsg = string.Format(AppResources.msg_brarevel_join, item.ContactName, giftcode.Message);
@@ -707,7 +705,7 @@ namespace VelreRex
                                 else
                                 {
                                     MessagingPlugin.SmsMessenger.SendSms(item.OriginalNumber, 
-                                                                                string.Format(AppResources.msg_brarevel_join, fmsg, giftcode.Message));
+                                                                                string.Format(AppResources.msg_brarevel_join, firstName, giftcode.Message));
                                 }
 
                             }
@@ -824,9 +822,9 @@ namespace VelreRex
             // For example, "0722" matches any MobileNumber or OriginalNumber containing it. A
             // missing name or number matches nothing.
             text = text.ToLower();
-            IEnumerable<UserContacts> userContacts = contacts.Where(cntct => cntct.ContactName?.ToLower().Contains(text) == true
-                                                                          || cntct.MobileNumber?.Contains(text) == true
-                                                                          || cntct.OriginalNumber?.Contains(text) == true);
+            IEnumerable<UserContacts> userContacts = contacts.Where(contact => contact.ContactName?.ToLower().Contains(text) == true
+                                                                          || contact.MobileNumber?.Contains(text) == true
+                                                                          || contact.OriginalNumber?.Contains(text) == true);
             invite_tab_list.ItemsSource = userContacts;
         }
 
@@ -841,7 +839,7 @@ namespace VelreRex
             joinedTabStack.BackgroundColor = Color.Transparent;
             ignoredTabStack.BackgroundColor = Color.Transparent;
             icn_re_sync.IsVisible = false;
-            pbtContainer.IsVisible = false;
+            countrySyncContainer.IsVisible = false;
             inviteTabContainer.IsVisible = false;
             new_tab_list.IsVisible = false;
             brarevel_tab_list.IsVisible = false;
@@ -958,11 +956,11 @@ namespace VelreRex
             {
                 if (MessagingPlugin.SmsMessenger.CanSendSms)
                 {                    
-                    ResponseStatus status1 = await WSRecruitment.ContactInvite(item);
+                    ResponseStatus inviteResponse = await WSRecruitment.ContactInvite(item);
                     // The HUD is dismissed right after ContactInvite, so the gift-code fetch and
                     // local mark below run without it.
                     hud.Dismiss();
-                    if (status1.Code.Equals(1))
+                    if (inviteResponse.Code.Equals(1))
                     {
                         // On resend, the gift code is fetched after the server invite. A failed
                         // fetch shows its message and sends no SMS.
@@ -991,9 +989,9 @@ namespace VelreRex
                         {
                             await DisplayAlert(AppResources.err_title, AppResources.err_exception, AppResources.msg_ok);
                         }
-                    } else if(status1.Code.Equals(2))
+                    } else if(inviteResponse.Code.Equals(2))
                     {
-                        await DisplayAlert(AppResources.err_title, status1.Message, AppResources.msg_ok);
+                        await DisplayAlert(AppResources.err_title, inviteResponse.Message, AppResources.msg_ok);
                     }
                 }
                 else
@@ -1038,7 +1036,7 @@ namespace VelreRex
             joinedTabStack.BackgroundColor = Color.FromHex("#D288B6");
             ignoredTabStack.BackgroundColor = Color.Transparent;
             icn_re_sync.IsVisible = false;
-            pbtContainer.IsVisible = false;
+            countrySyncContainer.IsVisible = false;
             inviteTabContainer.IsVisible = false;
             new_tab_list.IsVisible = false;
             brarevel_tab_list.IsVisible = false;
@@ -1079,7 +1077,7 @@ namespace VelreRex
             joinedTabStack.BackgroundColor = Color.Transparent;
             ignoredTabStack.BackgroundColor = Color.FromHex("#D288B6");
             icn_re_sync.IsVisible = false;
-            pbtContainer.IsVisible = false;
+            countrySyncContainer.IsVisible = false;
             inviteTabContainer.IsVisible = false;
             new_tab_list.IsVisible = false;
             brarevel_tab_list.IsVisible = false;
@@ -1103,7 +1101,7 @@ namespace VelreRex
             }            
         }
 
-        async void DisplayActionSheet(object sender, EventArgs e)
+        async void DisplayActionSheetIgnore(object sender, EventArgs e)
         {
             var action = await DisplayActionSheet(AppResources.txt_select_option, AppResources.txt_cancel, null, AppResources.txt_move);
             if (string.IsNullOrEmpty(action))
