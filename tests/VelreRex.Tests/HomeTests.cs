@@ -268,17 +268,17 @@ namespace VelreRex.Tests
             Assert.True(Shown("stkUserInfo") && !Shown("stkAfterLevel1"));
             TapHandler(journey, "LevelTwo");                              // level 2 not reached
             Assert.True(Shown("stkBeforeLevel2") && !Shown("stkAfterLevel2") && !Shown("stkUserInfo"));
-            TapHandler(journey, "AchieveBronz");                          // bronze reached
+            TapHandler(journey, "AchieveBronze");                          // bronze reached
             Assert.True(Shown("stkAfterBronze") && !Shown("stkBeforeLevel2") && !Shown("stkDetailBronze"));
-            TapHandler(journey, "AchieveGld");                            // gold not reached: its row opens with the rank points of each side
+            TapHandler(journey, "AchieveGold");                            // gold not reached: its row opens with the rank points of each side
             Assert.True(Shown("stkDetailGold") && Shown("stkBAGold") && !Shown("stkAfterBronze"));
             Assert.Equal(GridUnitType.Star, ((RowDefinition)journey.FindByName("rowGold")).Height.GridUnitType);
             Assert.Equal(("100 RP", "0 RP"), (Find<Label>(journey, "GoldLegendRP").Text, Find<Label>(journey, "GoldRoyalRP").Text));
-            TapHandler(journey, "AchievePlatinm");
+            TapHandler(journey, "AchievePlatinum");
             Assert.True(Shown("stkDetailPlatinum") && !Shown("stkDetailGold"));
             Assert.Equal(35, ((RowDefinition)journey.FindByName("rowGold")).Height.Value);
             Assert.Equal("100 RP", Find<Label>(journey, "PlatinumLegendRP").Text);
-            TapHandler(journey, "AchievePlatinm");
+            TapHandler(journey, "AchievePlatinum");
             Assert.True(Shown("stkUserInfo") && !Shown("stkDetailPlatinum"));
         }
 
@@ -294,7 +294,7 @@ namespace VelreRex.Tests
             bool Shown(string panel) => Find<StackLayout>(journey, panel).IsVisible;
             foreach (string level in new[] { "LevelOne", "LevelTwo" })
             {
-                TapHandler(journey, "AchieveBronz");
+                TapHandler(journey, "AchieveBronze");
                 Assert.True(Shown("stkBABronze") && Shown("stkDetailBronze"));
                 TapHandler(journey, level);
                 Assert.True(Shown(level == "LevelOne" ? "stkAfterLevel1" : "stkAfterLevel2") && !Shown("stkBABronze") && !Shown("stkDetailBronze"));

@@ -154,7 +154,7 @@ namespace Models
 
 	/// <summary>
 	/// Shared gauge settings. Step shares sum to 108: ten steps at 8 make 80, plus Gold 13 and
-	/// Platinum 15; the gauge (LEOSFGuage) scales them to its 0 to 100 range.
+	/// Platinum 15; the gauge (LEOSFGauge) scales them to its 0 to 100 range.
 	/// </summary>
 	public static class GaugeDetail
 	{

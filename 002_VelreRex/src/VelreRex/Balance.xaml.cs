@@ -120,9 +120,9 @@ namespace VelreRex
                 return;
             }
 
-            UserBalance brarevelCoinsDict = await WSRecruitment.GetBrarevelCoins();
+            UserBalance balance = await WSRecruitment.GetBrarevelCoins();
 
-            if (brarevelCoinsDict.Status.Equals("2"))
+            if (balance.Status.Equals("2"))
             {
                
                 hud.Dismiss();
@@ -132,9 +132,9 @@ namespace VelreRex
                 return;
             }
 
-            TotalCoins = string.Format("{0}", brarevelCoinsDict.TotalCoins);
+            TotalCoins = string.Format("{0}", balance.TotalCoins);
             
-            FillGridData(brarevelList, brarevelCoinsDict.CoinDetails);
+            FillGridData(brarevelList, balance.CoinDetails);
            
             Label_Total_Value_footer.Text = TotalCoins;
 

@@ -32,23 +32,23 @@ namespace VelreRex
 
             // Back button rebuilds the main page with Gamification as detail rather than popping
             // this page.
-            var playBtn = new ToolbarItem() { Icon = new FileImageSource() { File = "chevron_left.png" } };
-            playBtn.Clicked += async (sender, e) =>
+            var backButton = new ToolbarItem() { Icon = new FileImageSource() { File = "chevron_left.png" } };
+            backButton.Clicked += async (sender, e) =>
             {
                 var mainPage = new MainPage();
 
-                NavigationPage MasterDetails = new NavigationPage(new Gamification(false));
+                NavigationPage detail = new NavigationPage(new Gamification(false));
 
-                MasterDetails.BarBackgroundColor = Color.FromHex(App.BarBackgroundColor);
-                MasterDetails.BarTextColor = App.BarTextColor;
+                detail.BarBackgroundColor = Color.FromHex(App.BarBackgroundColor);
+                detail.BarTextColor = App.BarTextColor;
 
-                mainPage.Detail = MasterDetails;
+                mainPage.Detail = detail;
                 mainPage.IsPresented = false;
 
                 await GeneralUtils.SetMainPage(mainPage);
             };
 
-            ToolbarItems.Add(playBtn);
+            ToolbarItems.Add(backButton);
 
             // Chooses between the customer and member layouts before the page is first shown.
             HandleGamingVisibility();

@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 using Models;
 using Utils;
 
-using kekole = Badge.Plugin;
 using Xamarin.Forms.PlatformConfiguration;
 
 namespace VelreRex
@@ -20,25 +19,25 @@ namespace VelreRex
 
             // Back button rebuilds the main page with Gamification as its detail page instead of
             // popping the navigation stack.
-            var playBtn = new ToolbarItem() { Icon = new FileImageSource() { File = "chevron_left.png" } };
-            playBtn.Clicked += async (sender, e) =>
+            var backButton = new ToolbarItem() { Icon = new FileImageSource() { File = "chevron_left.png" } };
+            backButton.Clicked += async (sender, e) =>
             {
                 var mainPage = new MainPage();
 
-                NavigationPage MasterDetails = new NavigationPage(new Gamification(false));
+                NavigationPage detail = new NavigationPage(new Gamification(false));
 
                 // Bar colours come from App settings so the rebuilt navigation page matches the
                 // rest of the app.
-                MasterDetails.BarBackgroundColor = Color.FromHex(App.BarBackgroundColor);
-                MasterDetails.BarTextColor = App.BarTextColor;
+                detail.BarBackgroundColor = Color.FromHex(App.BarBackgroundColor);
+                detail.BarTextColor = App.BarTextColor;
 
-                mainPage.Detail = MasterDetails;
+                mainPage.Detail = detail;
                 mainPage.IsPresented = false;
 
                 await GeneralUtils.SetMainPage(mainPage);
             };
 
-            ToolbarItems.Add(playBtn);
+            ToolbarItems.Add(backButton);
         }
         void GoToBackOffice(object sender, EventArgs e)
         {

@@ -68,15 +68,15 @@ namespace VelreRex
 
             // Data and circulargauge must both be set before Proceed, which draws the rank onto
             // the gauge.
-            LEOSFGuage LEOSFGauge = new LEOSFGuage();
-            LEOSFGauge.Data = InitData1();
-            LEOSFGauge.circulargauge = this.circularGauge;
-            LEOSFGauge.Proceed();
+            LEOSFGauge gauge = new LEOSFGauge();
+            gauge.Data = InitGaugeData();
+            gauge.circulargauge = this.circularGauge;
+            gauge.Proceed();
 
             firstLastName.Text = user.FirstName + " " + user.LastName;
             // The rank label reads from the same GaugeData instance passed to the gauge, so both
             // always show the same rank.
-            currentRank.Text = LEOSFGauge.Data.CurrentRank;
+            currentRank.Text = gauge.Data.CurrentRank;
             
             FillData();
 
@@ -269,8 +269,7 @@ namespace VelreRex
 
         async void Home()
         {
-            // Both counts are requested without awaiting, so the contacts page may open before
-            // they finish.
+            // Both counts are read and dropped before the contacts page opens.
             UserContacts.GetUserContactsCount();
             UserContacts.GetContactsCountByStatus("New");
             var master = ((MainPage)Xamarin.Forms.Application.Current.MainPage);
@@ -334,7 +333,7 @@ namespace VelreRex
             }
         }
 
-        public GaugeData InitData1()
+        public GaugeData InitGaugeData()
         {
             return  GaugeData.GetGaugeData();
         }

@@ -22,23 +22,23 @@ namespace VelreRex
 
             // Back button replaces the whole main page with a fresh one showing Gamification
             // rather than navigating back.
-            var playBtn = new ToolbarItem() { Icon = new FileImageSource() { File = "chevron_left.png" } };
-            playBtn.Clicked += async (sender, e) =>
+            var backButton = new ToolbarItem() { Icon = new FileImageSource() { File = "chevron_left.png" } };
+            backButton.Clicked += async (sender, e) =>
             {
                 var mainPage = new MainPage();
 
-                NavigationPage MasterDetails = new NavigationPage(new Gamification(false));
+                NavigationPage detail = new NavigationPage(new Gamification(false));
 
-                MasterDetails.BarBackgroundColor = Color.FromHex(App.BarBackgroundColor);
-                MasterDetails.BarTextColor = App.BarTextColor;
+                detail.BarBackgroundColor = Color.FromHex(App.BarBackgroundColor);
+                detail.BarTextColor = App.BarTextColor;
 
-                mainPage.Detail = MasterDetails;
+                mainPage.Detail = detail;
                 mainPage.IsPresented = false;
 
                 await GeneralUtils.SetMainPage(mainPage);
             };
 
-            ToolbarItems.Add(playBtn);
+            ToolbarItems.Add(backButton);
 
             // Both labels start hidden; exactly one is shown below depending on the language.
             lbl_ru.IsVisible = false;

@@ -12,7 +12,7 @@ namespace VelreRex
     public partial class Gamification : ContentPage
     {
         MainPage mp;
-        VelreRex.Controls.LEOSFGuage brarevelSFGuage;
+        VelreRex.Controls.LEOSFGauge brarevelSFGauge;
         Color rLevel1;
         Color aLevel1;
         Color rLevel2;
@@ -118,13 +118,11 @@ namespace VelreRex
             aPlatinum = Color.FromHex("#ededed");
 
             // A blank GaugeData gives the gauge something to draw at construction. OnAppearing
-            // replaces it with a new gauge fed by InitData1.
-            GaugeData data1 = new GaugeData();
-
-            brarevelSFGuage = new VelreRex.Controls.LEOSFGuage();
-            brarevelSFGuage.Data = data1;
-            brarevelSFGuage.circulargauge = circularGauge;
-            brarevelSFGuage.Proceed();
+            // replaces it with a new gauge fed by InitGaugeData.
+            brarevelSFGauge = new VelreRex.Controls.LEOSFGauge();
+            brarevelSFGauge.Data = new GaugeData();
+            brarevelSFGauge.circulargauge = circularGauge;
+            brarevelSFGauge.Proceed();
             circularGauge.IsVisible = true;
 
         }
@@ -133,7 +131,7 @@ namespace VelreRex
         /// Builds the gauge input from the cached journey. Every cached numeric string must parse
         /// as an int. A null or non-numeric value throws here, and the gauge is not updated.
         /// </summary>
-        public GaugeData InitData1()
+        public GaugeData InitGaugeData()
         {
 
             GaugeData data = GaugeData.GetGaugeData();
@@ -695,7 +693,7 @@ namespace VelreRex
             }
         }
 
-        void AchieveBronz(object sender, EventArgs e)
+        void AchieveBronze(object sender, EventArgs e)
         {
             // Each tap handler bumps only its own counter and zeroes the other five. Odd counts
             // open the milestone's panel and even counts return to stkUserInfo. Example: Bronze,
@@ -810,7 +808,7 @@ namespace VelreRex
             }
         }
 
-        void AchieveSilvr(object sender, EventArgs e)
+        void AchieveSilver(object sender, EventArgs e)
         {
             tapCountBronze = 0;
             tapCountSilver = tapCountSilver + 1;
@@ -918,7 +916,7 @@ namespace VelreRex
             }
         }
 
-        void AchieveGld(object sender, EventArgs e)
+        void AchieveGold(object sender, EventArgs e)
         {
             tapCountBronze = 0;
             tapCountSilver = 0;
@@ -1024,7 +1022,7 @@ namespace VelreRex
             }
         }
 
-        void AchievePlatinm(object sender, EventArgs e)
+        void AchievePlatinum(object sender, EventArgs e)
         {
             tapCountBronze = 0;
             tapCountSilver = 0;
@@ -1199,14 +1197,13 @@ namespace VelreRex
                 }
                 gCurrentRank.Text = JourneyCacheData.Parent.RankTitle;
                 HandleGamingVisibility();
-                // A new LEOSFGuage is created on every appearance rather than reusing the one from
-                // the constructor. Its data comes from InitData1, which also saves it.
-                brarevelSFGuage = new VelreRex.Controls.LEOSFGuage();
-                brarevelSFGuage.Data = InitData1();
-                brarevelSFGuage.circulargauge = circularGauge;
-                brarevelSFGuage.Proceed();
+                // A new LEOSFGauge is created on every appearance rather than reusing the one from
+                // the constructor. Its data comes from InitGaugeData, which also saves it.
+                brarevelSFGauge = new VelreRex.Controls.LEOSFGauge();
+                brarevelSFGauge.Data = InitGaugeData();
+                brarevelSFGauge.circulargauge = circularGauge;
+                brarevelSFGauge.Proceed();
                 circularGauge.IsVisible = true;
-                BindingContext = this;
                 BindingContext = this;
             }
             else

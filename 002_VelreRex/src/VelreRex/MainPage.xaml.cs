@@ -8,7 +8,6 @@ using VelreRex.View.BRAREVEL;
 using Models;
 using Plugin.Connectivity;
 using System;
-using Utils;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -27,7 +26,6 @@ namespace VelreRex
         {
             InitializeComponent();
             Title = AppResources.lbl_menu;
-            var masterPage = (Menu)Master;
             mainPageInstance = this;
             
         }

@@ -36,9 +36,9 @@ namespace VelreRex
         public string UserProfilePic { get; set; }
 		public string isIOS { get; set; }
         UserInfo userInfo = UserInfo.GetUserInfo();
-        List<BRAREVELSide> myTeam = new List<BRAREVELSide>();
-        List<BRAREVELSide> teamMember = new List<BRAREVELSide>();
-        MyTeamJourney MyBrarevelJourney = new MyTeamJourney();
+        List<BRAREVELSide> leftTeam = new List<BRAREVELSide>();
+        List<BRAREVELSide> rightTeam = new List<BRAREVELSide>();
+        MyTeamJourney memberJourney = new MyTeamJourney();
 
         /// <summary>
         /// Builds the gauge from the member's BRAREVELSide. The side lists are filled later, in
@@ -86,8 +86,8 @@ namespace VelreRex
 
 			circularGauge.Margin = new Thickness(-12, -30, -12 ,-30);
 			// The gauge is drawn only from the passed-in data, with no network call.
-			var pp = new LEOSFGuage() { Data = InitGaugeData(), circulargauge = circularGauge };
-			pp.Proceed();
+			var gauge = new LEOSFGauge() { Data = InitGaugeData(), circulargauge = circularGauge };
+			gauge.Proceed();
 			circularGauge.IsVisible = true;
         }
 
@@ -95,20 +95,20 @@ namespace VelreRex
             var hud = DependencyService.Get<IHud>();
             hud.Show("");
 
-            MyBrarevelJourney = await WSGaming.TeamMemberJourney(_teamLevel.UserName);
+            memberJourney = await WSGaming.TeamMemberJourney(_teamLevel.UserName);
 
             // Only code 1 fills the lists. Any other code shows the server message instead.
-            if (MyBrarevelJourney.Response.Code.Equals(1))
+            if (memberJourney.Response.Code.Equals(1))
             {
-                teamLegendMembers.Text = MyBrarevelJourney.Left.Count + " " + AppResources.lbl_members;
-                teamRoyalMembers.Text = MyBrarevelJourney.Right.Count + " " + AppResources.lbl_members;
+                teamLegendMembers.Text = memberJourney.Left.Count + " " + AppResources.lbl_members;
+                teamRoyalMembers.Text = memberJourney.Right.Count + " " + AppResources.lbl_members;
 
-                myTeam = MyBrarevelJourney.Left;
-				lvMyLeftTeam.ItemsSource = myTeam;
+                leftTeam = memberJourney.Left;
+				lvMyLeftTeam.ItemsSource = leftTeam;
                 lvMyLeftTeam.IsVisible = true;
 
-                teamMember = MyBrarevelJourney.Right;
-				lvMyRightTeam.ItemsSource = teamMember;
+                rightTeam = memberJourney.Right;
+				lvMyRightTeam.ItemsSource = rightTeam;
                 lvMyRightTeam.IsVisible = true;
 
                 hud.Dismiss();
@@ -116,7 +116,7 @@ namespace VelreRex
             else
             {
                 hud.Dismiss();
-                await DisplayAlert(GeneralUtils.GetTranslatedText("err_title"), MyBrarevelJourney.Response.Message, GeneralUtils.GetTranslatedText("msg_ok"));
+                await DisplayAlert(GeneralUtils.GetTranslatedText("err_title"), memberJourney.Response.Message, GeneralUtils.GetTranslatedText("msg_ok"));
             }
         }
 

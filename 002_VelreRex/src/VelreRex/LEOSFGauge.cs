@@ -10,7 +10,7 @@ namespace VelreRex.Controls
     /// share in Models.GaugeDetail, dark when reached and grey when not. The pointer shows the
     /// reached shares as a percentage of all shares, and the centre the current rank.
     /// </summary>
-    public class LEOSFGuage
+    public class LEOSFGauge
     {
         public GaugeData Data { get; set; }
         public SfCircularGauge circulargauge { get; set; }
