@@ -10,7 +10,7 @@ using System.Linq;
 [assembly: Xamarin.Forms.Dependency(typeof(VelreRex.iOS.PhoneContacts))]
 namespace VelreRex.iOS
 {
-    public class PhoneContacts : global::Models.IPoneContacts
+    public class PhoneContacts : global::Models.IPhoneContacts
     {
         /// <summary>
         /// Returns an empty list when permission is denied, after showing a Korean alert that asks

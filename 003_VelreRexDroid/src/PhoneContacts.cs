@@ -20,7 +20,7 @@ using System.Linq;
 namespace VelreRex.Droid
 {
 	using Models = global::Models;
-	public class PhoneContacts : Models.IPoneContacts
+	public class PhoneContacts : Models.IPhoneContacts
 	{
 		public async Task<List<Models.UserContacts>> GetContacts()
 		{

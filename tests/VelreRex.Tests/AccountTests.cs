@@ -239,7 +239,7 @@ namespace VelreRex.Tests
             Member seed = State.FindMember(SeedUser);
             Assert.Equal((1, 1, SeedUser, seed.TokenID, "Vera"), (user.LoggedIn, user.Verified, user.UserName, user.TokenID, user.FirstName));
             Assert.Equal((user.DeviceToken, user.DeviceID), (seed.DeviceToken, seed.DeviceID));
-            Assert.Contains(global::Models.UserLogs.GetAllUserContacts(), l => l.LogEvent == "Set User Language" && l.LogData.Contains("\"Status\":\"1\""));
+            Assert.Contains(global::Models.UserLogs.GetAllUserLogs(), l => l.LogEvent == "Set User Language" && l.LogData.Contains("\"Status\":\"1\""));
             var gauge = global::VelreRex.Models.GaugeData.GetGaugeData();
             Assert.Equal((1, 1, 1, 0, 1, 1, 0, "Bronze"), (gauge.Gl, gauge.Ve, gauge.Lm, gauge.Inv, gauge.Mt, gauge.Br, gauge.Sl, gauge.CurrentRank));
         }
@@ -250,7 +250,7 @@ namespace VelreRex.Tests
             Phone.AirplaneMode = true;
             StartDroid();
             LoginPage login = OpenLogin();
-            Pump(() => global::Models.UserLogs.GetAllUserContacts().Any(l => l.LogEvent == "Pushy Registration Token"));
+            Pump(() => global::Models.UserLogs.GetAllUserLogs().Any(l => l.LogEvent == "Pushy Registration Token"));
             Dialog empty = AlertAfter(() => Click(ButtonWithText(login, Text("login_enter_btn"))));
             Assert.Equal(Text("msg_resolve_errors") + "\n" + Text("placeholder_enter_username") + "\n" + Text("err_enter_password"), empty.Message);
             Phone.AirplaneMode = false;

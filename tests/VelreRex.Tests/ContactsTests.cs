@@ -131,7 +131,7 @@ namespace VelreRex.Tests
             Sync(page);
             Assert.Equal(new[] { "447700900123", "447700900124" }, Stored().Select(c => c.MobileNumber).OrderBy(n => n));
             Assert.Equal(Text("msg_loading_contacts") + " (2/2)", progress.Last());
-            Assert.Contains(global::Models.UserLogs.GetAllUserContacts(), l => l.LogType == "Spam Contact");
+            Assert.Contains(global::Models.UserLogs.GetAllUserLogs(), l => l.LogType == "Spam Contact");
             Settle();
             Assert.Empty(AndroidSystem.Services);
         }
@@ -320,7 +320,7 @@ namespace VelreRex.Tests
             // nor is it after a sync made while the app is in the background.
             int redirects = 0;
             MessagingCenter.Subscribe<Messages.MoveMessage>(this, "RedirectToContactPage", m => redirects++);
-            int Asked() => global::Models.UserLogs.GetAllUserContacts().Count(l => l.LogEvent == "Contact Sync After Token");
+            int Asked() => global::Models.UserLogs.GetAllUserLogs().Count(l => l.LogEvent == "Contact Sync After Token");
             int asked = Asked();
             AndroidSystem.Push(new Dictionary<string, string> { ["tokenNumber"] = "unknown-token" });
             Pump(() => Asked() > asked);

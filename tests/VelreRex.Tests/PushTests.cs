@@ -146,10 +146,10 @@ namespace VelreRex.Tests
 
             StartDroid();
             Dashboard dashboard = WaitForPage<Dashboard>();
-            Pump(() => UserInfo.GetUserInfo().ProfilePic == Documents("UserProfilePic.png") && JourneyProfilePic.GetUserInfoByName("anna").ImageUrl != null);
+            Pump(() => UserInfo.GetUserInfo().ProfilePic == Documents("UserProfilePic.png") && JourneyProfilePic.GetProfileByUserName("anna").ImageUrl != null);
             byte[] images(string file) => File.ReadAllBytes(Path.Combine("..", "..", "..", "..", "..", "stubs", "Server", "files", "images", file));
             Assert.Equal(images("profile.png"), File.ReadAllBytes(Documents("UserProfilePic.png")));
-            Assert.Equal(Documents("anna.png"), JourneyProfilePic.GetUserInfoByName("anna").ImageUrl);
+            Assert.Equal(Documents("anna.png"), JourneyProfilePic.GetProfileByUserName("anna").ImageUrl);
             Assert.Equal(images("thumb.png"), File.ReadAllBytes(Documents("anna.png")));
             Image picture = Find<Image>(dashboard, "profile_pic");
             Pump(() => (picture.Source as FileImageSource)?.File == Documents("UserProfilePic.png"));

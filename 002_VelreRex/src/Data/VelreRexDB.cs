@@ -13,7 +13,7 @@ namespace Data
     /// </summary>
     public class VelreRexDB
     {
-        #region Create all the tables. Name shuold be same as model class names.
+        #region Create all the tables. Name should be same as model class names.
         SQLiteConnection database;
         public VelreRexDB()
         {

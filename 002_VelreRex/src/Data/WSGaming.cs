@@ -8,7 +8,7 @@ namespace Data
 {
     /// <summary>
     /// Journeys, teams, membership, profile images and packs. Each call goes through
-    /// WSRecruitment.Call with the session block; paths and keys are those of the endpoint list at the top of stubs/Server/Program.cs.
+    /// WSRecruitment.Call with the session block.
     /// </summary>
     public static class WSGaming
     {
@@ -70,7 +70,7 @@ namespace Data
         /// </summary>
         public static async Task GetCustomerProfileImages(bool force)
         {
-            // The only caller passes true; what the flag selected is not recorded, so it is not used.
+            // The flag is not used.
             await WSRecruitment.Call("gaming/GetCustomerProfileImages", WSRecruitment.Json(WSRecruitment.Session()), "Get Customer Profile Images", (str) =>
             {
                 var resp = JsonConvert.DeserializeObject<Dictionary<string, object>>(str);

@@ -11,7 +11,7 @@ namespace Data
 {
     /// <summary>
     /// Sign-in, sign-up, invitations, contact sync, logs and feedback. Each call follows WSUtils and
-    /// WSTvAndDownload; paths, bodies and keys are those of the endpoint list at the top of stubs/Server/Program.cs.
+    /// WSTvAndDownload.
     /// </summary>
     public static class WSRecruitment
     {

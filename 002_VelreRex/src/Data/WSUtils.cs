@@ -112,12 +112,12 @@ namespace Data
                     {
                         // Versions are compared part by part, e.g. server "1.5.0" is newer than
                         // app "1.4.10". Non-numeric parts make the Version constructor throw.
-                        Version currentVersion = new Version(resp["VersionNumber"]);
-                        Version defaultVersion = new Version(App._version);
+                        Version serverVersion = new Version(resp["VersionNumber"]);
+                        Version appVersion = new Version(App._version);
                         
                         // Code 10 needs both a newer server version and a passed RestrictedDate.
                         // Otherwise an older app still gets Code 1.
-                        if (defaultVersion < currentVersion && Convert.ToDateTime(resp["RestrictedDate"])< DateTime.Now)
+                        if (appVersion < serverVersion && Convert.ToDateTime(resp["RestrictedDate"])< DateTime.Now)
                         {
 
                             res_status.Code = 10;

@@ -213,7 +213,7 @@ namespace Models
             db.Execute(queryNews);
         }
 
-        public static Int32 GetSyncedUserContacts()
+        public static Int32 GetSyncedUserContactsCount()
         {
             var db = VelreRex.App.Database;
             String queryNews = String.Format("SELECT * FROM [UserContacts] WHERE [Synced] = 1");

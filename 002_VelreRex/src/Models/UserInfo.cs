@@ -74,7 +74,6 @@ namespace Models
             {
                 // The table is empty or unreadable. A default user is built from the current
                 // culture and the device info, then saved, which also fills the cache.
-                var os = Device.OS;
                 UserInfo newUser = new UserInfo();
                 newUser.CurrLang = GeneralUtils.GetCurrentCultureInfo().Name.ToLower();
                 newUser.DeviceName = CrossDeviceInfo.Current.Version;

@@ -53,9 +53,9 @@ namespace Models
         }
 
         /// <summary>
-        /// Despite its name, this method returns log rows in insertion order.
+        /// Returns the log rows in insertion order.
         /// </summary>
-        public static IEnumerable<UserLogs> GetAllUserContacts()
+        public static IEnumerable<UserLogs> GetAllUserLogs()
         {
             var db = VelreRex.App.Database;
             String queryNews = String.Format("SELECT * FROM [UserLogs] ORDER BY [ID]");

@@ -159,7 +159,7 @@ namespace Utils
 
         /// <summary>
         /// Returns 1 if the number may be invited now, 0 if too soon, -1 if it is past its repeat
-        /// limit, and -2 if the daily cap of 10 has been reached.
+        /// limit, and -2 if 10 invitations are already pending.
         /// </summary>
         public static int CheckInvite(string number)
         {
@@ -185,7 +185,7 @@ namespace Utils
                 }
             }
 
-            // The daily count is checked only after every stored row for the number has passed.
+            // The pending count is checked only after every stored row for the number has passed.
             if (UserContacts.GetInvitationSentCount() >= 10)
             {
                 return -2; // Cannot invite more persons today

@@ -151,7 +151,7 @@ namespace Utils
                 return dict_error;
             }
 
-            if (!ValidatePasswordPatteren(pass) || !ValidatePasswordPatteren(confirm_pass))
+            if (!ValidatePasswordPattern(pass) || !ValidatePasswordPattern(confirm_pass))
             {
                 dict_error.Add("Password Pattern", AppResources.err_confirm_password_pattern);
             }
@@ -169,7 +169,7 @@ namespace Utils
         /// at least one character that is not an ASCII letter or digit. "Abcdefg1" fails;
         /// "Abcdefg1!" passes.
         /// </summary>
-        public static bool ValidatePasswordPatteren(string pass)
+        public static bool ValidatePasswordPattern(string pass)
         {
             if (string.IsNullOrEmpty(pass))
                 return false;
@@ -182,11 +182,11 @@ namespace Utils
             bool isValidated = hasNumber.IsMatch(pass) && hasUpperChar.IsMatch(pass) &&
                 hasLowerChar.IsMatch(pass) && hasMiniMaxChars.IsMatch(pass);
 
-            // Despite the name, this is true when the string is only letters and digits in either
-            // case, which is what rejects passwords without a symbol.
-            bool isLower = Regex.IsMatch(pass, @"^[a-z0-9]+$", RegexOptions.IgnoreCase);
+            // True when the string is only letters and digits in either case, which is what
+            // rejects passwords without a symbol.
+            bool isAlphanumericOnly = Regex.IsMatch(pass, @"^[a-z0-9]+$", RegexOptions.IgnoreCase);
 
-            if (isValidated && !isLower)
+            if (isValidated && !isAlphanumericOnly)
                 return true;
             else
                 return false;

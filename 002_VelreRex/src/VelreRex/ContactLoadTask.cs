@@ -24,7 +24,7 @@ namespace VelreRex
         {
             await Task.Run(async () =>
             {
-                List<UserContacts> contacts = await DependencyService.Get<IPoneContacts>().GetContacts();
+                List<UserContacts> contacts = await DependencyService.Get<IPhoneContacts>().GetContacts();
                 LoadMessage message = new LoadMessage { isCompleted = true, Total = contacts.Count, Message = contacts.Count.Equals(0) ? AppResources.msg_no_addressbook_contact : string.Empty };
 
                 for (int i = 0; i < contacts.Count; i++)

@@ -115,7 +115,7 @@ namespace VelreRex
 									contacts_lastsync_date.Text = String.Format("{0}-{1}-{2}", loadDate.Year, loadDate.Month, loadDate.Day);
 
 									UserContacts.GetUserContactsCount();
-									UserContacts.GetSyncedUserContacts();
+									UserContacts.GetSyncedUserContactsCount();
 
 									// Enable the settings icon
 									settings.IsVisible = true;
@@ -301,7 +301,7 @@ namespace VelreRex
 			contactList.ItemsSource = UserContacts.GetUserContactsByStatus("New");
 
 			UserContacts.GetUserContactsCount();
-			UserContacts.GetSyncedUserContacts();
+			UserContacts.GetSyncedUserContactsCount();
 
 
 

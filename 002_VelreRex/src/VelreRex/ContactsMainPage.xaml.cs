@@ -118,7 +118,7 @@ namespace VelreRex
             // The New list is bound once here and rebound below when contacts exist. With zero
             // contacts it stays hidden behind the country picker.
             new_tab_list.ItemsSource = UserContacts.GetUserContactsByStatus("New");
-            UserContacts.GetSyncedUserContacts();
+            UserContacts.GetSyncedUserContactsCount();
 
             var last_data_sync = global::Models.UserSchedules.GetContactSyncedFirst().ContactSyncDtTime;
             contacts_lastsync_date.Text = last_data_sync.Year + "-" + last_data_sync.Month + "-" + last_data_sync.Day;
@@ -329,7 +329,7 @@ namespace VelreRex
                                     contacts_lastsync_date.Text = last_data_sync.Year + "-" + last_data_sync.Month + "-" + last_data_sync.Day;
 
                                     global::Models.UserContacts.GetUserContactsCount();
-                                    global::Models.UserContacts.GetSyncedUserContacts();
+                                    global::Models.UserContacts.GetSyncedUserContactsCount();
 
                                     icn_re_sync.IsVisible = true;                                    
                                 }

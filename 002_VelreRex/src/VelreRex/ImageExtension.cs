@@ -20,7 +20,7 @@ namespace VelreRex
         private const string ResourceId = "VelreRex.Resx.AppResources";
         public ImageExtension()
         {
-            //Catching the language
+            //Caching the language
             currentLang = App.CurLangCode;
         }
         public string Text { get; set; }

@@ -52,7 +52,7 @@ namespace VelreRex
         /// Never returns null. When the name is missing or the query throws, it returns an unsaved
         /// default with ID 0, so calling Save on it inserts a new row.
         /// </summary>
-        public static JourneyProfilePic GetUserInfoByName(string UserName)
+        public static JourneyProfilePic GetProfileByUserName(string UserName)
         {
             SQLiteConnection conn = App.Database;
 

@@ -33,10 +33,6 @@ namespace VelreRex.Data
                 // The app key is sent as the User-Agent header. TryAddWithoutValidation is used so
                 // the key is added even if it does not match the User-Agent product-token format.
                 client.DefaultRequestHeaders.TryAddWithoutValidation("User-Agent", GeneralUtils.GetAppKey());
-                // This JSON body and the content built from it are never sent, because the request
-                // is a GET with no body.
-                var json = JsonConvert.SerializeObject(string.Empty);
-                var content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");
                 System.Net.Http.HttpResponseMessage response = await client.GetAsync(uri);
                 var userLogs = new UserLogs();
                 // The response line and headers are stored first. This leaves a log entry even
@@ -154,8 +150,6 @@ namespace VelreRex.Data
             {
                 var uri = new System.Uri(string.Format("{0}/backoffice/Languages", App.server_uri));
                 client.DefaultRequestHeaders.TryAddWithoutValidation("User-Agent", GeneralUtils.GetAppKey());
-                var json = JsonConvert.SerializeObject(string.Empty);
-                var content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");
                 System.Net.Http.HttpResponseMessage response = await client.GetAsync(uri);
                 var userLogs = new UserLogs();
                 userLogs.LogData = response.ToString();
@@ -255,8 +249,6 @@ namespace VelreRex.Data
             {
                 var uri = new System.Uri(string.Format("{0}/backoffice/Categories", App.server_uri));
                 client.DefaultRequestHeaders.TryAddWithoutValidation("User-Agent", GeneralUtils.GetAppKey());
-                var json = JsonConvert.SerializeObject(string.Empty);
-                var content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");
                 System.Net.Http.HttpResponseMessage response = await client.GetAsync(uri);
                 var userLogs = new UserLogs();
                 userLogs.LogData = response.ToString();
@@ -356,8 +348,6 @@ namespace VelreRex.Data
             {
                 var uri = new System.Uri(string.Format("{0}/backoffice/DownloadsFiles", App.server_uri));
                 client.DefaultRequestHeaders.TryAddWithoutValidation("User-Agent", GeneralUtils.GetAppKey());
-                var json = JsonConvert.SerializeObject(string.Empty);
-                var content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");
                 System.Net.Http.HttpResponseMessage response = await client.GetAsync(uri);
                 var userLogs = new UserLogs();
                 userLogs.LogData = response.ToString();
@@ -457,8 +447,6 @@ namespace VelreRex.Data
             {
                 var uri = new System.Uri(string.Format("{0}/backoffice/FileTypes", App.server_uri));
                 client.DefaultRequestHeaders.TryAddWithoutValidation("User-Agent", GeneralUtils.GetAppKey());
-                var json = JsonConvert.SerializeObject(string.Empty);
-                var content = new System.Net.Http.StringContent(json, System.Text.Encoding.UTF8, "application/json");
                 System.Net.Http.HttpResponseMessage response = await client.GetAsync(uri);
                 var userLogs = new UserLogs();
                 userLogs.LogData = response.ToString();

@@ -1,7 +1,8 @@
 namespace VelreRex.Messages
 {
     /// <summary>
-    /// Message sent when a download is cancelled, carrying optional text.
+    /// Sent when the contact load is cancelled, or with a reason when the back end cannot be
+    /// reached.
     /// </summary>
     public class CancelledMessage
     {

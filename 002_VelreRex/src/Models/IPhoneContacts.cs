@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 namespace Models
 {
-    public interface IPoneContacts
+    public interface IPhoneContacts
     {
         /// <summary>
         /// Asynchronously reads the phone's contacts.
