@@ -114,8 +114,8 @@ namespace VelreRex
 
         void Home(object sender, EventArgs e)
         {
-            int totalContacts = UserContacts.GetUserContactsCount();
-            int totalContactsSLA = UserContacts.GetContactsCountByStatus("New");
+            UserContacts.GetUserContactsCount();
+            UserContacts.GetContactsCountByStatus("New");
         }
 
         void Gamification(object sender, EventArgs e)

@@ -31,7 +31,7 @@ namespace VelreRex
         /// again, and the gauge data is refreshed. Only after that is the response code checked, so
         /// a failed language change still triggers the re-login and refresh.
         /// </summary>
-        private async void ChangeLang(string CountryCde)
+        private async void ChangeLang(string languageCode)
         {
 
             // Stops before the progress overlay is shown, so there is no overlay left to dismiss
@@ -50,7 +50,7 @@ namespace VelreRex
             {
                 // Code 0 means failure, 1 means success, and any other value is reported as an
                 // error showing the server's message.
-                ResponseStatus response = await WSRecruitment.SetUserLanguage(CountryCde);
+                ResponseStatus response = await WSRecruitment.SetUserLanguage(languageCode);
 
                
                 var user = UserInfo.GetUserInfo();
@@ -73,7 +73,7 @@ namespace VelreRex
                     await GeneralUtils.SetMainPage(new MainPage());
                     return;
                 }
-                else //Exception happened
+                else //Any other code
                 {
                     await DisplayAlert(Resx.AppResources.err_title, response.Message, Resx.AppResources.msg_ok);
                     return;
@@ -117,9 +117,9 @@ namespace VelreRex
             // tapped item that is not in the list gives -1, and indexing with it throws.
             int index = (lvLanguage.ItemsSource as List<ChangeLanguageM>).IndexOf(e.Item as ChangeLanguageM);
 
-            String CountryCode = languages[index].CountryCode;
+            String languageCode = languages[index].CountryCode;
             // Not awaited because ChangeLang is async void. Its exceptions are handled inside it.
-            ChangeLang(CountryCode); 
+            ChangeLang(languageCode); 
         }
 
         public async Task InitGaugeData()

@@ -97,8 +97,8 @@ namespace VelreRex
                         // downloaded again through the native helper. This uses the field
                         // this.url, not the file path from the message.
                         var nativeFileHelper = DependencyService.Get<IWebClient>();
-                        string url = DownloadBaseUrl + this.url;
-                        nativeFileHelper.DownloadUrl(url, this.url);
+                        string downloadUrl = DownloadBaseUrl + this.url;
+                        nativeFileHelper.DownloadUrl(downloadUrl, this.url);
                     }
                 });
             }
@@ -322,21 +322,21 @@ namespace VelreRex
         #region Share Url
         private void ShareUrl(object sender, EventArgs e)
         {
-            var downloadsDataTemp = (Image)sender;
-            DownloadsData DD = (DownloadsData)downloadsDataTemp.BindingContext;
+            var image = (Image)sender;
+            DownloadsData download = (DownloadsData)image.BindingContext;
             // This changes the bound item in place. Repeating the call is harmless, because an
             // already escaped name has no spaces left.
-            DD.Download_File = DD.Download_File.Replace(" ", "%20");
+            download.Download_File = download.Download_File.Replace(" ", "%20");
 
             if (Device.RuntimePlatform == Device.iOS)
             {
-                CrossShare.Current.Share(new ShareMessage { Text = "Title: " + DD.File_Name + "\n\n File Size: " + DD.FileSize + "\n\n Link: " + DownloadBaseUrl + DD.Download_File }, null);
+                CrossShare.Current.Share(new ShareMessage { Text = "Title: " + download.File_Name + "\n\n File Size: " + download.FileSize + "\n\n Link: " + DownloadBaseUrl + download.Download_File }, null);
             }
             else if (Device.RuntimePlatform == Device.Android)
             {
                 // On Android the link goes in Url and the title and size go in Text. On iOS
                 // everything is put into one Text block.
-                CrossShare.Current.Share(new ShareMessage { Text = "Title: " + DD.File_Name + "\n File Size: " + DD.FileSize + "\n", Url = "Link: " + DownloadBaseUrl + DD.Download_File }, null);
+                CrossShare.Current.Share(new ShareMessage { Text = "Title: " + download.File_Name + "\n File Size: " + download.FileSize + "\n", Url = "Link: " + DownloadBaseUrl + download.Download_File }, null);
             }
         }
         #endregion Share Url
@@ -350,8 +350,8 @@ namespace VelreRex
             string selectedLanguage = string.Empty;
             string selectedLanguageName = lblLanguageDropdown.Text;
 
-            DateTime splitFromDate = FromDatePicker.Date;
-            DateTime splitToDate = ToDatePicker.Date;
+            DateTime fromDate = FromDatePicker.Date;
+            DateTime toDate = ToDatePicker.Date;
 
             // Index 0 is "All", and -1 means nothing is chosen. Both leave the file-type filter
             // empty.
@@ -380,7 +380,7 @@ namespace VelreRex
             // The upper bound is the day after ToDate, exclusive, so the whole "to" day is
             // included. With ToDate 05/03 at 00:00, items up to 05/03 23:59:59 match and 06/03
             // 00:00 does not. FromDate is inclusive.
-            var list = downloadsData.Where(lq => (string.IsNullOrEmpty(selectedFileType) || lq.FileType == selectedFileType) && (string.IsNullOrEmpty(selectedLanguage) || lq.LanguageName == selectedLanguage) && (lq.UpdatedDate >= splitFromDate && lq.UpdatedDate < splitToDate.AddDays(1)));
+            var list = downloadsData.Where(lq => (string.IsNullOrEmpty(selectedFileType) || lq.FileType == selectedFileType) && (string.IsNullOrEmpty(selectedLanguage) || lq.LanguageName == selectedLanguage) && (lq.UpdatedDate >= fromDate && lq.UpdatedDate < toDate.AddDays(1)));
 
             // With no results, the filter panel stays open and the list is hidden, so the user can
             // adjust the criteria right away.
@@ -415,13 +415,13 @@ namespace VelreRex
                 hud.Show("");
             }
 
-            var downloadsDataTemp = (Image)sender;
-            DownloadsData DD = (DownloadsData)downloadsDataTemp.BindingContext;
-            DD.Download_File = DD.Download_File.Replace(" ", "%20");
+            var image = (Image)sender;
+            DownloadsData download = (DownloadsData)image.BindingContext;
+            download.Download_File = download.Download_File.Replace(" ", "%20");
 
             var nativeFileHelper = DependencyService.Get<IWebClient>();
-            string url = DownloadBaseUrl + DD.Download_File;
-            nativeFileHelper.DownloadUrl(url, DD.Download_File);
+            string downloadUrl = DownloadBaseUrl + download.Download_File;
+            nativeFileHelper.DownloadUrl(downloadUrl, download.Download_File);
         }
         #endregion
 

@@ -61,10 +61,10 @@ namespace VelreRex
                     return;
                 }
 
-                ResponseStatus ResponseStatus = await WSRecruitment.ForgetPassword(user_name);
+                ResponseStatus response = await WSRecruitment.ForgetPassword(user_name);
                 hud.Dismiss();
                 // The server's own status and message are shown as the alert title and body.
-                await DisplayAlert(ResponseStatus.Status, ResponseStatus.Message, AppResources.msg_ok);
+                await DisplayAlert(response.Status, response.Message, AppResources.msg_ok);
 
 
             }

@@ -88,10 +88,7 @@ namespace VelreRex
         {
             memberObj = member;
         }
-        /// <summary>
-        /// Despite its name, this returns the stored membership object.
-        /// </summary>
-        public BrarevelMembership setMemberObj()
+        public BrarevelMembership getMemberObj()
         {
             return memberObj;
         }

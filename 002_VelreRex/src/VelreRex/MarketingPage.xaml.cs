@@ -80,7 +80,6 @@ namespace VelreRex
         protected override void OnCurrentPageChanged()
         {
             base.OnCurrentPageChanged();
-            int index = this.Children.IndexOf(CurrentPage);
         }
 
         private async void PrivacyAndPolicy(object sender, EventArgs e)

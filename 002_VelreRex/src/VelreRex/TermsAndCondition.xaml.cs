@@ -93,10 +93,7 @@ namespace VelreRex
             memberObj = member;
         }
 
-        /// <summary>
-        /// Despite its name, this returns the stored membership page and does not set it.
-        /// </summary>
-        public BrarevelMembership setMemberObj()
+        public BrarevelMembership getMemberObj()
         {
             return memberObj;
         }

@@ -86,10 +86,7 @@ namespace VelreRex
         {
             memberObj = member;
         }
-        /// <summary>
-        /// Despite its name, this returns the stored membership object.
-        /// </summary>
-        public BrarevelMembership setMemberObj()
+        public BrarevelMembership getMemberObj()
         {
             return memberObj;
         }
