@@ -34,7 +34,7 @@ namespace VelreRex.Droid
 					.SetSound (RingtoneManager.GetDefaultUri (RingtoneType.Notification))
 					.SetNumber (badge);
 
-			if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21) 
+			if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop) 
 			{
 				mBuilder.SetColor(unchecked((int)0xFF284A8E));
 			}

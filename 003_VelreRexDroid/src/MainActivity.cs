@@ -325,7 +325,7 @@ namespace VelreRex.Droid
 		private async Task FirePermissionDialog()
 		{
 			List<string> permissions = new List<string>();
-			if ((int)global::Android.OS.Build.VERSION.SdkInt >= 23)
+			if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M)
 			{
 				foreach (var permission in PERMISSIONS)
 				{

@@ -206,7 +206,7 @@ namespace VelreRex.Droid
                 .SetContentIntent(pendingIntent);
 
             // SetColor exists only from API 21 (Lollipop), so older devices skip it.
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 21)
+            if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 notificationBuilder.SetColor(unchecked((int)0xFF284A8E));
             }

@@ -220,7 +220,7 @@ namespace VelreRex.Droid
                 .SetContentIntent (pendingIntent);
     
             // Set color for notification (Android LOLLIPOP and above)
-            if ((int)Build.VERSION.SdkInt >= 21)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop)
             {
                 notificationBuilder.SetColor(unchecked((int)0xFF284A8E));
             }

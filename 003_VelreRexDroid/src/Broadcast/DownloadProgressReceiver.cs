@@ -81,7 +81,7 @@ namespace VelreRex.Droid.Broadcast
                     .SetAutoCancel (true)
                     .SetSound (null)
                     .SetVibrate (new long[] { 0L });
-                if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21) {
+                if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop) {
                     notificationBuilder.SetColor (unchecked((int)0xFF284A8E));
                 }
                 var notificationManager = ccc.GetSystemService (global::Android.Content.Context.NotificationService) as Android.App.NotificationManager;

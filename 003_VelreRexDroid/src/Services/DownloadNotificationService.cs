@@ -70,7 +70,7 @@ namespace VelreRex.Droid.Services
                         .SetAutoCancel (true)
                         .SetSound (null)
                         .SetVibrate (new long[] { 0L });
-                    if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21) {
+                    if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop) {
                         notificationBuilder2.SetColor (unchecked((int)0xFF284A8E));
                     }
                     var notificationManager2 = ccc.GetSystemService (global::Android.Content.Context.NotificationService) as Android.App.NotificationManager;
@@ -122,10 +122,10 @@ namespace VelreRex.Droid.Services
                         .SetSortKey (chk.ToString ())
                         .SetOngoing (false);
                     // SDK 24 and above take both: the colour and the big-text style.
-                    if ((int)global::Android.OS.Build.VERSION.SdkInt >= 21) {
+                    if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop) {
                         notificationBuilder.SetColor (unchecked((int)0xFF284A8E));
                     }
-                    if ((int)global::Android.OS.Build.VERSION.SdkInt >= 24) {
+                    if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.N) {
                         notificationBuilder.SetStyle (new Android.Support.V4.App.NotificationCompat.BigTextStyle ().BigText ("Download in progress"));
                     }
                     var notificationManager = ctx.GetSystemService (global::Android.Content.Context.NotificationService) as Android.App.NotificationManager;
@@ -174,7 +174,7 @@ namespace VelreRex.Droid.Services
                                 //start time delay before causeing a collection changed event on App.downloadList, which all notification respond too
                                 await Task.Delay(300);
                                 Log.Info ("VelreRex 4", outcome + "...");
-                                if ((int)global::Android.OS.Build.VERSION.SdkInt >= 24) {
+                                if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.N) {
                                     notificationBuilder.SetStyle (new Android.Support.V4.App.NotificationCompat.BigTextStyle ().BigText (outcome));
                                 }
                                 notificationBuilder.SetLocalOnly (true)
@@ -210,7 +210,7 @@ namespace VelreRex.Droid.Services
                                     //start time delay before causeing a collection changed event on App.downloadList, which all notification respond too
                                     await Task.Delay(300);
                                     Log.Info ("VelreRex 4", "Download Completed...");
-                                    if ((int)global::Android.OS.Build.VERSION.SdkInt >= 24) {
+                                    if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.N) {
                                         notificationBuilder.SetStyle (new Android.Support.V4.App.NotificationCompat.BigTextStyle ().BigText (outcome));
                                     }
                                     notificationBuilder.SetLocalOnly (true)
