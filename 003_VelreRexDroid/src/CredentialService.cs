@@ -109,9 +109,9 @@ namespace VelreRex.Droid
         {
             try
             {
-                System.Collections.IEnumerable All = Collections.List(NetworkInterface.NetworkInterfaces);
+                System.Collections.IEnumerable interfaces = Collections.List(NetworkInterface.NetworkInterfaces);
 
-                foreach (NetworkInterface nif in All)
+                foreach (NetworkInterface nif in interfaces)
                 {
                     // Interface names are compared in lower case, and only wlan0 is used.
                     if (nif.Name.ToLower().Equals("wlan0"))
@@ -122,20 +122,20 @@ namespace VelreRex.Droid
                             return string.Empty;
                         }
 
-                        Java.Lang.StringBuilder res1 = new Java.Lang.StringBuilder();
+                        Java.Lang.StringBuilder macBuilder = new Java.Lang.StringBuilder();
                         foreach (byte b in macBytes)
                         {
                             // & 0xFF turns the signed byte into 0–255. ToHexString does not pad,
                             // so byte 0x0A becomes "a", not "0a".
-                            res1.Append(Java.Lang.Integer.ToHexString(b & 0xFF) + ":");
+                            macBuilder.Append(Java.Lang.Integer.ToHexString(b & 0xFF) + ":");
                         }
 
-                        if (res1.Length() > 0)
+                        if (macBuilder.Length() > 0)
                         {
-                            res1.DeleteCharAt(res1.Length() - 1);
+                            macBuilder.DeleteCharAt(macBuilder.Length() - 1);
                         }
 
-                        return res1.ToString();
+                        return macBuilder.ToString();
                     }
                 }
             }

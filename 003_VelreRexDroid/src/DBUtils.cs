@@ -34,22 +34,20 @@ namespace VelreRex.Droid
 
 			//save exporting database
 			string documentsPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal); // Documents folder
-			var sqliteFilename = "VelreRex.zip";
-			var sqliteFilename1 = "VelreRex.db3";
-			string filePath = System.IO.Path.Combine(destination.Path, sqliteFilename);
-			string filePath1 = System.IO.Path.Combine(documentsPath, sqliteFilename1);
-
-			var zipPath = filePath;
+			var zipFileName = "VelreRex.zip";
+			var dbFileName = "VelreRex.db3";
+			string zipPath = System.IO.Path.Combine(destination.Path, zipFileName);
+			string dbPath = System.IO.Path.Combine(documentsPath, dbFileName);
 
 			FileStream f = new FileStream(zipPath, FileMode.Create);
 
 			//create a zip
 			ZipOutputStream zipOut = new ZipOutputStream(f);
 
-			ZipEntry entry = new ZipEntry(sqliteFilename1.Substring(sqliteFilename1.LastIndexOf("/") + 1));
+			ZipEntry entry = new ZipEntry(dbFileName.Substring(dbFileName.LastIndexOf("/") + 1));
 			zipOut.PutNextEntry(entry);
 
-			byte[] bytes = System.IO.File.ReadAllBytes(filePath1);
+			byte[] bytes = System.IO.File.ReadAllBytes(dbPath);
 			zipOut.Write(bytes);
 			zipOut.CloseEntry();
 
@@ -65,8 +63,7 @@ namespace VelreRex.Droid
 		public byte[] GetFileStream()
 		{
 			var zipDBPath = GetZipDBPath();
-			byte[] returnStream;
-			returnStream = System.IO.File.ReadAllBytes(zipDBPath);
+			byte[] returnStream = System.IO.File.ReadAllBytes(zipDBPath);
 			if (returnStream != null)
 			{
 				return returnStream;

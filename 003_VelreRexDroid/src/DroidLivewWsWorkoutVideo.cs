@@ -26,17 +26,17 @@ namespace VelreRex.Droid
 	{
         public void Play(string url)
         {
-            var ii = new Intent(Forms.Context, typeof(WorkoutVideoView));
+            var intent = new Intent(Forms.Context, typeof(WorkoutVideoView));
 
-            var b = new Bundle();
+            var extras = new Bundle();
 
-            b.PutString("url", url);
+            extras.PutString("url", url);
 
-            ii.PutExtras(b);
+            intent.PutExtras(extras);
 
             // Uses Forms.Context, so this must be called while a Forms activity context is
             // available.
-            Forms.Context.StartActivity(ii);
+            Forms.Context.StartActivity(intent);
         }
     }
 

@@ -17,12 +17,11 @@ namespace VelreRex.Droid
 
         public string OpenFile (string fileToOpen)
         {
-            string aab = "file://" + fileToOpen;
-            Android.Net.Uri uri = Android.Net.Uri.Parse (aab);
-            Intent promptInstall = new Intent (Android.Content.Intent.ActionView);
-            promptInstall.SetFlags (Android.Content.ActivityFlags.ClearTop);
-            promptInstall.SetDataAndType (uri, "*/*");
-            Xamarin.Forms.Forms.Context.StartActivity (promptInstall);
+            Android.Net.Uri uri = Android.Net.Uri.Parse ("file://" + fileToOpen);
+            Intent openFileIntent = new Intent (Android.Content.Intent.ActionView);
+            openFileIntent.SetFlags (Android.Content.ActivityFlags.ClearTop);
+            openFileIntent.SetDataAndType (uri, "*/*");
+            Xamarin.Forms.Forms.Context.StartActivity (openFileIntent);
             hud.Dismiss ();
             return "Done";
         }

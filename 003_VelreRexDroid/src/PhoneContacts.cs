@@ -27,7 +27,7 @@ namespace VelreRex.Droid
 			List<Models.UserContacts> retList = new List<Models.UserContacts>();
 			AddressBook book = new AddressBook(Forms.Context.ApplicationContext);
 			var permissionGranted = await book.RequestPermission();
-			var loadsignal = 0;
+			var loadedCount = 0;
 
 			LoadMessage message = new LoadMessage ();
 
@@ -44,7 +44,7 @@ namespace VelreRex.Droid
 					while (enumerator.MoveNext())
 					{
 						Xamarin.Contacts.Contact c = enumerator.Current;
-						var dp = "IconProfileImage.png";
+						var imagePath = "IconProfileImage.png";
 						ImageSource.FromFile ("IconProfileImage.png");
 						var phones = c.Phones;
 						if (c.GetThumbnail() != null)
@@ -54,7 +54,7 @@ namespace VelreRex.Droid
 							#pragma warning disable 4014
 							c.SaveThumbnailAsync(path);
 							#pragma warning restore 4014
-							dp = path;
+							imagePath = path;
 						}
 
 						foreach (Phone p in phones)
@@ -65,7 +65,7 @@ namespace VelreRex.Droid
 								!userContact.ContactName.ToLower ().Trim().Equals("spam")) 
 							{
                                 userContact.NativeId = c.Id;
-                                userContact.image_path = dp;
+                                userContact.image_path = imagePath;
                                 userContact.MobileNumber = p.Number;
                                 retList.Add(userContact);
                             }
@@ -81,10 +81,10 @@ namespace VelreRex.Droid
 							}
 						}
 
-						loadsignal = loadsignal + 1;
-						message.Synced = loadsignal;
+						loadedCount = loadedCount + 1;
+						message.Synced = loadedCount;
 						message.Message = String.Format ("{0} ({1}/{2})", 
-							Utils.GeneralUtils.GetTranslatedText ("msg_loading_contacts"), loadsignal,
+							Utils.GeneralUtils.GetTranslatedText ("msg_loading_contacts"), loadedCount,
 							message.Total);
 					}
 				}

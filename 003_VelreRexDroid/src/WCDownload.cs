@@ -47,21 +47,20 @@ namespace VelreRex.Droid
                     // same path.
                     fileName = fileName.Replace (" ", "_");
                     fileName = fileName.Replace ("%20", "_");
-                    string direct = Android.OS.Environment.GetExternalStoragePublicDirectory (Android.OS.Environment.DirectoryDownloads).AbsolutePath;
-                    path = Path.Combine (direct, fileName);
+                    string downloadsPath = Android.OS.Environment.GetExternalStoragePublicDirectory (Android.OS.Environment.DirectoryDownloads).AbsolutePath;
+                    path = Path.Combine (downloadsPath, fileName);
                     // A name already in App.downloadItem counts as in progress, so a repeat
                     // request for it does nothing at all.
                     if (!App.downloadItem.Contains (fileName)) {
 
                         ISharedPreferences prefs = PreferenceManager.GetDefaultSharedPreferences (Xamarin.Forms.Forms.Context);
-                        ISharedPreferencesEditor editor = prefs.Edit ();
-                        ICollection<string> ss = prefs.GetStringSet ("pending_files", new List<string> ());
+                        ICollection<string> pendingFiles = prefs.GetStringSet ("pending_files", new List<string> ());
                         // Each entry left in "pending_files" by an earlier run names a half
                         // downloaded file, which is deleted; those still downloading are kept.
-                        foreach (string file in ss) {
+                        foreach (string file in pendingFiles) {
                             System.Diagnostics.Debug.WriteLine ("Intent file :" + file);
                             if (!App.downloadItem.Contains (file))
-                                File.Delete (Path.Combine (direct, file));
+                                File.Delete (Path.Combine (downloadsPath, file));
                         }
                         // Clear wipes every key in the default preferences, not only
                         // "pending_files".

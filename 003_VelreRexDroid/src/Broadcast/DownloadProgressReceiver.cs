@@ -53,11 +53,11 @@ namespace VelreRex.Droid.Broadcast
                 filePath = intent.GetStringExtra ("FilePath");
                 fileName = intent.GetStringExtra ("FileName");
 
-                Intent dbi = new Intent (context, typeof (DownloadNotificationService));
-                dbi.PutExtra ("Url", url);
-                dbi.PutExtra ("FilePath", filePath);
-                dbi.PutExtra ("FileName", fileName);
-                context.StartService (dbi);
+                Intent serviceIntent = new Intent (context, typeof (DownloadNotificationService));
+                serviceIntent.PutExtra ("Url", url);
+                serviceIntent.PutExtra ("FilePath", filePath);
+                serviceIntent.PutExtra ("FileName", fileName);
+                context.StartService (serviceIntent);
             }catch(System.Exception){
                 
             }
@@ -69,14 +69,13 @@ namespace VelreRex.Droid.Broadcast
         void ForStop (Context context, Intent intent)
         {
             Log.Info ("VelreRex 4", "broadcast ForStop :");
-            Context ccc = context;
             // Enumerates the shared list directly, so a change to it from the service while this
             // loop runs would throw.
-            foreach (string files in App.downloadItem) {
-                int NotificationId = int.Parse (DateTime.Now.ToString ("hhmmssfff")) + App.downloadItem.IndexOf (files);
-                var notificationBuilder = new Android.App.Notification.Builder (ccc)
+            foreach (string fileName in App.downloadItem) {
+                int NotificationId = int.Parse (DateTime.Now.ToString ("hhmmssfff")) + App.downloadItem.IndexOf (fileName);
+                var notificationBuilder = new Android.App.Notification.Builder (context)
                     .SetSmallIcon (Resource.Drawable.logo)
-                    .SetContentTitle (files)
+                    .SetContentTitle (fileName)
                     .SetContentText ("OnReceive")
                     .SetAutoCancel (true)
                     .SetSound (null)
@@ -84,7 +83,7 @@ namespace VelreRex.Droid.Broadcast
                 if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop) {
                     notificationBuilder.SetColor (unchecked((int)0xFF284A8E));
                 }
-                var notificationManager = ccc.GetSystemService (global::Android.Content.Context.NotificationService) as Android.App.NotificationManager;
+                var notificationManager = context.GetSystemService (global::Android.Content.Context.NotificationService) as Android.App.NotificationManager;
                 notificationBuilder.SetProgress (0, 0, false);
                 notificationManager.Notify (NotificationId, notificationBuilder.Build ());
             };

@@ -54,18 +54,17 @@ namespace VelreRex.Droid.Services
             // as pending is shown as a failed download and the record is cleared.
             if (intent == null) {
                 Log.Info ("VelreRex 4", "intent is null :");
-                Context ccc = this;
                 ISharedPreferences prefs = PreferenceManager.GetDefaultSharedPreferences (this);
-                ICollection<string> ss = prefs.GetStringSet ("pending_files", new List<string> ());
+                ICollection<string> pendingFiles = prefs.GetStringSet ("pending_files", new List<string> ());
                 prefs.Edit ().Clear ().Apply ();
-                foreach (string files in ss) {
+                foreach (string fileName in pendingFiles) {
                     Log.Info ("VelreRex 4", "foreach :");
                     // The id is built from the clock as "hhmmssfff" (at most 125959999, within int
                     // range) plus the list index. Entries missing from downloadItem get index -1.
-                    int NotificationId = int.Parse (DateTime.Now.ToString ("hhmmssfff")) + App.downloadItem.IndexOf (files);
-                    var notificationBuilder2 = new Android.App.Notification.Builder (ccc)
+                    int NotificationId = int.Parse (DateTime.Now.ToString ("hhmmssfff")) + App.downloadItem.IndexOf (fileName);
+                    var notificationBuilder2 = new Android.App.Notification.Builder (this)
                         .SetSmallIcon (Resource.Drawable.logo)
-                        .SetContentTitle (files)
+                        .SetContentTitle (fileName)
                         .SetContentText ("Download Failed")
                         .SetAutoCancel (true)
                         .SetSound (null)
@@ -73,7 +72,7 @@ namespace VelreRex.Droid.Services
                     if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop) {
                         notificationBuilder2.SetColor (unchecked((int)0xFF284A8E));
                     }
-                    var notificationManager2 = ccc.GetSystemService (global::Android.Content.Context.NotificationService) as Android.App.NotificationManager;
+                    var notificationManager2 = GetSystemService (global::Android.Content.Context.NotificationService) as Android.App.NotificationManager;
                     notificationBuilder2.SetProgress (0, 0, false);
                     notificationManager2.Notify (NotificationId, notificationBuilder2.Build ());
                 };
@@ -86,13 +85,13 @@ namespace VelreRex.Droid.Services
                 //create cancellation token
                 _cts = new CancellationTokenSource ();
 
-                // chk serves as notification id, PendingIntent request code, priority and sort
+                // notificationId also serves as PendingIntent request code, priority and sort
                 // key. Time 125959999 plus random up to 99999998 gives at most 225959997, which
                 // still fits in an int.
-                Java.Util.Random chkr = new Java.Util.Random ();
-                int num = chkr.NextInt (99999999);
-                int chk = int.Parse (DateTime.Now.ToString ("hhmmssfff")) + num;
-                Log.Info ("VelreRex 4", "CHK :" + chk);
+                Java.Util.Random random = new Java.Util.Random ();
+                int num = random.NextInt (99999999);
+                int notificationId = int.Parse (DateTime.Now.ToString ("hhmmssfff")) + num;
+                Log.Info ("VelreRex 4", "CHK :" + notificationId);
                 string url, filePath, fileName;
                 url = intent.GetStringExtra ("Url");
                 filePath = intent.GetStringExtra ("FilePath");
@@ -101,11 +100,11 @@ namespace VelreRex.Droid.Services
 
                 try {
                     Uri uri = Android.Net.Uri.Parse ("file://" + filePath);
-                    Intent promptInstall = new Intent (Android.Content.Intent.ActionView);
-                    promptInstall.SetFlags (Android.Content.ActivityFlags.ClearTop);
-                    promptInstall.SetDataAndType (uri, "*/*");
+                    Intent openFileIntent = new Intent (Android.Content.Intent.ActionView);
+                    openFileIntent.SetFlags (Android.Content.ActivityFlags.ClearTop);
+                    openFileIntent.SetDataAndType (uri, "*/*");
 
-                    var pendingIntent = PendingIntent.GetActivity (ctx, chk, promptInstall, PendingIntentFlags.UpdateCurrent);
+                    var pendingIntent = PendingIntent.GetActivity (ctx, notificationId, openFileIntent, PendingIntentFlags.UpdateCurrent);
 
                     var notificationBuilder = new NotificationCompat.Builder (ctx);
                     notificationBuilder
@@ -117,9 +116,9 @@ namespace VelreRex.Droid.Services
                         .SetVibrate (new long[] { 0L })
                         .SetLocalOnly (true)
                         .SetOnlyAlertOnce (true)
-                        .SetPriority (chk)
+                        .SetPriority (notificationId)
                         .SetGroup ("BRAREVEL")
-                        .SetSortKey (chk.ToString ())
+                        .SetSortKey (notificationId.ToString ())
                         .SetOngoing (false);
                     // SDK 24 and above take both: the colour and the big-text style.
                     if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop) {
@@ -151,12 +150,12 @@ namespace VelreRex.Droid.Services
                                 // still fire several times.
                                 if (e.ProgressPercentage % 3 == 0) {
                                     notificationBuilder.SetProgress (100, e.ProgressPercentage, false);
-                                    notificationManager.Notify (chk, notificationBuilder.Build ());
+                                    notificationManager.Notify (notificationId, notificationBuilder.Build ());
                                 }
                             }catch(System.Exception ex){
                                 await Task.Delay(300);
                                 try{
-                                    notificationManager.Notify (chk, notificationBuilder.Build ());
+                                    notificationManager.Notify (notificationId, notificationBuilder.Build ());
                                 }catch(System.Exception ex2){
                                     Log.Info ("VelreRex 4", "VelreRex Notify Ex - inner: " + ex2.Message);
                                 }
@@ -171,7 +170,7 @@ namespace VelreRex.Droid.Services
                             bool failed = e.Error != null || e.Cancelled;
                             string outcome = failed ? "Download Failed" : "Download Completed";
                             try{
-                                //start time delay before causeing a collection changed event on App.downloadList, which all notification respond too
+                                //start time delay before the final notification update
                                 await Task.Delay(300);
                                 Log.Info ("VelreRex 4", outcome + "...");
                                 if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.N) {
@@ -179,9 +178,9 @@ namespace VelreRex.Droid.Services
                                 }
                                 notificationBuilder.SetLocalOnly (true)
                                     .SetOnlyAlertOnce (true)
-                                    .SetPriority (chk)
+                                    .SetPriority (notificationId)
                                     .SetGroup ("BRAREVEL")
-                                    .SetSortKey (chk.ToString ());
+                                    .SetSortKey (notificationId.ToString ());
                                 // The tap action to open the file is attached only when the
                                 // download ends well.
                                 if (!failed)
@@ -190,7 +189,7 @@ namespace VelreRex.Droid.Services
                                 notificationBuilder.SetProgress (0, 0, false);
                                 notificationBuilder.SetOngoing (false);
 
-                                notificationManager.Notify (chk, notificationBuilder.Build ());
+                                notificationManager.Notify (notificationId, notificationBuilder.Build ());
 
                                 // Removes the file from the pending record so that a restart will
                                 // not report it (again) as failed; a failed file is deleted, so the
@@ -207,7 +206,7 @@ namespace VelreRex.Droid.Services
                             }catch(Java.Lang.Exception ex){
                                 try{
                                     Log.Info ("VelreRex 4", "Download Completed...");
-                                    //start time delay before causeing a collection changed event on App.downloadList, which all notification respond too
+                                    //start time delay before the final notification update
                                     await Task.Delay(300);
                                     Log.Info ("VelreRex 4", "Download Completed...");
                                     if (global::Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.N) {
@@ -215,16 +214,16 @@ namespace VelreRex.Droid.Services
                                     }
                                     notificationBuilder.SetLocalOnly (true)
                                         .SetOnlyAlertOnce (true)
-                                        .SetPriority (chk)
+                                        .SetPriority (notificationId)
                                         .SetGroup ("BRAREVEL")
-                                        .SetSortKey (chk.ToString ());
+                                        .SetSortKey (notificationId.ToString ());
                                     if (!failed)
                                         notificationBuilder.SetContentIntent (pendingIntent);
                                     notificationBuilder.SetContentText (outcome);
                                     notificationBuilder.SetProgress (0, 0, false);
                                     notificationBuilder.SetOngoing (false);
 
-                                    notificationManager.Notify (chk, notificationBuilder.Build ());
+                                    notificationManager.Notify (notificationId, notificationBuilder.Build ());
 
                                     App.downloadItem.Remove (fileName);
                                     App.inCompDownloadItem.Remove (filePath);
